@@ -1,0 +1,45 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class CharacterSelect : MonoBehaviour {
+	public GameObject CharSlot;
+    
+    void Awake()
+    {
+        for (int i = 0; i < GOROCKET_Defines.nCharacterCount; i++)
+        {
+            GameObject prefab = Instantiate(CharSlot);
+            prefab.transform.SetParent(this.transform);
+            prefab.transform.localScale = prefab.transform.localScale;
+            prefab.transform.localPosition = this.transform.localPosition;
+
+            SlotScript slot = prefab.GetComponent<SlotScript>();
+            slot.IndexSetting(i);
+        }
+    }
+    // Use this for initialization
+    void Start () {
+    }
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+    public void SelectedRocket(int nIndex)
+    {
+        for(int i=0;i<GOROCKET_Defines.nCharacterCount;i++)
+        {
+            if(i != nIndex)
+            {
+                GameObject CharSlot = this.transform.GetChild(i).gameObject;
+
+                GameObject Rocket1 = CharSlot.transform.Find("Rocket1").gameObject;
+
+                GameObject Selected = Rocket1.transform.Find("Selected").gameObject;
+                Selected.SetActive(false);
+            }
+        }
+    }
+
+	
+}

@@ -1,0 +1,167 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class GameTouchGuide : MonoBehaviour
+{
+	public CanvasGroup CanvasGroup;
+
+	public CanvasGroup LeftCanvasGroup;
+
+	public CanvasGroup RightCanvasGroup;
+
+	public UnityEngine.UI.Image[] Fingers1;
+
+	public UnityEngine.UI.Image[] Fingers2;
+
+	public UnityEngine.UI.Image[] Screens;
+
+	public float FingerUpdateDelay;
+
+	public float ScreenMaxAlpha;
+
+	public float ScreenAlphaDuration;
+
+	private float _fingerUpdateTime;
+
+	private int _fingerActiveState;
+
+	private float _screenUpdateTime;
+
+	private float _alpha;
+
+	private bool _isLeft;
+
+	private bool _isRight;
+
+    private bool _isNextEnd;
+
+    private void OnEnable()
+	{
+		CanvasGroup.alpha = 0f;
+		_screenUpdateTime = 0f;
+        _isNextEnd = false;
+    }
+
+	public void End()
+	{
+		CanvasGroup.alpha = 1f;
+        _isNextEnd = true;
+	}
+
+	public void SetLeft(bool isEnable)
+	{
+		_isLeft = isEnable;
+	}
+
+	public void SetRight(bool isEnable)
+	{
+		_isRight = isEnable;
+	}
+
+	private void FixedUpdate()
+	{
+		UnityEngine.UI.Image[] fingers1;
+		int fingerIndex1;
+		UnityEngine.UI.Image[] fingers2;
+		int fingerIndex2;
+		UnityEngine.UI.Image[] screens;
+		int screenIndex;
+		Color color;
+
+
+		if (_isLeft)
+		{
+			if (LeftCanvasGroup.alpha < 1f)
+			{
+				LeftCanvasGroup.alpha += 4f * Time.fixedDeltaTime;
+				if (LeftCanvasGroup.alpha >= 1f)
+				{
+					LeftCanvasGroup.alpha = 1f;
+				}
+			}
+		}
+		else if (LeftCanvasGroup.alpha > 0f)
+		{
+			LeftCanvasGroup.alpha -= 4f * Time.fixedDeltaTime;
+			if (LeftCanvasGroup.alpha <= 0f)
+			{
+				LeftCanvasGroup.alpha = 0f;
+			}
+		}
+		if (_isRight)
+		{
+			if (RightCanvasGroup.alpha < 1f)
+			{
+				RightCanvasGroup.alpha += 4f * Time.fixedDeltaTime;
+				if (RightCanvasGroup.alpha >= 1f)
+				{
+					RightCanvasGroup.alpha = 1f;
+				}
+			}
+		}
+		else if (RightCanvasGroup.alpha > 0f)
+		{
+			RightCanvasGroup.alpha -= 4f * Time.fixedDeltaTime;
+			if (RightCanvasGroup.alpha <= 0f)
+			{
+				RightCanvasGroup.alpha = 0f;
+			}
+		}
+		if (_fingerUpdateTime < Time.fixedTime)
+		{
+			fingers1 = Fingers1;
+			for (fingerIndex1 = 0; fingerIndex1 < fingers1.Length; fingerIndex1++)
+			{
+                fingers1[fingerIndex1].gameObject.SetActive(_fingerActiveState == 0);
+			}
+			fingers2 = Fingers2;
+			for (fingerIndex2 = 0; fingerIndex2 < fingers2.Length; fingerIndex2++)
+			{
+                fingers2[fingerIndex2].gameObject.SetActive(_fingerActiveState == 1);
+			}
+			int fingerActiveState;
+			if (_fingerActiveState == 0)
+			{
+				fingerActiveState = 1;
+			}
+			else
+			{
+				fingerActiveState = 0;
+			}
+			_fingerActiveState = fingerActiveState;
+			_fingerUpdateTime = Time.fixedTime + FingerUpdateDelay;
+		}
+		float screenAlpha = Mathf.PingPong(_screenUpdateTime, ScreenMaxAlpha);
+		screens = Screens;
+		for (screenIndex = 0; screenIndex < screens.Length; screenIndex++)
+		{
+			color = screens[screenIndex].color;
+			color.a = screenAlpha;
+			screens[screenIndex].color = color;
+		}
+		_screenUpdateTime += Time.fixedDeltaTime * (ScreenMaxAlpha / ScreenAlphaDuration);
+        if(_isNextEnd)
+        {
+			if (CanvasGroup.alpha > 0f)
+			{
+				CanvasGroup.alpha -= 3f * Time.fixedDeltaTime;
+				if (CanvasGroup.alpha <= 0f)
+				{
+					CanvasGroup.alpha = 0f;
+					this.gameObject.SetActive(false);
+				}
+			}
+		}
+        else
+        {
+            if (CanvasGroup.alpha < 1f)
+            {
+                CanvasGroup.alpha += 2f * Time.fixedDeltaTime;
+                if (CanvasGroup.alpha >= 1f)
+                {
+                    CanvasGroup.alpha = 1f;
+                }
+            }
+        }
+    }
+}
