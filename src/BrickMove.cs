@@ -59,7 +59,8 @@ public class BrickMove : MonoBehaviour {
 		eActive,
 		eAttacked,
 		eLazered,
-		eDead
+		eDead,
+		eResultJump
 	};
 
 	public enum PlayerSkillState
@@ -941,7 +942,7 @@ public class BrickMove : MonoBehaviour {
 		Net_ST.I.Call_PrivateValSet(_sander, "nick", _nick);
 		yield return StartCoroutine(Net_ST.I.Receive_Coroutine(_sander, _result));
 
-		if (_result.IsError != Net_ST.ENUM_ERROR_CODE.NoError)
+		if (_result.IsError != Net_ST.QueueObj.ERROR_STATE.OK)
 		{
 			Debug.LogError("네트워크 에러 Check_PrivateVal_FOR_TEST: " + _result.m_netType + "[" + _result.m_msg_sand + "]");
 			STM.I.Default_Event(this, GameObject.Find("popupparent").transform, _result.m_netType, _result.m_msg_receive);

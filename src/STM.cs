@@ -94,7 +94,7 @@ public class STM
 
         return _obj_loading;
     }
-    public GameObject FlyItem(MonoBehaviour _sender, Vector3 _pos_start, Vector3 _pos_end, string _item_id, EventDelegate _end_ED)
+    public GameObject FlyItem(MonoBehaviour _sender, Vector3 _pos_start, Vector3 _pos_end, string _item_id, EventDelegate _end_ED = null)
     {
         GameObject _obj_flyItem = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/Ui_Popup/FlyItem"));
         _obj_flyItem.SetActive(true);
@@ -106,10 +106,10 @@ public class STM
 
         return _obj_flyItem;
     }
-    public GameObject PopupExit(MonoBehaviour _sender, Transform _parent, string _title, string _text, string _Ok_method, string _Ok_return, string _Cancel_method = null, string _Cancel_return = null, ScriptPopupExit.POPUP_TYPE _view_type = ScriptPopupExit.POPUP_TYPE.EXIT)
+    public GameObject PopupExit(MonoBehaviour _sender, Transform _parent, string _title, string _text, string _Ok_method, string _Ok_return, string _Cancel_method = null, string _Cancel_return = null, ScriptPopupPause.POPUP_TYPE _view_type = ScriptPopupPause.POPUP_TYPE.EXIT)
     {
         GameObject _obj_popup = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/Ui_Popup/PopupExit2"));
-        _obj_popup.GetComponent<ScriptPopupExit>().init_yes_no(_sender, _Ok_method, _Ok_return, _Cancel_method, _Cancel_return, _title, _text, _view_type);
+        _obj_popup.GetComponent<ScriptPopupPause>().init_yes_no(_sender, _Ok_method, _Ok_return, _Cancel_method, _Cancel_return, _title, _text, _view_type);
         _obj_popup.SetActive(true);
         _obj_popup.transform.parent = _parent;
         _obj_popup.transform.localScale = _parent.localScale;

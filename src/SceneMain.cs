@@ -398,7 +398,7 @@ public class SceneMain : MonoBehaviour, MonoBehaviour_Event
 
             if (m_PopupParent.transform.childCount == 0)
             {
-                STM.I.PopupExit(this, m_PopupParent.transform, "게임 종료", "게임을 종료 하시겠습니까?", "CallBack", "ok_게임종료", "CallBack", "ok_게임종료취소", ScriptPopupExit.POPUP_TYPE.EXIT);
+                STM.I.PopupExit(this, m_PopupParent.transform, "게임 종료", "게임을 종료 하시겠습니까?", "CallBack", "ok_게임종료", "CallBack", "ok_게임종료취소", ScriptPopupPause.POPUP_TYPE.EXIT);
             }
         }
 
@@ -859,7 +859,7 @@ public class SceneMain : MonoBehaviour, MonoBehaviour_Event
     }
     public void Show_Othergame_Must()
     {
-        STM.I.PopupExit(this, m_PopupParent.transform, "추천 게임", "---", "CallBack", "ok_추천게임창닫음", "CallBack", "ok_추천게임창닫음", ScriptPopupExit.POPUP_TYPE.OTHERS);
+        STM.I.PopupExit(this, m_PopupParent.transform, "추천 게임", "---", "CallBack", "ok_추천게임창닫음", "CallBack", "ok_추천게임창닫음", ScriptPopupPause.POPUP_TYPE.OTHERS);
     }
 
     public void Show_Attendence()
@@ -1104,7 +1104,7 @@ public class SceneMain : MonoBehaviour, MonoBehaviour_Event
     {
         if (m_PopupParent.transform.childCount == 0)
         {
-            STM.I.PopupExit(this, m_PopupParent.transform, "게임 종료", "게임을 종료 하시겠습니까?", "CallBack", "ok_게임종료", "CallBack", "ok_게임종료취소", ScriptPopupExit.POPUP_TYPE.EXIT);
+            STM.I.PopupExit(this, m_PopupParent.transform, "게임 종료", "게임을 종료 하시겠습니까?", "CallBack", "ok_게임종료", "CallBack", "ok_게임종료취소", ScriptPopupPause.POPUP_TYPE.EXIT);
         }
     }
 

@@ -222,7 +222,7 @@ public class ScriptPopupOption : MonoBehaviour, MonoBehaviour_Event
 			ScriptNet _sander = new ScriptNet ();
 			Net_ST.I.Call_SocialLink (_sander, _s_type, _s_id, false);
 			yield return StartCoroutine (Net_ST.I.Receive_Coroutine (_sander, _result));
-			if (_result.IsError != ERROR_TYPE.OK) {
+			if (_result.IsError != Net_ST.QueueObj.ERROR_STATE.OK) {
 				if (_result.m_netType == MSG_TYPE.SERVER_MSG_ALREADY_USE_VAL) {
 					STM.I.PopupYesNo (this, this.transform, "사용중인 소셜아이디", "연결된 계정을 불러올까요?\n주의:현재 진행중인 게임은 소실됩니다.", "CallBack", "ok_소셜로_재그인|" + _s_type + "|" + _s_id);
 				} else {

@@ -171,7 +171,7 @@ public class ScriptPopupPause : MonoBehaviour, MonoBehaviour_Event
     IEnumerator Check_List()
     {
         bool _is_new = false;
-        if (Net_ST.I.Get_State() == Net_ST.STATE.Ready) //오프라인으로
+        if (Net_ST.I.Get_State() == SOCKET_STATE.DISCONNECT) //오프라인으로
         {
             if (Debug.isDebugBuild)
             {
@@ -203,7 +203,7 @@ public class ScriptPopupPause : MonoBehaviour, MonoBehaviour_Event
                 Net_ST.I.OfferWall_list(this, _storeType);
                 yield return StartCoroutine(Net_ST.I.Receive_Coroutine(this, _result));
 
-                if (_result.IsError != Net_ST.ERROR.None)
+                if (_result.IsError != Net_ST.QueueObj.ERROR_STATE.OK)
                 {
                     Debug.LogError("네트워크 에러 Check_List_0: " + _result.m_netType + "[" + _result.m_msg_sand + "]");
                     STM.I.Default_Event(this, transform, _result.m_netType, _result.m_msg_receive);

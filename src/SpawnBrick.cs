@@ -259,10 +259,10 @@ public class SpawnBrick : MonoBehaviour
                     {
                         if (PlanetList[i].activeSelf == false)
                         {
-                            AirPlane p = PlanetList[i].GetComponent<AirPlane>();
+                            Bomb p = PlanetList[i].GetComponent<Bomb>();
                             PlanetList[i].SetActive(true);
                             PlanetList[i].transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y);
-                            p.ResetSetting();
+                            p.ResetBombSetting();
                             break;
                         }
                     }

@@ -1,0 +1,7 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using LitJson;
+using UnityEngine;
+
+public class OnSpendTapjoyCurrency { public int Balance; }

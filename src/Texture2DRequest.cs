@@ -1,0 +1,11 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using LitJson;
+using UnityEngine;
+
+public class Texture2DRequest
+{
+    public Texture2DRequest(string url) { }
+    public Texture2D Texture2D;
+}
