@@ -34,6 +34,8 @@ namespace UnityEngine
     }
     public sealed class GameObject : Object
     {
+        public GameObject() { }
+        public GameObject(string name) { }
         public Transform transform => null;
         public GameObject gameObject => null;
         public bool activeSelf => false;
@@ -56,6 +58,7 @@ namespace UnityEngine
         public Transform GetChild(int index) => null;
         public Transform Find(string n) => null;
         public void SetParent(Transform parent) { }
+        public void SetParent(Transform parent, bool worldPositionStays) { }
         public void Rotate(Vector3 eulers) { }
     }
     public class RectTransform : Transform { }
