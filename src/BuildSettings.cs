@@ -19,4 +19,6 @@ public class BuildSettings
     public bool IsAdColonyOnly;
     public string ShareLink;
     public string ProductName;
+    public string ServerHost = "127.0.0.1";
+    public int ServerPort = 7777;
 }

@@ -4,4 +4,4 @@ using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
 
-public enum SOCKET_STATE { DISCONNECT, MSGREADY }
+public enum SOCKET_STATE { DISCONNECT, CONNECTING, MSGREADY }
