@@ -71,7 +71,7 @@ public class AF_SPRITE_ANI : MonoBehaviour
 
 public class AF_STM
 {
-    public class CLIP
+    internal class CLIP
     {
         public float length = 1f;
         public Dictionary<int, float[]> slots = new Dictionary<int, float[]>();
@@ -85,7 +85,7 @@ public class AF_STM
     // loaded on first use; null until then
     Dictionary<int, CLIP> m_Clips;
 
-    public CLIP Get_Clip(int aniId)
+    internal CLIP Get_Clip(int aniId)
     {
         if (m_Clips == null)
         {

@@ -36,12 +36,17 @@ public class UIEventTrigger : MonoBehaviour
 public class UIToggle : MonoBehaviour
 {
     [SerializeField] bool m_isValue;
+    // run after a tap has flipped the value (ScriptPopupShopLite.ToggleChange is such a handler)
+    public List<EventDelegate> onChange = new List<EventDelegate>();
 
     public bool value { get => m_isValue; set => m_isValue = value; }
 
     void OnClick()
     {
-        if (isActiveAndEnabled) m_isValue = !m_isValue;
+        if (!isActiveAndEnabled) return;
+
+        m_isValue = !m_isValue;
+        EventDelegate.Execute(onChange);
     }
 }
 
