@@ -6,18 +6,18 @@ using UnityEngine;
 
 public class AdsSettings
 {
-    public BannerAdPositionType BannerAdPositionType;
-    public string AndroidAdmobBannerAdId;
-    public string AndroidAdmobInterstitialsAdId;
-    public string AndroidAdmobRewardAdId;
-    public string IosAdmobRewardAdId;
-    public string AndroidVungleId;
-    public string IosVungleId;
-    public string OguryApiKey;
-    public string AndroidAdColonyAppId;
-    public string AndroidAdColonyInterstitialId;
-    public string AndroidAdColonyRewardId;
-    public string AndroidFacebookNativeAdPlacementId;
-    public int FacebookNativeAdCacheCount;
-    public float FacebookNativeAdMaximumRefreshInterval;
+    public BannerAdPositionType BannerAdPositionType = BannerAdPositionType.Bottom;
+    public string AndroidAdmobBannerAdId = "admob-banner";
+    public string AndroidAdmobInterstitialsAdId = "admob-interstitial";
+    public string AndroidAdmobRewardAdId = "admob-reward";
+    public string IosAdmobRewardAdId = "admob-reward-ios";
+    public string AndroidVungleId = "vungle-app";
+    public string IosVungleId = "vungle-app-ios";
+    public string OguryApiKey = "ogury-key";
+    public string AndroidAdColonyAppId = "adcolony-app";
+    public string AndroidAdColonyInterstitialId = "adcolony-interstitial";
+    public string AndroidAdColonyRewardId = "adcolony-reward";
+    public string AndroidFacebookNativeAdPlacementId = "fb-native";
+    public int FacebookNativeAdCacheCount = 1;
+    public float FacebookNativeAdMaximumRefreshInterval = 60f;
 }

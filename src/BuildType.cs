@@ -4,4 +4,4 @@ using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
 
-public enum BuildType { Test }
+public enum BuildType { Release, Test }

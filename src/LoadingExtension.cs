@@ -6,5 +6,10 @@ using UnityEngine;
 
 public static class LoadingExtension
 {
-    public static IEnumerator ProcessShowPlacement(TapjoyManager tapjoy, Transform loadingParent) => null;
+    public static IEnumerator ProcessShowPlacement(this TapjoyManager tapjoy, Transform loadingParent)
+    {
+        GameObject _loading = STM.I.PopupLoading(loadingParent);
+        yield return tapjoy.ProcessShowPlacement("offerwall");
+        UnityEngine.Object.Destroy(_loading);
+    }
 }

@@ -6,6 +6,11 @@ using UnityEngine;
 
 public class Texture2DRequest
 {
-    public Texture2DRequest(string url) { }
+    public Texture2DRequest(string url)
+    {
+        Url = url;
+    }
+
+    public string Url { get; private set; }
     public Texture2D Texture2D;
 }

@@ -1,0 +1,76 @@
+// Stand-in for the VoxelBusters native plugins (namespace VoxelBusters.NativePlugins): the device's toast,
+// local notifications and share sheet. Each is recorded in a public list and printed.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace VoxelBusters { internal class NamespaceOfTheUsing { } }
+
+namespace VoxelBusters.NativePlugins
+{
+    public enum eToastMessageLength { SHORT }
+    public enum eNotificationRepeatInterval { NONE }
+
+    public static class NPBinding
+    {
+        public static readonly UIHandler UI = new UIHandler();
+        public static readonly NotificationService NotificationService = new NotificationService();
+        public static readonly Sharing Sharing = new Sharing();
+    }
+
+    public class UIHandler
+    {
+        public readonly List<string> Toasts = new List<string>();
+
+        public void ShowToast(string message, eToastMessageLength length)
+        {
+            Toasts.Add(message);
+            Console.WriteLine("[toast] " + message);
+        }
+    }
+
+    public class LocalNotification
+    {
+        public string Id;
+        public string Title;
+        public string Message;
+        public DateTime FireDate;
+        public IDictionary UserInfo;
+        public eNotificationRepeatInterval RepeatInterval;
+    }
+
+    public class NotificationService
+    {
+        public bool IsPermitted;
+        public readonly List<LocalNotification> Scheduled = new List<LocalNotification>();
+
+        public void RequestPermission()
+        {
+            IsPermitted = true;
+            Console.WriteLine("[notification] permission given");
+        }
+
+        public void ScheduleLocalNotification(LocalNotification notification)
+        {
+            Scheduled.Add(notification);
+            Console.WriteLine("[notification] " + notification.Id + " at " + notification.FireDate.ToString("ddd yyyy-MM-dd HH:mm") + ": " + notification.Title + " / " + notification.Message);
+        }
+
+        public void CancelAllLocalNotifications()
+        {
+            Scheduled.Clear();
+            Console.WriteLine("[notification] all cancelled");
+        }
+    }
+
+    public class Sharing
+    {
+        public readonly List<string> Shared = new List<string>();
+
+        public void ShareText(string subject, string text)
+        {
+            Shared.Add(subject + "\n" + text);
+            Console.WriteLine("[share] " + subject + ": " + text);
+        }
+    }
+}
