@@ -27,6 +27,9 @@ namespace GooglePlayGames
 
         public bool IsAuthenticated() { return m_IsAuthenticated; }
 
+        // for tests: start again signed out
+        public void SignOut() { m_IsAuthenticated = false; }
+
         public string GetUserId() { return m_IsAuthenticated ? "local-test-user" : string.Empty; }
 
         public void UnlockAchievement(string achievementId)

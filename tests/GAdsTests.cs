@@ -1,0 +1,117 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class GAdsTests
+{
+    public static void Run(IEnumerator routine)
+    {
+        bool _done = false;
+        G.Ads.StartCoroutine(Then(routine, () => _done = true));
+        for (int i = 0; i < 120 && !_done; i++) Host.Frame();
+        Assert.True(_done);
+    }
+
+    static IEnumerator Then(IEnumerator routine, Action done) { yield return routine; done(); }
+
+    static void FailLoads(bool fail)
+    {
+        GoogleMobileAds.Api.AdRequest.FailLoads = fail;
+        AdColony.Ads.FailLoads = fail;
+        Vungle.FailLoads = fail;
+        AudienceNetwork.NativeAd.FailLoads = fail;
+    }
+
+    [Fact]
+    public void BannerShownAtStartHiddenInPlayShownOnDeathCountedAroundPolicy()
+    {
+        Host.Reset();
+        G.Init();
+        CustomBannerAd _banner = G.Ads.BannerAd;
+        _banner.Start();
+        Host.Frames(5);
+        Assert.Equal(CustomBannerAd.AdState.Showing, _banner.State);
+        _banner.SetEnable(false);
+        Assert.Equal(CustomBannerAd.AdState.Hide, _banner.State);
+        _banner.SetEnable(true);
+        Host.Frames(5);
+        Assert.Equal(CustomBannerAd.AdState.Showing, _banner.State);
+
+        GameObject _policy = new GameObject("PopupPolicy");
+        ScriptPopupPolicy _script = _policy.AddComponent<ScriptPopupPolicy>();
+        _script.m_sprite_shadow = _script.m_toggle_apply1 = _script.m_toggle_apply2 = _script.m_buttonOk = new GameObject("Shadow");
+        _script.m_sprite_shadow.AddComponent<TweenAlpha>();
+        _script.m_sprite_shadow.AddComponent<UIToggle>();
+        Host.Frames(2);
+        Assert.Equal(CustomBannerAd.AdState.Hide, _banner.State);
+        UnityEngine.Object.Destroy(_policy);
+        Host.Frames(5);
+        Assert.Equal(CustomBannerAd.AdState.Showing, _banner.State);
+    }
+
+    [Theory]
+    [InlineData(false, "Placeholder ad title", CustomBannerAd.AdState.Hide)]
+    [InlineData(true, null, CustomBannerAd.AdState.Showing)]
+    public void MenuCoverShowsNativeAdTitleAndBannerStaysHiddenWhileLoaded(bool fail, string title, CustomBannerAd.AdState banner)
+    {
+        Host.Reset();
+        FailLoads(fail);
+        try
+        {
+            FbNativeAdCoverNgui _cover = Views.FbNativeAdCover().GetComponent<FbNativeAdCoverNgui>();
+            G.Init();
+            G.Ads.BannerAd.Start();
+            Host.Frames(30);
+            Assert.Equal(title != null, _cover.Content.activeSelf);
+            if (title != null) Assert.Equal(title, _cover.TitleLabel.text);
+            G.Ads.BannerAd.SetEnable(true);
+            Host.Frames(5);
+            Assert.Equal(banner, G.Ads.BannerAd.State);
+        }
+        finally { FailLoads(false); }
+    }
+
+    [Theory]
+    [InlineData(false, true, "AdmobInterstitial:True")]
+    [InlineData(true, true, "AdColonyInterstitial:True")]
+    [InlineData(false, false, "")]
+    public void InterstitialAfterGameOverThroughChosenNetwork(bool adColonyOnly, bool admob, string shown)
+    {
+        Host.Reset();
+        G.BuildSettings.IsAdColonyOnly = adColonyOnly;
+        G.BuildSettings.IsAdmobEnabled = admob;
+        G.Init();
+        List<string> _shown = new List<string>();
+        G.EventSystem.RegisterListener<OnShowAd>(e => _shown.Add(e.Type + ":" + e.IsFilled));
+        Host.Frames(3);
+        Run(G.Ads.InterstitialAd.ProcessShow(string.Empty));
+        Assert.Equal(shown, string.Join(",", _shown));
+    }
+
+    [Theory]
+    [InlineData(false, PublisherType.Pelnono, false)]
+    [InlineData(false, PublisherType.Pelnono, true)]
+    [InlineData(true, PublisherType.Pelnono, false)]
+    [InlineData(true, PublisherType.Pelnono, true)]
+    [InlineData(false, PublisherType.Linevungle, false)]
+    [InlineData(false, PublisherType.Linevungle, true)]
+    public void RewardVideoRewardsOnlyWhenWatchedToTheEnd(bool adColonyOnly, PublisherType publisher, bool fail)
+    {
+        Host.Reset();
+        G.BuildSettings.IsAdColonyOnly = adColonyOnly;
+        G.BuildSettings.PublisherType = publisher;
+        G.Init();
+        Host.Frames(3);
+        FailLoads(fail);
+        try
+        {
+            RewardAdResult _result = null;
+            Run(G.Ads.RewardAd.ProcessShow(r => _result = r, "test"));
+            Assert.Equal(!fail, _result.IsSuccess);
+            Assert.Equal(!fail, _result.GetAdResultMessage(15).Contains("15"));
+        }
+        finally { FailLoads(false); }
+    }
+}
