@@ -280,9 +280,14 @@ public class Net_ST
         m_list_done.Add(_q);
     }
 
-    // NetSocket.Update: the lines read so far, then the replies that no coroutine waits for go to their sender's Event
+    // NetSocket.Update: the lines read so far (waiting a moment for an answer that is due), then the replies that no coroutine waits for go to their sender's Event
     public void Update_Socket()
     {
+        if (m_state == SOCKET_STATE.CONNECTING || m_list_send.Count != 0)
+        {
+            System.Threading.SpinWait.SpinUntil(() => !m_queue.IsEmpty, 50);   // a loopback answer lands in this frame
+        }
+
         Action _act;
         while (m_queue.TryDequeue(out _act))
         {
