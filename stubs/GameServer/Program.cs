@@ -40,6 +40,7 @@ public class GameServer
     readonly List<Account> m_accounts = new List<Account>();
     TcpListener m_listener;
     JsonObject m_data;
+    string m_blank_icon;   // art is missing: an offer wall entry without an icon shows this blank PNG (file://)
 
     public static GameServer Start(int port)
     {
@@ -48,6 +49,9 @@ public class GameServer
         server.m_data = JsonNode.Parse(File.ReadAllText(file)).AsObject();
         foreach (var kv in server.m_data["public"].AsObject())
             server.PublicValues[kv.Key] = kv.Value is JsonValue v && v.TryGetValue(out string s) ? s : kv.Value.ToJsonString();
+        string icon = Path.Combine(Path.GetTempPath(), "gameserver-blank-icon.png");
+        File.WriteAllBytes(icon, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAAAAAA6fptVAAAACklEQVR4nGP4DwABAQEAsTj2FAAAAABJRU5ErkJggg=="));
+        server.m_blank_icon = "file://" + icon;
         server.m_listener = new TcpListener(IPAddress.Loopback, port);
         server.m_listener.Start();
         server.Port = ((IPEndPoint)server.m_listener.LocalEndpoint).Port;
@@ -270,7 +274,7 @@ public class GameServer
                         .Where(o => Arg(1) == "" || (string)o["store"] == Arg(1)).ToList();
                     var reply = new List<string> { type, "list", list.Count.ToString() };
                     foreach (var o in list)
-                        reply.AddRange(new[] { (string)o["title"], (string)o["id"], (string)o["store"], (string)o["icon"], "" });
+                        reply.AddRange(new[] { (string)o["title"], (string)o["id"], (string)o["store"], (string)o["icon"] == "" ? m_blank_icon : (string)o["icon"], "" });
                     return reply.ToArray();
                 }
             case "RANKING":
