@@ -1,0 +1,66 @@
+// Stand-in for the Unity engine's built-in components that hold state only (no rendering, no sound):
+// Camera, AudioSource/AudioClip, SpriteRenderer, Sprite, CanvasGroup, GUITexture, and UnityEngine.UI's Slider, Image, Text.
+namespace UnityEngine
+{
+    public class Camera : Behaviour
+    {
+        [SerializeField] float m_orthographicSize = 5;
+
+        public float orthographicSize { get => m_orthographicSize; set => m_orthographicSize = value; }
+        // the first active camera tagged MainCamera
+        public static Camera main
+        {
+            get
+            {
+                foreach (GameObject go in Loop.s_objects)
+                    if (!go.m_destroyed && go.tag == "MainCamera" && go.activeInHierarchy && go.GetComponent<Camera>() is Camera c && c.enabled) return c;
+                return null;
+            }
+        }
+    }
+    public class AudioClip : Object { }
+    public class AudioSource : Behaviour
+    {
+        [SerializeField] bool m_loop;
+        [SerializeField] AudioClip m_clip;
+        bool m_playing;
+
+        public bool loop { get => m_loop; set => m_loop = value; }
+        public AudioClip clip { get => m_clip; set => m_clip = value; }
+        public bool isPlaying => m_playing && isActiveAndEnabled;
+        public void Play() => m_playing = true;
+        public void Stop() => m_playing = false;
+        public void PlayOneShot(AudioClip clip) { }
+    }
+    public class SpriteRenderer : Component { }
+    public class Sprite : Object { }
+    public class GUITexture : Behaviour { }
+    public sealed class CanvasGroup : Behaviour
+    {
+        [SerializeField] float m_alpha = 1;
+
+        public float alpha { get => m_alpha; set => m_alpha = value < 0 ? 0 : value > 1 ? 1 : value; }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public class Slider : UnityEngine.Behaviour
+    {
+        [UnityEngine.SerializeField] float m_value;
+
+        public float value { get => m_value; set => m_value = value < 0 ? 0 : value > 1 ? 1 : value; }
+    }
+    public class Image : UnityEngine.Behaviour
+    {
+        [UnityEngine.SerializeField] UnityEngine.Color m_color = UnityEngine.Color.white;
+
+        public UnityEngine.Color color { get => m_color; set => m_color = value; }
+    }
+    public class Text : UnityEngine.Behaviour
+    {
+        [UnityEngine.SerializeField] string m_text = "";
+
+        public string text { get => m_text; set => m_text = value; }
+    }
+}
