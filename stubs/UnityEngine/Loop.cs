@@ -49,6 +49,7 @@ namespace UnityEngine
         internal static readonly List<Action> s_sceneBuilders = new List<Action>();
         internal static readonly Dictionary<string, Func<GameObject>> s_views = new Dictionary<string, Func<GameObject>>();
         static readonly Dictionary<string, GameObject> s_templates = new Dictionary<string, GameObject>();
+        internal const int DDOL = -2;   // the scene of DontDestroyOnLoad roots (-1: made while no scene was loaded)
         internal static int s_activeScene = -1;
         static int s_buildScene = -1, s_loadScene = -1;
         static readonly List<AsyncOperation> s_asyncOps = new List<AsyncOperation>();
@@ -246,7 +247,7 @@ namespace UnityEngine
             if (go == null) return;
             Transform t = go.m_transform;
             while (t.m_parent != null) t = t.m_parent;
-            t.m_gameObject.m_scene = -1;
+            t.m_gameObject.m_scene = DDOL;
         }
 
         internal static void SendMessage(GameObject go, string method)
@@ -652,7 +653,7 @@ namespace UnityEngine
             {
                 s_asyncOps.Clear();
                 foreach (GameObject go in s_objects.ToArray())
-                    if (!go.m_destroyed && go.m_transform.m_parent == null && go.m_scene != -1) DestroyNow(go);
+                    if (!go.m_destroyed && go.m_transform.m_parent == null && go.m_scene != DDOL) DestroyNow(go);
                 s_activeScene = index;
             }
             s_buildScene = index;

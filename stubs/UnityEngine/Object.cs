@@ -80,7 +80,7 @@ namespace UnityEngine
         internal Transform m_transform;
         internal bool m_activeSelf = true;
         internal bool m_template;   // part of a Resources view kept as a prefab: not in any scene
-        internal int m_scene;       // on a root: build index of its scene, -1 = DontDestroyOnLoad
+        internal int m_scene;       // on a root: build index of its scene, or Loop.DDOL
         string m_tag = "Untagged";
         int m_layer;
 
