@@ -23,6 +23,9 @@ public static partial class Views
         ViewParts.Body(_drill, RigidbodyType2D.Dynamic);
         ViewParts.Box(_drill, 60, 100, false);
         BrickMove _brick = _drill.AddComponent<BrickMove>();
+        GameObject _pad = ViewParts.Node("LaunchPad", _root, 0, -470);
+        _pad.tag = "LaunchPad";
+        ViewParts.Box(_pad, 200, 20, false);
 
         GameObject _camera = ViewParts.Node("Camera", _root, 0, 85);
         Camera _cam = _camera.AddComponent<Camera>();

@@ -53,8 +53,10 @@ public static partial class Views
         _ci.m_PopupParent = _popupParent;
         _ci.m_PopupPolicy = PopupPolicy(_prefabs);
 
-        ViewParts.Node("GUI_Mgr", null).AddComponent<NetSocket>();
-        ViewParts.Node("Amazing_STM", null).AddComponent<Amazing_STM>();
+        // the socket pump goes along with Amazing_STM, which keeps itself across scenes
+        GameObject _stm = ViewParts.Node("Amazing_STM", null);
+        ViewParts.Node("GUI_Mgr", _stm).AddComponent<NetSocket>();
+        _stm.AddComponent<Amazing_STM>();
     }
     #endregion
 
