@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Text;
+using System.Threading;
 using UnityEngine;
 
 // The typed commands of the player (one a line), also used by the tests.
@@ -16,8 +17,15 @@ public static class Commands
         Host.SetStreamingAssetsPath(Path.Combine(AppContext.BaseDirectory, "StreamingAssets"));
         Host.SetPlatform(platform);
         Host.SetLanguage(language);
-        Views.RegisterAll();
+        // the engine keeps what is registered across resets
+        if (!s_registered)
+        {
+            s_registered = true;
+            Views.RegisterAll();
+        }
     }
+
+    static bool s_registered;
 
     // Runs one command and gives what it prints; null for quit.
     public static string Run(string line)
@@ -33,10 +41,10 @@ public static class Commands
             switch (_words[0])
             {
                 case "frames":
-                    Host.Frames(int.Parse(_rest, CultureInfo.InvariantCulture));
+                    Frames(int.Parse(_rest, CultureInfo.InvariantCulture));
                     return "ok";
                 case "seconds":
-                    Host.Seconds(float.Parse(_rest, CultureInfo.InvariantCulture));
+                    Seconds(float.Parse(_rest, CultureInfo.InvariantCulture));
                     return "ok";
                 case "key":
                     Host.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), _rest, true));
@@ -76,6 +84,25 @@ public static class Commands
         {
             return "error: " + e.Message;
         }
+    }
+
+    // Frames of game time. The game's client connects on a thread: while it is connecting, each frame
+    // also lets a little real time pass, so its answer arrives within the frames it would on a device.
+    public static void Frames(int count)
+    {
+        for (int i = 0; i < count; i++)
+        {
+            if (Net_ST.I.Get_State() == SOCKET_STATE.CONNECTING)
+            {
+                Thread.Sleep(2);
+            }
+            Host.Frame();
+        }
+    }
+
+    public static void Seconds(float seconds)
+    {
+        Frames((int)Math.Ceiling(seconds * 60 - 0.001));
     }
 
     // A tap on an active object: its OnClick answers (buttons, toggles, event triggers). Gives the

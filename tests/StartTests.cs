@@ -74,7 +74,8 @@ public class StartTests
         BrickMove _rocket = TestWorld.Find("UI_Root/Drill").GetComponent<BrickMove>();
         Assert.Equal(BrickMove.PlayerState.eStart, _rocket.GetPlayerState());
 
-        TestWorld.Run(6f);
+        // the engine roars for four seconds, then the rocket rises to its start height and waits
+        TestWorld.Run(4f);
         Assert.Equal(BrickMove.PlayerState.eIdle, _rocket.GetPlayerState());
         float _launched = _rocket.transform.localPosition.y;
         Assert.True(_launched > 1000f);

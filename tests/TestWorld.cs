@@ -31,8 +31,9 @@ public static class TestWorld
         return Commands.Find(path);
     }
 
+    // Game time passes, as the player's "seconds" command runs it.
     public static void Run(float seconds)
     {
-        Host.Seconds(seconds);
+        Commands.Seconds(seconds);
     }
 }
