@@ -14,18 +14,43 @@ public class NetTests : IDisposable
 
     public NetTests()
     {
-        Host.Reset();
-        Host.SetPersistentDataPath(Path.Combine(Path.GetTempPath(), "net_" + Guid.NewGuid().ToString("N")));
+        TestWorld.Start(SystemLanguage.English, RuntimePlatform.Android);
         m_server = GameServer.Start(0);
         Environment.SetEnvironmentVariable("GAME_SERVER_PORT", m_server.Port.ToString());
         Net_ST.I.Exit();
         STD.I.m_myNick = string.Empty;
+        STD.I.m_skeleton_json = string.Empty;
     }
 
     public void Dispose()
     {
         Net_ST.I.Exit();
         m_server.Stop();
+        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
+    }
+
+    static GameObject Popup(string parent)
+    {
+        Transform _parent = TestWorld.Find(parent).transform;
+        return _parent.GetChild(_parent.childCount - 1).gameObject;
+    }
+
+    [Fact]
+    public void Logo_NewerVersionOpensStore_ThenDeviceJoinsAndMenuOpens()
+    {
+        m_server.PublicValues["ver_and"] = "2";
+        Host.LoadFirstScene();
+        TestWorld.Run(5f);
+        Assert.Contains("\"view_moregame\":true", STD.I.m_skeleton_json);
+        GameObject _update = Popup("UI Root/PopupParent");
+        Assert.Equal("ok_업데이트", _update.GetComponent<ScriptPopupOk>().m_Ok_return);
+
+        m_server.PublicValues["ver_and"] = "1";
+        TestWorld.Click("UI Root/PopupParent/" + _update.name + "/Btn_Ok");
+        Assert.Equal(G.BuildSettings.PatchUrl_GOOGLE, Host.OpenedUrls.Last());
+        TestWorld.Run(5f);
+        Assert.Equal("MainScene", Host.ActiveSceneName);
+        Assert.Equal("U1001", Net_ST.I.LOADTEXT("LOGIN_UID", string.Empty));
     }
 
     // a second client on the raw wire

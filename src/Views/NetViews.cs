@@ -3,53 +3,27 @@ using UnityEngine;
 // Views of the net work: one method per view, each returning the view's root object.
 public static partial class Views
 {
-    // the weekly ranking popup (ScriptPopupMultiRanking): shadow, rows in a grid, the player's own row, close
+    // The weekly ranking (ScriptPopupMultiRanking): rows in a grid from a row template, the player's own row, close.
     public static GameObject PopupRanking()
     {
-        GameObject _root = new GameObject("PopupRanking");
-        _root.AddComponent<UIPanel>();
-        ScriptPopupMultiRanking _pop = _root.AddComponent<ScriptPopupMultiRanking>();
-
-        GameObject _shadow = new GameObject("Sprite_shadow");
-        _shadow.transform.SetParent(_root.transform, false);
-        _shadow.AddComponent<UISprite>().alpha = 0f;
-        TweenAlpha _fade = _shadow.AddComponent<TweenAlpha>();
-        _fade.from = 0f;
-        _fade.to = 0.7f;
-        _fade.duration = 0.2f;
-        EventDelegate.Add(_shadow.AddComponent<UIEventTrigger>().onClick, new EventDelegate(_pop, "Close"));
-
-        UIPlayTween _close = _root.AddComponent<UIPlayTween>();
-        _close.tweenTarget = _shadow;
-        _close.reverse = true;
-        EventDelegate.Add(_close.onFinished, new EventDelegate(_pop, "Closed"));
-
-        GameObject _grid = new GameObject("Grid");
-        _grid.transform.SetParent(_root.transform, false);
-        _grid.AddComponent<UIGrid>();
-
-        GameObject _button = new GameObject("Btn_Close");
-        _button.transform.SetParent(_root.transform, false);
-        _button.AddComponent<UISprite>();
-        EventDelegate.Add(_button.AddComponent<UIButton>().onClick, new EventDelegate(_pop, "Close"));
-
-        _pop.m_sprite_shadow = _shadow;
-        _pop.m_grid = _grid;
-        _pop.m_RowBase = RankingRow(_root, "RowBase");
-        _pop.m_MyRow = RankingRow(_root, "MyRow");
-        return _root;
+        GameObject _popup = ViewParts.Node("PopupRanking", null);
+        ScriptPopupMultiRanking _script = _popup.AddComponent<ScriptPopupMultiRanking>();
+        _script.m_sprite_shadow = ViewParts.Shell(_popup, _script, 50);
+        ViewParts.OnShadowTap(_script.m_sprite_shadow, _script, "Close");
+        _script.m_grid = ViewParts.Node("Grid", _popup);
+        _script.m_grid.AddComponent<UIGrid>();
+        _script.m_RowBase = RankingRow("Row", _popup);
+        _script.m_MyRow = RankingRow("MyRow", _popup);
+        ViewParts.SoundButton("Btn_Close", _popup, _script, "Close");
+        return _popup;
     }
 
-    static GameObject RankingRow(GameObject _parent, string _name)
+    static GameObject RankingRow(string name, GameObject parent)
     {
-        GameObject _row = new GameObject(_name);
-        _row.transform.SetParent(_parent.transform, false);
-        foreach (string _label in new string[] { "Label_Rank", "Label_Nick", "Label_Score" })
-        {
-            GameObject _go = new GameObject(_label);
-            _go.transform.SetParent(_row.transform, false);
-            _go.AddComponent<UILabel>();
-        }
+        GameObject _row = ViewParts.Node(name, parent);
+        ViewParts.Label("Label_Rank", _row, string.Empty);
+        ViewParts.Label("Label_Nick", _row, string.Empty);
+        ViewParts.Label("Label_Score", _row, string.Empty);
         return _row;
     }
 }
