@@ -6,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Net.Sockets;
 using System.Text;
-using System.Threading.Tasks;
 using LitJson;
 using UnityEngine;
 
@@ -88,14 +87,15 @@ public class Net_ST
             _port = int.Parse(_env);
         }
 
-        Task.Run(() =>
+        System.Threading.Thread _thread = new System.Threading.Thread(() =>
         {
             TcpClient _tcp = new TcpClient();
             try
             {
-                if (!_tcp.ConnectAsync(_host, _port).Wait(1000))
+                // nothing answers: the attempt ends after a second
+                using (new System.Threading.Timer(_o => { if (!_tcp.Connected) _tcp.Dispose(); }, null, 1000, System.Threading.Timeout.Infinite))
                 {
-                    throw new TimeoutException();
+                    _tcp.Connect(_host, _port);
                 }
             }
             catch
@@ -118,6 +118,8 @@ public class Net_ST
             catch { }
             m_queue.Enqueue(() => On_Close(_gen));
         });
+        _thread.IsBackground = true;
+        _thread.Start();
     }
 
     void On_Connect(int _gen, TcpClient _tcp)

@@ -120,6 +120,7 @@ public class NetTests : IDisposable
         TestWorld.Run(1f);
 
         m_server.Stop();
+        Thread.Sleep(100);
         TestWorld.Run(0.5f);
         Assert.Equal(SOCKET_STATE.DISCONNECT, Net_ST.I.Get_State());
         TestWorld.Click("UI Root/WidgedParent/Btn_Back");
