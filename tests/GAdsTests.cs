@@ -12,6 +12,7 @@ public class GAdsTests
         G.Ads.StartCoroutine(Then(routine, () => _done = true));
         for (int i = 0; i < 120 && !_done; i++) Host.Frame();
         Assert.True(_done);
+        Assert.Empty(Host.Exceptions);
     }
 
     static IEnumerator Then(IEnumerator routine, Action done) { yield return routine; done(); }
@@ -21,7 +22,6 @@ public class GAdsTests
         GoogleMobileAds.Api.AdRequest.FailLoads = fail;
         AdColony.Ads.FailLoads = fail;
         Vungle.FailLoads = fail;
-        AudienceNetwork.NativeAd.FailLoads = fail;
     }
 
     [Fact]
@@ -57,7 +57,7 @@ public class GAdsTests
     public void MenuCoverShowsNativeAdTitleAndBannerStaysHiddenWhileLoaded(bool fail, string title, CustomBannerAd.AdState banner)
     {
         Host.Reset();
-        FailLoads(fail);
+        AudienceNetwork.NativeAd.FailLoads = fail;
         try
         {
             FbNativeAdCoverNgui _cover = Views.FbNativeAdCover().GetComponent<FbNativeAdCoverNgui>();
@@ -69,8 +69,9 @@ public class GAdsTests
             G.Ads.BannerAd.SetEnable(true);
             Host.Frames(5);
             Assert.Equal(banner, G.Ads.BannerAd.State);
+            Assert.Empty(Host.Exceptions);
         }
-        finally { FailLoads(false); }
+        finally { AudienceNetwork.NativeAd.FailLoads = false; }
     }
 
     [Theory]
