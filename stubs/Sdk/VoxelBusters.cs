@@ -53,7 +53,7 @@ namespace VoxelBusters.NativePlugins
         public void ScheduleLocalNotification(LocalNotification notification)
         {
             Scheduled.Add(notification);
-            Console.WriteLine("[notification] " + notification.Id + " at " + notification.FireDate.ToString("ddd yyyy-MM-dd HH:mm") + ": " + notification.Title + " / " + notification.Message);
+            Console.WriteLine("[notification] " + notification.Id + " at " + notification.FireDate.AddSeconds(30).ToString("ddd yyyy-MM-dd HH:mm") + ": " + notification.Title + " / " + notification.Message);
         }
 
         public void CancelAllLocalNotifications()
