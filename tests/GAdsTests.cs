@@ -103,11 +103,11 @@ public class GAdsTests
         Host.Reset();
         G.BuildSettings.IsAdColonyOnly = adColonyOnly;
         G.BuildSettings.PublisherType = publisher;
-        G.Init();
-        Host.Frames(3);
         FailLoads(fail);
         try
         {
+            G.Init();
+            Host.Frames(3);
             RewardAdResult _result = null;
             Run(G.Ads.RewardAd.ProcessShow(r => _result = r, "test"));
             Assert.Equal(!fail, _result.IsSuccess);

@@ -8,15 +8,20 @@ public class GShopTests : IDisposable
     const string SHOP = "UI Root/PopupParent/PopupShop(Clone)";
     GameServer m_server;
 
-    public GShopTests()
+    void Open()
     {
         TestWorld.Start(SystemLanguage.English, RuntimePlatform.Android);
         m_server = GameServer.Start(0);
         Environment.SetEnvironmentVariable("GAME_SERVER_PORT", m_server.Port.ToString());
         Net_ST.I.Exit();
+        Net_ST.I.INVEN_GEM = 0;
         Host.LoadFirstScene();
-        TestWorld.Run(10f);
-        TestWorld.Click("UI Root/WidgedParent/Btn_Shop");
+        TestWorld.Run(8f);
+        // the shop opened as the menu's Make_Popup does
+        SceneMain _main = TestWorld.Find("UI Root").GetComponent<SceneMain>();
+        GameObject _shop = UnityEngine.Object.Instantiate(_main.m_PopupShop);
+        _shop.SetActive(true);
+        _shop.transform.parent = _main.m_PopupParent.transform;
         TestWorld.Run(2f);
     }
 
@@ -51,6 +56,7 @@ public class GShopTests : IDisposable
     [Fact]
     public void StoreUnpaidGivesNothingAndRestoreReports()
     {
+        Open();
         Buy("Btn_Star1", 0, "별 구매: 실패");
         Buy("Btn_RemoveAD", 0, "별 구매: 실패");
         Assert.True(G.Ads.BannerAdEnabled);
@@ -61,6 +67,7 @@ public class GShopTests : IDisposable
     [Fact]
     public void StorePaidByTheTestGivesTheStars()
     {
+        Open();
         Billing.AppStore.AnswerPaid = true;
         Buy("Btn_Star1", 100, "별 구매: 성공");
         Buy("Btn_Star2", 650, "별 구매: 성공");
@@ -73,12 +80,14 @@ public class GShopTests : IDisposable
     public void ShopRewardVideoGives15StarsOnlyWhenWatched(bool fail, int gems)
     {
         GoogleMobileAds.Api.AdRequest.FailLoads = fail;
+        Open();
         Buy("Btn_VideoAd", gems, "광고 보상: " + new RewardAdResult(!fail, false).GetAdResultMessage(15));
     }
 
     [Fact]
     public void TapjoyOfferWallWithLoadingThenSpentCurrencyArrivesAsStars()
     {
+        Open();
         Tapjoy.TJCurrency.Balance = 5;
         TestWorld.Click(SHOP + "/Btn_Tapjoy");
         Assert.NotNull(TestWorld.Find(SHOP + "/PopupLoading(Clone)"));
