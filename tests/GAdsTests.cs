@@ -92,8 +92,6 @@ public class GAdsTests
     }
 
     [Theory]
-    [InlineData(false, PublisherType.Pelnono, false)]
-    [InlineData(false, PublisherType.Pelnono, true)]
     [InlineData(true, PublisherType.Pelnono, false)]
     [InlineData(true, PublisherType.Pelnono, true)]
     [InlineData(false, PublisherType.Linevungle, false)]

@@ -2,13 +2,14 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// the shop's jobs of the app framework (store, reward video, Tapjoy), from the menu, against the server stand-in
-public class GShopTests : IDisposable
+// the app framework's jobs in the menu's shop and options popups, against the server stand-in
+public class GOnlineTests : IDisposable
 {
     const string SHOP = "UI Root/PopupParent/PopupShop(Clone)";
+    const string OPTION = "UI Root/PopupParent/PopupOption(Clone)";
     GameServer m_server;
 
-    void Open()
+    void Open(string popup = "shop")
     {
         TestWorld.Start(SystemLanguage.English, RuntimePlatform.Android);
         m_server = GameServer.Start(0);
@@ -19,9 +20,9 @@ public class GShopTests : IDisposable
         TestWorld.Run(8f);
         // the shop opened as the menu's Make_Popup does
         SceneMain _main = TestWorld.Find("UI Root").GetComponent<SceneMain>();
-        GameObject _shop = UnityEngine.Object.Instantiate(_main.m_PopupShop);
-        _shop.SetActive(true);
-        _shop.transform.parent = _main.m_PopupParent.transform;
+        GameObject _popup = UnityEngine.Object.Instantiate(popup == "shop" ? _main.m_PopupShop : _main.m_PopupOption);
+        _popup.SetActive(true);
+        _popup.transform.parent = _main.m_PopupParent.transform;
         TestWorld.Run(2f);
     }
 
@@ -33,10 +34,10 @@ public class GShopTests : IDisposable
         m_server.Stop();
     }
 
-    // the shop's newest popup: its title and text
-    static string Popup()
+    // the newest popup in the shop (or the given popup): its title and text
+    static string Popup(string parent = SHOP)
     {
-        Transform _shop = TestWorld.Find(SHOP).transform;
+        Transform _shop = TestWorld.Find(parent).transform;
         for (int i = _shop.childCount - 1; i >= 0; i--)
         {
             ScriptPopupOk _ok = _shop.GetChild(i).GetComponent<ScriptPopupOk>();
@@ -72,6 +73,9 @@ public class GShopTests : IDisposable
         Buy("Btn_Star1", 100, "별 구매: 성공");
         Buy("Btn_Star2", 650, "별 구매: 성공");
         Buy("Btn_Star3", 1850, "별 구매: 성공");
+        TestWorld.Click(SHOP + "/Btn_RemoveAD");
+        TestWorld.Run(1f);
+        Assert.False(G.Ads.BannerAdEnabled);
     }
 
     [Theory]
@@ -96,5 +100,16 @@ public class GShopTests : IDisposable
         Assert.Equal("광고 보상: 15" + STM.I.Trans("별"), Popup());
         Assert.Equal(15, Net_ST.I.INVEN_GEM);
         Assert.Equal(0, Tapjoy.TJCurrency.Balance);
+    }
+
+    [Fact]
+    public void OptionsFacebookSignsInAndLinksTheIdThroughTheServer()
+    {
+        Open("option");
+        TestWorld.Click(OPTION + "/Btn_Social");
+        TestWorld.Run(2f);
+        Assert.True(G.Platform.IsAuth(ServiceType.Facebook));
+        Assert.Equal("연결 성공: 소셜 계정이 등록되었습니다.", Popup(OPTION));
+        Assert.Equal("local-test-user", Net_ST.I.LOADTEXT("SOCIAL_ID", string.Empty));
     }
 }
