@@ -91,25 +91,27 @@ public class GAdsTests
         Assert.Equal(shown, string.Join(",", _shown));
     }
 
+    // the menu's free box (the shop's +15 goes through Admob in GOnlineTests)
     [Theory]
     [InlineData(true, PublisherType.Pelnono, false)]
     [InlineData(true, PublisherType.Pelnono, true)]
     [InlineData(false, PublisherType.Linevungle, false)]
     [InlineData(false, PublisherType.Linevungle, true)]
-    public void RewardVideoRewardsOnlyWhenWatchedToTheEnd(bool adColonyOnly, PublisherType publisher, bool fail)
+    public void FreeBoxVideoRewardsOnlyWhenWatchedToTheEnd(bool adColonyOnly, PublisherType publisher, bool fail)
     {
-        Host.Reset();
+        TestWorld.Start(SystemLanguage.English, RuntimePlatform.Android);
         G.BuildSettings.IsAdColonyOnly = adColonyOnly;
         G.BuildSettings.PublisherType = publisher;
         FailLoads(fail);
         try
         {
-            G.Init();
-            Host.Frames(3);
-            RewardAdResult _result = null;
-            Run(G.Ads.RewardAd.ProcessShow(r => _result = r, "test"));
-            Assert.Equal(!fail, _result.IsSuccess);
-            Assert.Equal(!fail, _result.GetAdResultMessage(15).Contains("15"));
+            Host.LoadFirstScene();
+            TestWorld.Run(10f);
+            TestWorld.Click("UI Root/WidgedParent/RewardBox_Time");
+            TestWorld.Run(1f);
+            string _message = new RewardAdResult(!fail, false).GetAdResultMessage(50);
+            Assert.Equal("광고 보상: " + _message, GOnlineTests.Popup("UI Root/PopupParent"));
+            Assert.Empty(Host.Exceptions);
         }
         finally { FailLoads(false); }
     }

@@ -35,7 +35,7 @@ public class GOnlineTests : IDisposable
     }
 
     // the newest popup in the shop (or the given popup): its title and text
-    static string Popup(string parent = SHOP)
+    public static string Popup(string parent = SHOP)
     {
         Transform _shop = TestWorld.Find(parent).transform;
         for (int i = _shop.childCount - 1; i >= 0; i--)
