@@ -204,11 +204,11 @@ namespace UnityEngine
                 if (active) Activate(b);
                 else { Deactivate(b); StopAllCoroutines(b); }
             }
-            foreach (Transform t in t_children(go))
+            foreach (Transform t in Children(go))
                 if (t.m_gameObject.m_activeSelf) ActiveChanged(t.m_gameObject, active);
         }
 
-        static Transform[] t_children(GameObject go) => go.m_transform.m_children.ToArray();
+        static Transform[] Children(GameObject go) => go.m_transform.m_children.ToArray();
 
         internal static GameObject Find(string path)
         {
@@ -304,7 +304,7 @@ namespace UnityEngine
                 if (c is MonoBehaviour b) Kill(b);
                 c.m_destroyed = true;
             }
-            foreach (Transform t in t_children(go)) Tear(t.m_gameObject);
+            foreach (Transform t in Children(go)) Tear(t.m_gameObject);
         }
 
         static void Kill(MonoBehaviour b)
