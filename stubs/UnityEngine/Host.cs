@@ -13,9 +13,11 @@ namespace UnityEngine
         public static readonly List<Exception> Exceptions = new List<Exception>();
         public static bool QuitRequested;
 
-        // scenes in build order: the first registered is build index 0
+        // scenes in build order: the first registered is build index 0; a name registered again keeps its index
         public static void RegisterScene(string name, Action build)
         {
+            int index = Loop.SceneIndex(name);
+            if (index >= 0) { Loop.s_sceneBuilders[index] = build; return; }
             Loop.s_sceneNames.Add(name);
             Loop.s_sceneBuilders.Add(build);
         }

@@ -612,16 +612,24 @@ namespace UnityEngine
 
         internal static int SceneIndex(string name) => s_sceneNames.IndexOf(name);
 
+        // -1 is a name not found, already logged by SceneManager
+        static bool Valid(int index)
+        {
+            if (index >= 0 && index < s_sceneBuilders.Count) return true;
+            if (index >= 0) Debug.LogError("Scene " + index + " couldn't be loaded: not registered");
+            return false;
+        }
+
         internal static void LoadScene(int index)
         {
-            if (index < 0 || index >= s_sceneBuilders.Count) { Debug.LogError("Scene " + index + " couldn't be loaded: not registered"); return; }
+            if (!Valid(index)) return;
             s_loadScene = index;
         }
 
         internal static AsyncOperation LoadSceneAsync(int index, bool additive)
         {
             AsyncOperation op = new AsyncOperation { m_scene = index, m_additive = additive };
-            if (index < 0 || index >= s_sceneBuilders.Count) { Debug.LogError("Scene " + index + " couldn't be loaded: not registered"); return op; }
+            if (!Valid(index)) return op;
             s_asyncOps.Add(op);
             return op;
         }
@@ -649,6 +657,7 @@ namespace UnityEngine
 
         internal static void LoadNow(int index, bool additive)
         {
+            if (!Valid(index)) return;
             if (!additive)
             {
                 s_asyncOps.Clear();
