@@ -23,6 +23,8 @@ namespace UnityEngine
         }
         // Resources.Load(path) gives a fresh build of this view (kept inactive, as a prefab)
         public static void RegisterView(string path, Func<GameObject> build) => Loop.s_views[path] = build;
+        // builds objects the way a scene's are made: Awake and OnEnable after the builder has set every field
+        public static GameObject Build(Func<GameObject> build) => Loop.Build(build);
         public static void LoadFirstScene() => Loop.LoadNow(0, false);
         public static void Frame() => Loop.Frame();
         public static void Frames(int count)

@@ -677,6 +677,16 @@ namespace UnityEngine
             if (s_defer == 0) FlushPending();
         }
 
+        internal static GameObject Build(Func<GameObject> build)
+        {
+            GameObject root;
+            s_defer++;
+            try { root = build(); }
+            finally { s_defer--; }
+            if (s_defer == 0) FlushPending();
+            return root;
+        }
+
         internal static GameObject Template(string path)
         {
             if (s_templates.TryGetValue(path, out GameObject root) && root) return root;
