@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's WWW download (file:// read at once, http(s) through HttpClient on a background
+// Stand-in for the Unity engine's WWW download (file:// or a plain path read at once, http(s) through HttpClient on a background
 // task) and for Texture/Texture2D (size and bytes only: PNG and JPEG headers are read, nothing is decoded).
 using System;
 using System.IO;
@@ -20,9 +20,11 @@ namespace UnityEngine
         public WWW(string url)
         {
             m_url = url;
-            if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
+            // a plain path is read as a file too (the Android streaming assets path is given without a scheme)
+            bool file = url.StartsWith("file://", StringComparison.OrdinalIgnoreCase);
+            if (file || !url.Contains("://"))
             {
-                try { m_bytes = File.ReadAllBytes(new Uri(url).LocalPath); }
+                try { m_bytes = File.ReadAllBytes(file ? new Uri(url).LocalPath : url); }
                 catch (Exception e) { m_error = "Couldn't open file " + url + ": " + e.Message; }
                 m_done = true;
                 return;
