@@ -53,6 +53,7 @@ namespace VoxelBusters.NativePlugins
         public void ScheduleLocalNotification(LocalNotification notification)
         {
             Scheduled.Add(notification);
+            // the fire date printed to the nearest minute
             Console.WriteLine("[notification] " + notification.Id + " at " + notification.FireDate.AddSeconds(30).ToString("ddd yyyy-MM-dd HH:mm") + ": " + notification.Title + " / " + notification.Message);
         }
 
