@@ -1,7 +1,7 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using LitJson;
-using UnityEngine;
 
-[Serializable] public struct CharacterCheck { public int[] m_nbuycheck; }
+[Serializable]
+public struct CharacterCheck
+{
+    public int[] m_nbuycheck;
+}

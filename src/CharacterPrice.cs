@@ -1,7 +1,7 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using LitJson;
-using UnityEngine;
 
-[Serializable] public class CharacterPrice { public int[] m_price; }
+[Serializable]
+public class CharacterPrice
+{
+    public int[] m_price;
+}

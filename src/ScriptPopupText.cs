@@ -1,10 +1,112 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using LitJson;
 using UnityEngine;
 
-public class ScriptPopupText : MonoBehaviour
-{
-    public void init_ok(MonoBehaviour sender, string okMethod, string okReturn, string title, string text, string order, bool isMultiLine, bool isRed) { }
+public class ScriptPopupText : MonoBehaviour {
+
+	public GameObject m_titleLabel;
+	public GameObject m_orderLabel;
+	public GameObject m_textLabel;
+	public GameObject m_input;
+
+	public GameObject m_sprite_shadow;
+
+	public GameObject m_BtnOk;
+	public string m_Ok_return = null;
+
+	private string m_return = null;
+	private bool m_isMultiLine = true;
+	private EventDelegate m_Callback_Btn = null;
+
+	public enum UI_STATE
+	{
+		CREATED,
+		READY_TOUCH,
+		CLOSE_ANI,
+		CLOSED,
+	}
+
+	public UI_STATE	m_UI_SATATE = UI_STATE.CREATED;
+
+	public void init_ok(MonoBehaviour _sender, string _Ok_method, string _Ok_return, string _title, string _text, string _order, bool _isMultiLine, bool _isRed)
+	{
+		if (_sender != null && _Ok_method != null)
+		{
+			m_return = _Ok_return;
+			m_Callback_Btn = new EventDelegate(_sender, _Ok_method);
+			m_Callback_Btn.parameters[0].obj = this.gameObject.GetComponent<ScriptPopupText>();
+			m_Callback_Btn.parameters[0].field = "m_Ok_return";
+		}
+		m_isMultiLine = _isMultiLine;
+		m_titleLabel.GetComponent<UILabel> ().text = _title;
+		m_orderLabel.GetComponent<UILabel> ().text = _order;
+		m_textLabel.GetComponent<UILabel> ().text = _text;
+		if (_isRed)
+		{
+			m_textLabel.GetComponent<UILabel> ().color = new Color(1f, 0f, 0f);
+		}
+		m_input.GetComponent<UIInput> ().value = string.Empty;
+	}
+
+	// Use this for initialization
+	void Start()
+	{
+		m_UI_SATATE = UI_STATE.CREATED;
+	}
+
+	// Update is called once per frame
+	void Update()
+	{
+		switch (m_UI_SATATE)
+		{
+		case UI_STATE.CREATED:
+			if (m_sprite_shadow.GetComponent<TweenAlpha> ().isActiveAndEnabled == false)
+			{
+				m_UI_SATATE = UI_STATE.READY_TOUCH;
+			}
+			break;
+		}
+
+		if (m_UI_SATATE == UI_STATE.READY_TOUCH)
+		{
+			if (STM.I.Is_PRESS_BACK (this))
+			{
+				Close ();
+			}
+		}
+	}
+
+	// 입력한 글을 "return|입력한 글" 로 돌려줌
+	public void Button_OK()
+	{
+		if (m_UI_SATATE != UI_STATE.READY_TOUCH)		return;
+
+		string _text = m_input.GetComponent<UIInput> ().value;
+		if (m_isMultiLine == false)
+		{
+			_text = _text.Replace ("\r", string.Empty).Replace ("\n", string.Empty);
+		}
+		m_Ok_return = m_return + "|" + _text;
+
+		Close ();
+		if (m_Callback_Btn != null)
+		{
+			m_Callback_Btn.Execute ();
+		}
+	}
+
+	public void Close()
+	{
+		if (m_UI_SATATE != UI_STATE.READY_TOUCH)		return;
+		m_UI_SATATE = UI_STATE.CLOSE_ANI;
+
+		GetComponent<UIPlayTween> ().Play (true);
+	}
+
+	public void Closed()
+	{
+		if (m_sprite_shadow.GetComponent<UISprite> ().alpha < 0.1f)
+		{
+			m_UI_SATATE = UI_STATE.CLOSED;
+			Destroy (this.gameObject);
+		}
+	}
 }

@@ -1,7 +1,6 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using LitJson;
-using UnityEngine;
-
-public enum TABLE_LANG_X { KO, EN }
+// lang.u8csv 의 열 번호
+public enum TABLE_LANG_X
+{
+    KO = 0,
+    EN = 1,
+}

@@ -1,13 +1,30 @@
-using System;
 using System.Collections;
-using System.Collections.Generic;
-using LitJson;
 using UnityEngine;
 
+// Time.timeScale 와 상관없이 실제 시간으로 기다림
 public class WaitForUnscaledSeconds : IEnumerator
 {
-    public WaitForUnscaledSeconds(float seconds) { }
-    public object Current => null;
-    public bool MoveNext() => false;
-    public void Reset() { }
+    private float m_end_time;
+
+    public WaitForUnscaledSeconds(float _seconds)
+    {
+        m_end_time = Time.realtimeSinceStartup + _seconds;
+    }
+
+    public object Current
+    {
+        get
+        {
+            return null;
+        }
+    }
+
+    public bool MoveNext()
+    {
+        return Time.realtimeSinceStartup < m_end_time;
+    }
+
+    public void Reset()
+    {
+    }
 }
