@@ -20,7 +20,7 @@ namespace UnityEngine
         public WWW(string url)
         {
             m_url = url;
-            if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
+            if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase) || Path.IsPathRooted(url))
             {
                 try { m_bytes = File.ReadAllBytes(new Uri(url).LocalPath); }
                 catch (Exception e) { m_error = "Couldn't open file " + url + ": " + e.Message; }
