@@ -13,6 +13,7 @@ public class MenuPopupTests : IDisposable
     void Start(string skeleton)
     {
         TestWorld.Start(SystemLanguage.English, RuntimePlatform.Android);
+        STM.I.Lang_X = -1;
         m_server = GameServer.Start(0);
         m_server.PublicValues["skeleton_json"] = skeleton;
         Environment.SetEnvironmentVariable("GAME_SERVER_PORT", m_server.Port.ToString());
