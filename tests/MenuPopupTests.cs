@@ -17,17 +17,25 @@ public class MenuPopupTests : IDisposable
         m_server = GameServer.Start(0);
         m_server.PublicValues["skeleton_json"] = skeleton;
         Environment.SetEnvironmentVariable("GAME_SERVER_PORT", m_server.Port.ToString());
+        Fresh();
+        Host.LoadFirstScene();
+    }
+
+    // the app's start state, which outlives the engine's reset
+    static void Fresh()
+    {
         Net_ST.I.Exit();
         STD.I.m_myNick = string.Empty;
+        STD.I.m_skeleton_json = string.Empty;
         STD.I.m_isView_MainNotice = VIEW_STATE.NONE;
         STD.I.m_isView_MainOthergame = VIEW_STATE.NONE;
         STD.I.m_isView_MainAttendance = VIEW_STATE.NONE;
-        Host.LoadFirstScene();
     }
 
     public void Dispose()
     {
-        Net_ST.I.Exit();
+        Fresh();
+        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
         if (m_server != null) m_server.Stop();
     }
 
