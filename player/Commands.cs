@@ -94,7 +94,7 @@ public static class Commands
         {
             if (Net_ST.I.Get_State() == SOCKET_STATE.CONNECTING)
             {
-                Thread.Sleep(2);
+                Thread.Sleep(10);
             }
             Host.Frame();
         }
