@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Text;
-using System.Threading;
 using UnityEngine;
 
 // The typed commands of the player (one a line), also used by the tests.
@@ -41,10 +40,10 @@ public static class Commands
             switch (_words[0])
             {
                 case "frames":
-                    Frames(int.Parse(_rest, CultureInfo.InvariantCulture));
+                    Host.Frames(int.Parse(_rest, CultureInfo.InvariantCulture));
                     return "ok";
                 case "seconds":
-                    Seconds(float.Parse(_rest, CultureInfo.InvariantCulture));
+                    Host.Seconds(float.Parse(_rest, CultureInfo.InvariantCulture));
                     return "ok";
                 case "key":
                     Host.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), _rest, true));
@@ -84,25 +83,6 @@ public static class Commands
         {
             return "error: " + e.Message;
         }
-    }
-
-    // Frames of game time. The game's client connects on a thread: while it is connecting, each frame
-    // also lets a little real time pass, so its answer arrives within the frames it would on a device.
-    public static void Frames(int count)
-    {
-        for (int i = 0; i < count; i++)
-        {
-            if (Net_ST.I.Get_State() == SOCKET_STATE.CONNECTING)
-            {
-                Thread.Sleep(10);
-            }
-            Host.Frame();
-        }
-    }
-
-    public static void Seconds(float seconds)
-    {
-        Frames((int)Math.Ceiling(seconds * 60 - 0.001));
     }
 
     // A tap on an active object: its OnClick answers (buttons, toggles, event triggers). Gives the

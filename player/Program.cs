@@ -20,7 +20,7 @@ public static class Program
 
         Commands.Setup(_language, _platform, _data);
         Host.LoadFirstScene();
-        Commands.Frames(1);
+        Host.Frame();
 
         string _line;
         while ((_line = Console.ReadLine()) != null)

@@ -31,9 +31,8 @@ public static class TestWorld
         return Commands.Find(path);
     }
 
-    // Game time passes, as the player's "seconds" command runs it.
     public static void Run(float seconds)
     {
-        Commands.Seconds(seconds);
+        Host.Seconds(seconds);
     }
 }
