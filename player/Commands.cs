@@ -128,20 +128,30 @@ public static class Commands
             Transform _at = _root.transform;
             for (int i = 1; i < _names.Length && _at != null; i++)
             {
-                Transform _next = null;
-                for (int c = 0; c < _at.childCount; c++)
-                {
-                    if (_at.GetChild(c).name == _names[i])
-                    {
-                        _next = _at.GetChild(c);
-                        break;
-                    }
-                }
-                _at = _next;
+                _at = Child(_at, _names[i]);
             }
             if (_at != null)
             {
                 return _at.gameObject;
+            }
+        }
+        return null;
+    }
+
+    // The child of that name; "Name[2]" is the third child so named (copies share their name).
+    static Transform Child(Transform parent, string name)
+    {
+        int _nth = 0;
+        int _open = name.LastIndexOf('[');
+        if (_open > 0 && name.EndsWith("]") && int.TryParse(name.Substring(_open + 1, name.Length - _open - 2), out _nth))
+        {
+            name = name.Substring(0, _open);
+        }
+        for (int c = 0; c < parent.childCount; c++)
+        {
+            if (parent.GetChild(c).name == name && _nth-- == 0)
+            {
+                return parent.GetChild(c);
             }
         }
         return null;
@@ -185,10 +195,14 @@ public static class Commands
         {
             output.Append('\n').Append("input ").Append(path).Append(" = ").Append(_input.value);
         }
+        Dictionary<string, int> _seen = new Dictionary<string, int>();
         for (int i = 0; i < at.childCount; i++)
         {
             Transform _child = at.GetChild(i);
-            ShowTree(_child, path + "/" + _child.name, output);
+            int _nth;
+            _seen.TryGetValue(_child.name, out _nth);
+            _seen[_child.name] = _nth + 1;
+            ShowTree(_child, path + "/" + _child.name + (_nth > 0 ? "[" + _nth + "]" : string.Empty), output);
         }
     }
 
