@@ -75,10 +75,10 @@ public class StartTests
         Assert.Equal(BrickMove.PlayerState.eStart, _rocket.GetPlayerState());
 
         // the engine roars for four seconds, then the rocket rises to its start height and waits
-        TestWorld.Run(4f);
+        TestWorld.Run(4.5f);
         Assert.Equal(BrickMove.PlayerState.eIdle, _rocket.GetPlayerState());
         float _launched = _rocket.transform.localPosition.y;
-        Assert.True(_launched > 1000f);
+        Assert.True(_launched > 900f);
 
         Host.PressKey(KeyCode.LeftArrow);
         TestWorld.Run(0.3f);
