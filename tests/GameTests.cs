@@ -15,7 +15,16 @@ public class GameTests
     // game: the engine roars, the rocket rises by itself and waits for the first tap.
     static BrickMove EnterGame(params string[] saved)
     {
+        return EnterGame(null, saved);
+    }
+
+    static BrickMove EnterGame(GameServer server, params string[] saved)
+    {
         TestWorld.Start(SystemLanguage.English, RuntimePlatform.Android);
+        if (server != null)
+        {
+            G.BuildSettings.ServerPort = server.Port;
+        }
         Host.LoadFirstScene();
         TestWorld.Run(10f);
         for (int i = 0; i < saved.Length; i += 2)
@@ -265,6 +274,30 @@ public class GameTests
         TestWorld.Run(0.5f);
         Assert.Equal(2, Amazing_STM.Instance.m_nContinueCount);
         Assert.Equal(BrickMove.PlayerState.eStart, TestWorld.Find("UI_Root/Drill").GetComponent<BrickMove>().GetPlayerState());
+    }
+
+    [Fact]
+    public void ShortOfStarsOnline_OffersTheShop()
+    {
+        GameServer _server = GameServer.Start(0);
+        try
+        {
+            BrickMove _rocket = EnterGame(_server);
+            Assert.True(Net_ST.I.IsConnect());
+            TestWorld.Run(3f);
+            Assert.Equal(BrickMove.PlayerState.eDead, _rocket.GetPlayerState());
+            TestWorld.Click(CONTINUE + "Btn_Star");
+            TestWorld.Run(0.5f);
+            Assert.Equal(0, Net_ST.I.INVEN_GEM);
+            Assert.Equal(0, _rocket.nHp);
+            TestWorld.Click("UI_Root/popupparent/PopupOk1(Clone)/Btn_Ok");
+            TestWorld.Run(0.5f);
+            Assert.Single(Children("UI_Root/popupparent", "PopupShop(Clone)"));
+        }
+        finally
+        {
+            _server.Stop();
+        }
     }
 
     [Fact]
