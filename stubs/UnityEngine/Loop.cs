@@ -639,7 +639,7 @@ namespace UnityEngine
             {
                 if (!s_asyncOps.Contains(op)) break;
                 op.m_progress = 0.9f;
-                if (!op.allowSceneActivation) continue;
+                if (!op.allowSceneActivation) break;   // the engine's queue waits behind a held load
                 s_asyncOps.Remove(op);
                 LoadNow(op.m_scene, op.m_additive);
                 op.m_progress = 1;

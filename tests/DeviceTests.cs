@@ -1,0 +1,157 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using VoxelBusters.NativePlugins;
+using Xunit;
+
+// Issue 9, the device side: translated labels, local pushes, the performance test scene, scene loading.
+public class DeviceTests
+{
+    const string MENU = "UI Root/WidgedParent";
+
+    static void ToMenu(SystemLanguage language)
+    {
+        TestWorld.Start(language, RuntimePlatform.Android);
+        STM.I.Lang_X = -1;   // the app reads its language once a run
+        Host.LoadFirstScene();
+        TestWorld.Run(10f);
+    }
+
+    static string PopupPath(string parent)
+    {
+        return parent + "/" + TestWorld.Find(parent).transform.GetChild(0).name;
+    }
+
+    // a push is due in whole seconds, so it fires within the second before its time
+    static DateTime Due(LocalNotification push)
+    {
+        return push.FireDate.AddSeconds(1);
+    }
+
+    [Fact]
+    public void TranslatedLabel_KoreanStays_OtherwiseTranslatedAtStartAndOnEachChange()
+    {
+        TestWorld.Start(SystemLanguage.Korean, RuntimePlatform.Android);
+        STM.I.Lang_X = -1;
+        Host.LoadFirstScene();
+        TestWorld.Run(5f);
+        Assert.Equal("이용약관", TestWorld.Find(PopupPath("UI Root/PopupParent") + "/Label_Title").GetComponent<UILabel>().text);
+
+        ToMenu(SystemLanguage.English);
+        TestWorld.Click(MENU + "/Btn_Option");
+        UILabel _title = TestWorld.Find(PopupPath("UI Root/PopupParent") + "/Label_Title").GetComponent<UILabel>();
+        Assert.NotEqual("환경설정", _title.text);
+        Assert.Equal(STM.I.Trans("환경설정"), _title.text);
+        _title.text = "이용약관";
+        Host.Frame();
+        Assert.Equal(STM.I.Trans("이용약관"), _title.text);
+        Assert.NotEqual("이용약관", _title.text);
+    }
+
+    [Fact]
+    public void LeavingTheLogo_SchedulesFourWeeksOfPushes_NoneWhenSwitchedOff()
+    {
+        TestWorld.Start(SystemLanguage.English, RuntimePlatform.Android);
+        G.BuildSettings.PublisherType = PublisherType.Beltenex;
+        List<LocalNotification> _pushes = NPBinding.NotificationService.Scheduled;
+        _pushes.Add(new LocalNotification { Id = "old" });
+        Host.LoadFirstScene();
+        TestWorld.Run(10f);
+
+        Assert.Equal(28, _pushes.Count);
+        foreach (LocalNotification _push in _pushes)
+        {
+            DateTime _at = Due(_push);
+            bool _weekend = _at.DayOfWeek == DayOfWeek.Saturday || _at.DayOfWeek == DayOfWeek.Sunday;
+            Assert.Equal(_weekend ? "12:30:00" : "18:00:00", _at.ToString("HH:mm:ss"));
+            Assert.Equal(STM.I.Trans(_weekend ? "지금 출발하시면 우주여행이 무료!!" : "로켓 발사 5분 전 입니다."), _push.Message);
+            Assert.False(string.IsNullOrEmpty(_push.Title));
+            Assert.Equal(_pushes[0].Title, _push.Title);
+            int _week = _push.Id[8] - '0';
+            Assert.Equal("weekPush" + _week + _at.DayOfWeek, _push.Id);
+            Assert.InRange((_at - DateTime.Now).TotalDays, 7.0 * _week, 7.0 * _week + 7);
+        }
+
+        // the option's switch: off cancels them all and schedules none
+        TestWorld.Click(MENU + "/Btn_Option");
+        TestWorld.Run(0.5f);
+        string _option = PopupPath("UI Root/PopupParent");
+        TestWorld.Click(_option + "/Btn_NOTI");
+        Assert.False(STD.I.OPTION_NOTI);
+        Assert.Empty(_pushes);
+        TestWorld.Click(_option + "/Btn_NOTI");
+        Assert.Equal(28, _pushes.Count);
+
+        // other publishers: Wednesday and Saturday; the older set: every day, all at 12:30
+        G.BuildSettings.PublisherType = PublisherType.Pelnono;
+        STD.I.Local_Push1();
+        Assert.Equal(8, _pushes.Count);
+        Assert.All(_pushes, p => Assert.Contains(Due(p).DayOfWeek, new[] { DayOfWeek.Wednesday, DayOfWeek.Saturday }));
+        Assert.All(_pushes, p => Assert.Equal("100 " + STM.I.Trans("별"), p.Title));
+        STD.I.Local_Push();
+        Assert.Equal(28, _pushes.Count);
+        Assert.All(_pushes, p => Assert.Equal("12:30:00", Due(p).ToString("HH:mm:ss")));
+        Assert.Equal(7, _pushes.Select(p => Due(p).DayOfWeek).Distinct().Count());
+    }
+
+    [Fact]
+    public void TestScene_ShipRidesTheOpeningSlot_StonesFallAndStartOver()
+    {
+        ToMenu(SystemLanguage.English);
+        TestWorld.Click(MENU + "/Btn_Test");
+        Host.Frame();
+        Assert.Equal("MainTestScene", Host.ActiveSceneName);
+
+        GameObject _ani = TestWorld.Find("UI Root/StartAni");
+        _ani.transform.localPosition = new Vector3(10, 20, 0);
+        Host.Frame();
+        Vector2 _slot = Vector2.zero;
+        Assert.True(_ani.GetComponent<AF_SPRITE_ANI>().Get_SlotPos(30002, ref _slot));
+        Assert.Equal(new Vector3(10 + _slot.x, 20 + _slot.y, 0), TestWorld.Find("UI Root/Ship").transform.localPosition);
+        TestWorld.Run(3f);
+        Assert.Null(TestWorld.Find("UI Root/StartAni"));
+
+        Transform _stones = TestWorld.Find("UI Root/Stones").transform;
+        TestWorld.Click("UI Root/Btn_AddStone");
+        Assert.Equal(11, _stones.childCount);
+        float[] _last = new float[11];
+        bool[] _again = new bool[11];
+        for (int i = 1; i < 11; i++)
+        {
+            _last[i] = _stones.GetChild(i).localPosition.y;
+            Assert.InRange(_last[i], 640f, 896f);
+        }
+        for (int f = 0; f < 3600; f++)
+        {
+            Host.Frame();
+            for (int i = 1; i < 11; i++)
+            {
+                float _y = _stones.GetChild(i).localPosition.y;
+                Assert.InRange(_y, -745f, 896f);
+                _again[i] |= _y > _last[i];
+                _last[i] = _y;
+            }
+        }
+        Assert.DoesNotContain(false, _again.Skip(1));
+    }
+
+    [Fact]
+    public void SceneLoaderHoldsTheGame_RestartOpensTheMenuFromTheLogo()
+    {
+        TestWorld.Start(SystemLanguage.English, RuntimePlatform.Android);
+        Host.LoadFirstScene();
+        TestWorld.Run(1f);
+        new GameObject("Restart").AddComponent<RestartScrpt>().restartGame();
+        TestWorld.Run(0.1f);
+        Assert.Equal(1, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
+
+        // the menu loads the game in the background and waits for the start to let it in
+        TestWorld.Run(30f);
+        Assert.Equal("MainScene", Host.ActiveSceneName);
+        Assert.Null(TestWorld.Find("UI_Root"));
+        TestWorld.Click(MENU + "/Btn_Start");
+        TestWorld.Run(2f);
+        Assert.Equal("GameScene", Host.ActiveSceneName);
+    }
+}
