@@ -13,14 +13,18 @@ namespace UnityEngine
         public static readonly List<Exception> Exceptions = new List<Exception>();
         public static bool QuitRequested;
 
-        // scenes in build order: the first registered is build index 0
+        // scenes in build order: the first registered is build index 0; a name registered again keeps its index
         public static void RegisterScene(string name, Action build)
         {
+            int index = Loop.SceneIndex(name);
+            if (index >= 0) { Loop.s_sceneBuilders[index] = build; return; }
             Loop.s_sceneNames.Add(name);
             Loop.s_sceneBuilders.Add(build);
         }
         // Resources.Load(path) gives a fresh build of this view (kept inactive, as a prefab)
         public static void RegisterView(string path, Func<GameObject> build) => Loop.s_views[path] = build;
+        // builds objects the way a scene's are made: Awake and OnEnable after the builder has set every field
+        public static GameObject Build(Func<GameObject> build) => Loop.Build(build);
         public static void LoadFirstScene() => Loop.LoadNow(0, false);
         public static void Frame() => Loop.Frame();
         public static void Frames(int count)

@@ -204,11 +204,11 @@ namespace UnityEngine
                 if (active) Activate(b);
                 else { Deactivate(b); StopAllCoroutines(b); }
             }
-            foreach (Transform t in t_children(go))
+            foreach (Transform t in Children(go))
                 if (t.m_gameObject.m_activeSelf) ActiveChanged(t.m_gameObject, active);
         }
 
-        static Transform[] t_children(GameObject go) => go.m_transform.m_children.ToArray();
+        static Transform[] Children(GameObject go) => go.m_transform.m_children.ToArray();
 
         internal static GameObject Find(string path)
         {
@@ -304,7 +304,7 @@ namespace UnityEngine
                 if (c is MonoBehaviour b) Kill(b);
                 c.m_destroyed = true;
             }
-            foreach (Transform t in t_children(go)) Tear(t.m_gameObject);
+            foreach (Transform t in Children(go)) Tear(t.m_gameObject);
         }
 
         static void Kill(MonoBehaviour b)
@@ -612,16 +612,24 @@ namespace UnityEngine
 
         internal static int SceneIndex(string name) => s_sceneNames.IndexOf(name);
 
+        // -1 is a name not found, already logged by SceneManager
+        static bool Valid(int index)
+        {
+            if (index >= 0 && index < s_sceneBuilders.Count) return true;
+            if (index >= 0) Debug.LogError("Scene " + index + " couldn't be loaded: not registered");
+            return false;
+        }
+
         internal static void LoadScene(int index)
         {
-            if (index < 0 || index >= s_sceneBuilders.Count) { Debug.LogError("Scene " + index + " couldn't be loaded: not registered"); return; }
+            if (!Valid(index)) return;
             s_loadScene = index;
         }
 
         internal static AsyncOperation LoadSceneAsync(int index, bool additive)
         {
             AsyncOperation op = new AsyncOperation { m_scene = index, m_additive = additive };
-            if (index < 0 || index >= s_sceneBuilders.Count) { Debug.LogError("Scene " + index + " couldn't be loaded: not registered"); return op; }
+            if (!Valid(index)) return op;
             s_asyncOps.Add(op);
             return op;
         }
@@ -649,6 +657,7 @@ namespace UnityEngine
 
         internal static void LoadNow(int index, bool additive)
         {
+            if (!Valid(index)) return;
             if (!additive)
             {
                 s_asyncOps.Clear();
@@ -666,6 +675,16 @@ namespace UnityEngine
                 s_buildScene = -1;
             }
             if (s_defer == 0) FlushPending();
+        }
+
+        internal static GameObject Build(Func<GameObject> build)
+        {
+            GameObject root;
+            s_defer++;
+            try { root = build(); }
+            finally { s_defer--; }
+            if (s_defer == 0) FlushPending();
+            return root;
         }
 
         internal static GameObject Template(string path)
