@@ -232,7 +232,7 @@ public static partial class Views
         for (int i = 0; i < _settingManager.Slider.Length; i++)
         {
             GameObject _slider = ViewParts.Node("Slider_" + i, _setting);
-            _slider.AddComponent<Slider>();
+            _slider.AddComponent<Slider>().maxValue = 3f;
             _settingManager.Slider[i] = _slider;
         }
     }

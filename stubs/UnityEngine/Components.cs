@@ -49,7 +49,8 @@ namespace UnityEngine.UI
     {
         [UnityEngine.SerializeField] float m_value;
 
-        public float value { get => m_value; set => m_value = value < 0 ? 0 : value > 1 ? 1 : value; }
+        public float minValue, maxValue = 1;
+        public float value { get => m_value; set => m_value = value < minValue ? minValue : value > maxValue ? maxValue : value; }
     }
     public class Image : UnityEngine.Behaviour
     {
