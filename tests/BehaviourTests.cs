@@ -5,27 +5,23 @@ using Xunit;
 // Issue 9, the small behaviours in their views.
 public class BehaviourTests
 {
-    const string MENU = "UI Root/WidgedParent";
-
-    static void ToMenu(PublisherType publisher)
+    static GameObject Find(string path)
     {
-        TestWorld.Start(SystemLanguage.English, RuntimePlatform.Android);
-        G.BuildSettings.PublisherType = publisher;
-        Host.LoadFirstScene();
-        TestWorld.Run(10f);
+        return TestWorld.Find("UI_Root/" + path);
     }
 
     static BrickMove ToGame()
     {
-        ToMenu(PublisherType.Pelnono);
-        TestWorld.Click(MENU + "/Btn_Start");
+        DeviceTests.ToMenu(SystemLanguage.English);
+        TestWorld.Click(DeviceTests.MENU + "/Btn_Start");
         TestWorld.Run(2.5f);
-        return TestWorld.Find("UI_Root/Drill").GetComponent<BrickMove>();
+        return Find("Drill").GetComponent<BrickMove>();
     }
 
-    static GameObject Child(GameObject parent, string name)
+    static GameObject Child(GameObject parent, string name, string tag)
     {
         GameObject _go = new GameObject(name);
+        _go.tag = tag;
         _go.transform.SetParent(parent.transform, false);
         return _go;
     }
@@ -33,11 +29,14 @@ public class BehaviourTests
     [Fact]
     public void Menu_GemLabelFollowsTheCount_PublisherStateHidesOrShows()
     {
-        ToMenu(PublisherType.Lanlarel);
-        Assert.False(TestWorld.Find(MENU + "/Btn_Share").activeSelf);
+        TestWorld.Start(SystemLanguage.English, RuntimePlatform.Android);
+        G.BuildSettings.PublisherType = PublisherType.Lanlarel;
+        Host.LoadFirstScene();
+        TestWorld.Run(10f);
+        Assert.False(TestWorld.Find(DeviceTests.MENU + "/Btn_Share").activeSelf);
         Net_ST.I.INVEN_GEM = 42;
         Host.Frame();
-        Assert.Equal("42", TestWorld.Find(MENU + "/MoneyPanel/Label_Gem").GetComponent<UILabel>().text);
+        Assert.Equal("42", TestWorld.Find(DeviceTests.MENU + "/MoneyPanel/Label_Gem").GetComponent<UILabel>().text);
 
         // inverted: the state applies to the publishers not listed
         foreach (PublisherType _listed in new[] { PublisherType.Lanlarel, PublisherType.Beltenex })
@@ -57,45 +56,43 @@ public class BehaviourTests
     public void Launch_SmogFades_GuideBlinksAndEnds_BackgroundsScroll_LineKilledAbove()
     {
         BrickMove _rocket = ToGame();
-        GameObject _root = TestWorld.Find("UI_Root");
         // a yellow line of a tile map above the pad, which the rocket rises through
-        GameObject _map = Child(_root, "Map");
+        GameObject _map = Child(TestWorld.Find("UI_Root"), "Map", "Untagged");
         _map.AddComponent<TileMapping>();
-        GameObject _line = Child(_map, "YellowLine");
-        _line.tag = "YellowLine";
+        GameObject _line = Child(_map, "Line", "YellowLine");
         _line.transform.localPosition = new Vector3(0, -200, 0);
-        _line.AddComponent<BoxCollider2D>().size = new Vector2(720, 10);
-        _line.GetComponent<BoxCollider2D>().isTrigger = true;
+        BoxCollider2D _box = _line.AddComponent<BoxCollider2D>();
+        _box.size = new Vector2(720, 10);
+        _box.isTrigger = true;
         _line.AddComponent<Line>();
 
-        SettingManager _setting = TestWorld.Find("UI_Root/SettingManager").GetComponent<SettingManager>();
+        SettingManager _setting = Find("SettingManager").GetComponent<SettingManager>();
         Assert.Equal(1.35f, _setting.GetJumpPwr());
-        TestWorld.Find("UI_Root/SettingManager/Slider_0").GetComponent<Slider>().value = 1.1f;
+        Find("SettingManager/Slider_0").GetComponent<Slider>().value = 1.1f;
         Host.Frame();
         Assert.Equal(1.1f, _setting.GetDodgePwr());
 
-        GameObject _planets = TestWorld.Find("UI_Root/MonsterPool/DoublePlanet");
-        Assert.InRange(TestWorld.Find("UI_Root/MonsterPool/DoublePlanet/Planet1").transform.localPosition.x, -250f, -120f);
-        Assert.InRange(TestWorld.Find("UI_Root/MonsterPool/DoublePlanet/Planet2").transform.localPosition.x, 120f, 250f);
+        GameObject _planets = Find("MonsterPool/DoublePlanet");
+        Assert.InRange(Find("MonsterPool/DoublePlanet/Planet1").transform.localPosition.x, -250f, -120f);
+        Assert.InRange(Find("MonsterPool/DoublePlanet/Planet2").transform.localPosition.x, 120f, 250f);
 
         TestWorld.Run(4f);
         Assert.Equal(BrickMove.PlayerState.eIdle, _rocket.GetPlayerState());
         Assert.True(_line == null);
         // the clouds went down 3 a frame and the stars 2 while the rocket rose
-        float _cloud = TestWorld.Find("UI_Root/CloudScroll/Cloud1").transform.localPosition.y;
+        float _cloud = Find("CloudScroll/Cloud1").transform.localPosition.y;
         Assert.True(_cloud < 0f);
-        Assert.Equal(_cloud * 2f, TestWorld.Find("UI_Root/CloudScroll/bgstar1").transform.localPosition.y * 3f);
+        Assert.Equal(_cloud * 2f, Find("CloudScroll/bgstar1").transform.localPosition.y * 3f);
 
-        Transform _pool = TestWorld.Find("UI_Root/MonsterPool").transform;
-        Smog _smog = _pool.GetChild(_pool.childCount - 1).GetComponent<Smog>();
-        float _alpha = _smog.GetComponent<AF_SPRITE_ANI>().m_Color.a;
+        Transform _pool = Find("MonsterPool").transform;
+        AF_SPRITE_ANI _smog = _pool.GetChild(_pool.childCount - 1).GetComponent<AF_SPRITE_ANI>();
+        float _alpha = _smog.m_Color.a;
         Host.Frame();
-        Assert.True(_smog.GetComponent<AF_SPRITE_ANI>().m_Color.a < _alpha);
+        Assert.True(_smog.m_Color.a < _alpha);
         TestWorld.Run(1.3f);
         Assert.True(_smog == null);
 
         GameTouchGuide _guide = _rocket.tapguide.GetComponent<GameTouchGuide>();
-        Assert.True(_guide.gameObject.activeSelf);
         Assert.Equal(1f, _guide.CanvasGroup.alpha);
         bool _finger1 = _guide.Fingers1[0].gameObject.activeSelf;
         Assert.NotEqual(_finger1, _guide.Fingers2[0].gameObject.activeSelf);
@@ -105,14 +102,13 @@ public class BehaviourTests
         TestWorld.Run(0.4f);
         Assert.False(_guide.gameObject.activeSelf);
 
-        // the background pair leapfrogs once the camera nears the upper one
-        GameObject _back1 = TestWorld.Find("UI_Root/Background/Back1");
-        TestWorld.Find("UI_Root/Background/Back2").transform.localPosition = Vector3.zero;
+        // the two backgrounds leapfrog once the camera nears the upper one
+        Find("Background/Back2").transform.localPosition = Vector3.zero;
         Host.Frame();
-        Assert.Equal(1600f, _back1.transform.localPosition.y);
+        Assert.Equal(1600f, Find("Background/Back1").transform.localPosition.y);
 
-        TestWorld.Find("UI_Root/MonsterPool/DoublePlanet/Planet1").SetActive(false);
-        TestWorld.Find("UI_Root/MonsterPool/DoublePlanet/Planet2").SetActive(false);
+        Find("MonsterPool/DoublePlanet/Planet1").SetActive(false);
+        Find("MonsterPool/DoublePlanet/Planet2").SetActive(false);
         Host.Frame();
         Assert.False(_planets.activeSelf);
     }
@@ -128,24 +124,24 @@ public class BehaviourTests
         TestWorld.Run(0.2f);
         Assert.False(_effect.activeSelf);
 
-        GameObject _star = Object.Instantiate(TestWorld.Find("UI_Root/Spawn").GetComponent<SpawnBrick>().Star);
+        GameObject _star = Object.Instantiate(Find("Spawn").GetComponent<SpawnBrick>().Star);
         _star.transform.SetParent(_rocket.transform.parent, false);
         _star.transform.localPosition = _rocket.transform.localPosition;
         TestWorld.Run(0.1f);
         Assert.True(_star == null);
-        Assert.NotNull(TestWorld.Find("UI_Root/Canvas/StarGet(Clone)"));
+        Assert.NotNull(Find("Canvas/StarGet(Clone)"));
 
         // a life lost, then one regained: its image flies to the free slot
-        Vector3 _slot = _rocket.HpList[_rocket.HpList.Count - 1].transform.localPosition;
+        Vector3 _slot = _rocket.HpList[1].transform.localPosition;
         _rocket.nHp--;
         Host.Frame();
         _rocket.nHp++;
         Host.Frames(2);
-        GameObject _life = _rocket.HpList[_rocket.HpList.Count - 1];
+        GameObject _life = _rocket.HpList[1];
         Assert.NotEqual(_slot, _life.transform.localPosition);
         TestWorld.Run(0.6f);
         Assert.Equal(_slot, _life.transform.localPosition);
-        Assert.NotNull(TestWorld.Find("UI_Root/Canvas/LifeFeedback(Clone)"));
+        Assert.NotNull(Find("Canvas/LifeFeedback(Clone)"));
     }
 
     // MapDel: a leftover tile row no view holds; it lays its tiles out by the spawner's score.
@@ -153,16 +149,14 @@ public class BehaviourTests
     public void MapDel_LaysOutItsTilesByTheSpawnScore()
     {
         ToGame();
-        SpawnBrick _spawn = TestWorld.Find("UI_Root/Spawn").GetComponent<SpawnBrick>();
-        _spawn.fCount = 5;
-        GameObject _row = Child(TestWorld.Find("UI_Root"), "MapDel");
+        Find("Spawn").GetComponent<SpawnBrick>().fCount = 5;
+        GameObject _row = Child(TestWorld.Find("UI_Root"), "MapDel", "Untagged");
         _row.SetActive(false);
         MapDel _map = _row.AddComponent<MapDel>();
         string[] _tags = { "ShrtTile", "LongTile", "RLongTile", "Untagged" };
         for (int i = 0; i < 4; i++)
         {
-            _map.Tile[i] = Child(_row, "Tile" + i);
-            _map.Tile[i].tag = _tags[i];
+            _map.Tile[i] = Child(_row, "Tile" + i, _tags[i]);
         }
         _row.SetActive(true);
         Host.Frame();

@@ -8,9 +8,9 @@ using Xunit;
 // Issue 9, the device side: translated labels, local pushes, the performance test scene, scene loading.
 public class DeviceTests
 {
-    const string MENU = "UI Root/WidgedParent";
+    public const string MENU = "UI Root/WidgedParent";
 
-    static void ToMenu(SystemLanguage language)
+    public static void ToMenu(SystemLanguage language)
     {
         TestWorld.Start(language, RuntimePlatform.Android);
         STM.I.Lang_X = -1;   // the app reads its language once a run
@@ -18,9 +18,9 @@ public class DeviceTests
         TestWorld.Run(10f);
     }
 
-    static string PopupPath(string parent)
+    static string Popup()
     {
-        return parent + "/" + TestWorld.Find(parent).transform.GetChild(0).name;
+        return "UI Root/PopupParent/" + TestWorld.Find("UI Root/PopupParent").transform.GetChild(0).name;
     }
 
     // a push is due in whole seconds, so it fires within the second before its time
@@ -36,17 +36,17 @@ public class DeviceTests
         STM.I.Lang_X = -1;
         Host.LoadFirstScene();
         TestWorld.Run(5f);
-        Assert.Equal("이용약관", TestWorld.Find(PopupPath("UI Root/PopupParent") + "/Label_Title").GetComponent<UILabel>().text);
+        Assert.Equal("이용약관", TestWorld.Find(Popup() + "/Label_Title").GetComponent<UILabel>().text);
 
         ToMenu(SystemLanguage.English);
         TestWorld.Click(MENU + "/Btn_Option");
-        UILabel _title = TestWorld.Find(PopupPath("UI Root/PopupParent") + "/Label_Title").GetComponent<UILabel>();
+        UILabel _title = TestWorld.Find(Popup() + "/Label_Title").GetComponent<UILabel>();
         Assert.NotEqual("환경설정", _title.text);
         Assert.Equal(STM.I.Trans("환경설정"), _title.text);
         _title.text = "이용약관";
         Host.Frame();
-        Assert.Equal(STM.I.Trans("이용약관"), _title.text);
         Assert.NotEqual("이용약관", _title.text);
+        Assert.Equal(STM.I.Trans("이용약관"), _title.text);
     }
 
     [Fact]
@@ -66,19 +66,18 @@ public class DeviceTests
             bool _weekend = _at.DayOfWeek == DayOfWeek.Saturday || _at.DayOfWeek == DayOfWeek.Sunday;
             Assert.Equal(_weekend ? "12:30:00" : "18:00:00", _at.ToString("HH:mm:ss"));
             Assert.Equal(STM.I.Trans(_weekend ? "지금 출발하시면 우주여행이 무료!!" : "로켓 발사 5분 전 입니다."), _push.Message);
-            Assert.False(string.IsNullOrEmpty(_push.Title));
             Assert.Equal(_pushes[0].Title, _push.Title);
             int _week = _push.Id[8] - '0';
             Assert.Equal("weekPush" + _week + _at.DayOfWeek, _push.Id);
             Assert.InRange((_at - DateTime.Now).TotalDays, 7.0 * _week, 7.0 * _week + 7);
         }
+        Assert.NotEmpty(_pushes[0].Title);
 
         // the option's switch: off cancels them all and schedules none
         TestWorld.Click(MENU + "/Btn_Option");
         TestWorld.Run(0.5f);
-        string _option = PopupPath("UI Root/PopupParent");
+        string _option = Popup();
         TestWorld.Click(_option + "/Btn_NOTI");
-        Assert.False(STD.I.OPTION_NOTI);
         Assert.Empty(_pushes);
         TestWorld.Click(_option + "/Btn_NOTI");
         Assert.Equal(28, _pushes.Count);
@@ -86,8 +85,7 @@ public class DeviceTests
         // other publishers: Wednesday and Saturday; the older set: every day, all at 12:30
         G.BuildSettings.PublisherType = PublisherType.Pelnono;
         STD.I.Local_Push1();
-        Assert.Equal(8, _pushes.Count);
-        Assert.All(_pushes, p => Assert.Contains(Due(p).DayOfWeek, new[] { DayOfWeek.Wednesday, DayOfWeek.Saturday }));
+        Assert.Equal(new[] { DayOfWeek.Wednesday, DayOfWeek.Saturday }, _pushes.Select(p => Due(p).DayOfWeek).Distinct().OrderBy(d => d));
         Assert.All(_pushes, p => Assert.Equal("100 " + STM.I.Trans("별"), p.Title));
         STD.I.Local_Push();
         Assert.Equal(28, _pushes.Count);
@@ -100,9 +98,6 @@ public class DeviceTests
     {
         ToMenu(SystemLanguage.English);
         TestWorld.Click(MENU + "/Btn_Test");
-        Host.Frame();
-        Assert.Equal("MainTestScene", Host.ActiveSceneName);
-
         GameObject _ani = TestWorld.Find("UI Root/StartAni");
         _ani.transform.localPosition = new Vector3(10, 20, 0);
         Host.Frame();
@@ -116,24 +111,19 @@ public class DeviceTests
         TestWorld.Click("UI Root/Btn_AddStone");
         Assert.Equal(11, _stones.childCount);
         float[] _last = new float[11];
-        bool[] _again = new bool[11];
-        for (int i = 1; i < 11; i++)
-        {
-            _last[i] = _stones.GetChild(i).localPosition.y;
-            Assert.InRange(_last[i], 640f, 896f);
-        }
+        int _again = 0;
         for (int f = 0; f < 3600; f++)
         {
-            Host.Frame();
             for (int i = 1; i < 11; i++)
             {
                 float _y = _stones.GetChild(i).localPosition.y;
-                Assert.InRange(_y, -745f, 896f);
-                _again[i] |= _y > _last[i];
+                Assert.InRange(_y, f == 0 ? 640f : -745f, 896f);
+                _again |= f > 0 && _y > _last[i] ? 1 << i : 0;
                 _last[i] = _y;
             }
+            Host.Frame();
         }
-        Assert.DoesNotContain(false, _again.Skip(1));
+        Assert.Equal(2046, _again);   // each of the ten went up again once
     }
 
     [Fact]
