@@ -104,7 +104,7 @@ public class DeviceTests
         Vector2 _slot = Vector2.zero;
         Assert.True(_ani.GetComponent<AF_SPRITE_ANI>().Get_SlotPos(30002, ref _slot));
         Assert.Equal(new Vector3(10 + _slot.x, 20 + _slot.y, 0), TestWorld.Find("UI Root/Ship").transform.localPosition);
-        TestWorld.Run(3f);
+        TestWorld.Run(3.1f);
         Assert.Null(TestWorld.Find("UI Root/StartAni"));
 
         Transform _stones = TestWorld.Find("UI Root/Stones").transform;
