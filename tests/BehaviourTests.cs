@@ -73,8 +73,8 @@ public class BehaviourTests
         Assert.Equal(1.1f, _setting.GetDodgePwr());
 
         GameObject _planets = Find("MonsterPool/DoublePlanet");
-        Assert.InRange(Find("MonsterPool/DoublePlanet/Planet1").transform.localPosition.x, -250f, -120f);
-        Assert.InRange(Find("MonsterPool/DoublePlanet/Planet2").transform.localPosition.x, 120f, 250f);
+        Assert.InRange(_planets.transform.GetChild(0).localPosition.x, -250f, -120f);
+        Assert.InRange(_planets.transform.GetChild(1).localPosition.x, 120f, 250f);
 
         TestWorld.Run(4f);
         Assert.Equal(BrickMove.PlayerState.eIdle, _rocket.GetPlayerState());
@@ -107,8 +107,8 @@ public class BehaviourTests
         Host.Frame();
         Assert.Equal(1600f, Find("Background/Back1").transform.localPosition.y);
 
-        Find("MonsterPool/DoublePlanet/Planet1").SetActive(false);
-        Find("MonsterPool/DoublePlanet/Planet2").SetActive(false);
+        _planets.transform.GetChild(0).gameObject.SetActive(false);
+        _planets.transform.GetChild(1).gameObject.SetActive(false);
         Host.Frame();
         Assert.False(_planets.activeSelf);
     }

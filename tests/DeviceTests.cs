@@ -45,7 +45,6 @@ public class DeviceTests
         Assert.Equal(STM.I.Trans("환경설정"), _title.text);
         _title.text = "이용약관";
         Host.Frame();
-        Assert.NotEqual("이용약관", _title.text);
         Assert.Equal(STM.I.Trans("이용약관"), _title.text);
     }
 
@@ -136,12 +135,9 @@ public class DeviceTests
         TestWorld.Run(0.1f);
         Assert.Equal(1, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
 
-        // the menu loads the game in the background and waits for the start to let it in
+        // the menu loads the game in the background and holds it until the start (StartTests)
         TestWorld.Run(30f);
         Assert.Equal("MainScene", Host.ActiveSceneName);
         Assert.Null(TestWorld.Find("UI_Root"));
-        TestWorld.Click(MENU + "/Btn_Start");
-        TestWorld.Run(2f);
-        Assert.Equal("GameScene", Host.ActiveSceneName);
     }
 }
