@@ -15,7 +15,12 @@ public class MenuTests
         TestWorld.Start(language, RuntimePlatform.Android);
         Host.LoadFirstScene();
         TestWorld.Run(10f);
-        // until the eye-catch popup lands its placeholder view stays in the popup parent: drop it
+        DropEyeCatchPlaceholder();
+    }
+
+    // until the eye-catch popup lands its placeholder view stays in the popup parent: drop it
+    static void DropEyeCatchPlaceholder()
+    {
         Transform _parent = TestWorld.Find(POPUPS).transform;
         for (int i = 0; i < _parent.childCount; i++)
         {
@@ -95,5 +100,136 @@ public class MenuTests
         Assert.NotNull(TestWorld.Find(_window));
         TestWorld.Run(1f);
         Assert.Null(TestWorld.Find(_window));
+    }
+
+    [Fact]
+    public void RocketShop_OwningFiveTenFifteenReportsAchievements()
+    {
+        OpenMenu(SystemLanguage.English);
+        PlayGamesPlatform.Instance.Achievements.Clear();
+        CharacterCheck _owned = new CharacterCheck();
+        _owned.m_nbuycheck = new int[21];
+        for (int i = 0; i < 14; i++)
+        {
+            _owned.m_nbuycheck[i] = 1;
+        }
+        Net_ST.I.SAVETEXT("char_unlock", JsonUtility.ToJson(_owned));
+
+        // signed in to the game service through the menu's social button
+        TestWorld.Click(MENU + "/Btn_Social");
+        TestWorld.Run(1f);
+        TestWorld.Click(POPUPS + "/" + TestWorld.Find(POPUPS).transform.GetChild(0).name + "/Btn_Close");
+        TestWorld.Run(1f);
+
+        string _window = Open("Btn_Character");
+        Assert.Equal(new[] { "5_starship", "10_starship" }, PlayGamesPlatform.Instance.Achievements);
+        Assert.True(Slot(_window, 14).lockObject.activeSelf);
+
+        Net_ST.I.INVEN_GEM = 1500;
+        Tap(Slot(_window, 14).btnBuy);
+        Assert.Equal(0, Net_ST.I.INVEN_GEM);
+        Assert.Equal(new[] { "5_starship", "10_starship", "5 Starship", "10 Starship", "15 Starship" }, PlayGamesPlatform.Instance.Achievements);
+    }
+
+    // The older grid, paid with Amazing_STM's gold, opened by its own menu button.
+    [Fact]
+    public void OldRocketGrid_BuyWithGoldAndSelect()
+    {
+        OpenMenu(SystemLanguage.English);
+        TestWorld.Click(MENU + "/Btn_CharShop");
+        Transform _grid = TestWorld.Find("UI Root/CharShop/CharGrid").transform;
+        Assert.Equal(21, _grid.childCount);
+        SlotScript _first = _grid.GetChild(0).GetComponent<SlotScript>();
+        SlotScript _second = _grid.GetChild(1).GetComponent<SlotScript>();
+        Assert.True(_first.Rocket.activeSelf && _first.Selected.activeSelf && !_first.Star.activeSelf);
+        Assert.True(_second.Star.activeSelf && !_second.Rocket.activeSelf);
+        Assert.Equal("drill_2", _second.RocketSprite.spriteName);
+        Assert.Equal("1000", _second.Cost.text);
+        Assert.Equal("100000", TestWorld.Find("UI Root/CharShop/Label_Star").GetComponent<UILabel>().text);
+
+        _second.transform.Find("Btn_Buy").SendMessage("OnClick");
+        Host.Frame();
+        Assert.Equal("99000", TestWorld.Find("UI Root/CharShop/Label_Star").GetComponent<UILabel>().text);
+        Assert.True(_second.Rocket.activeSelf && !_second.Star.activeSelf);
+        Assert.Equal(1, JsonUtility.FromJson<CharacterCheck>(Net_ST.I.LOADTEXT("charunlock", string.Empty)).m_nbuycheck[1]);
+
+        // too little gold: nothing bought
+        Amazing_STM.Instance.m_nGold = 999;
+        SlotScript _third = _grid.GetChild(2).GetComponent<SlotScript>();
+        _third.BuyCharacter();
+        Assert.Equal(999, Amazing_STM.Instance.m_nGold);
+        Assert.True(_third.Star.activeSelf);
+
+        _second.SendMessage("SelectCharacter");
+        Assert.True(_second.Selected.activeSelf);
+        Assert.False(_first.Selected.activeSelf);
+        Assert.Equal(1, JsonUtility.FromJson<CharacterSelectCheck>(Net_ST.I.LOADTEXT("charselect", string.Empty)).m_nSelectCheck[1]);
+        Assert.Equal(40076, Amazing_STM.Instance.m_nAni);
+
+        TestWorld.Click("UI Root/CharShop/Btn_Exit");
+        Assert.Null(TestWorld.Find("UI Root/CharShop"));
+    }
+
+    [Fact]
+    public void Options_SwitchesSupportViewsGoHome()
+    {
+        OpenMenu(SystemLanguage.English);
+        string _window = Open("Btn_Option");
+        AudioSource _music = TestWorld.Find("UI Root/BGM").GetComponent<AudioSource>();
+        Assert.True(_music.isPlaying);
+
+        TestWorld.Click(_window + "/Btn_BGM");
+        Assert.False(STD.I.OPTION_BGM);
+        Assert.Equal("false", Net_ST.I.LOADTEXT("OPTION_BGM", string.Empty));
+        Assert.False(TestWorld.Find(_window + "/Btn_BGM/On").activeSelf);
+        Assert.True(TestWorld.Find(_window + "/Btn_BGM/Off").activeSelf);
+        Assert.False(_music.isPlaying);
+        TestWorld.Click(_window + "/Btn_BGM");
+        Assert.True(_music.isPlaying);
+
+        VoxelBusters.NativePlugins.NotificationService _pushes = VoxelBusters.NativePlugins.NPBinding.NotificationService;
+        TestWorld.Click(_window + "/Btn_NOTI");
+        Assert.Equal("false", Net_ST.I.LOADTEXT("OPTION_NOTI", string.Empty));
+        Assert.True(TestWorld.Find(_window + "/Btn_NOTI/Off").activeSelf);
+        Assert.Empty(_pushes.Scheduled);
+        TestWorld.Click(_window + "/Btn_NOTI");
+        Assert.Equal(8, _pushes.Scheduled.Count);
+        Assert.Equal("weekPush0Wednesday", _pushes.Scheduled[0].Id);
+
+        TestWorld.Click(_window + "/Btn_Support");
+        string _url = Host.OpenedUrls[Host.OpenedUrls.Count - 1];
+        Assert.StartsWith("mailto:cs@publisher-one.example?subject=", _url);
+        Assert.DoesNotContain(" ", _url);
+        Assert.DoesNotContain("+", _url);
+        string[] _parts = _url.Split('?')[1].Split('&');
+        Assert.Equal("subject=Bug report / Other inquiry", Uri.UnescapeDataString(_parts[0]));
+        Assert.Contains("Device OS : ", Uri.UnescapeDataString(_parts[1]));
+
+        foreach (string _view in new[] { "Language", "Flag", "Tutorial" })
+        {
+            TestWorld.Click(_window + "/Btn_" + _view);
+            Assert.NotNull(TestWorld.Find(_window + "/Popup" + _view + "(Clone)"));
+        }
+
+        // sound off: the buttons are silent, and so is the game's SoundManager
+        TestWorld.Click(_window + "/Btn_SFX");
+        Assert.Equal("false", Net_ST.I.LOADTEXT("OPTION_FX", string.Empty));
+        Assert.True(TestWorld.Find(_window + "/Btn_SFX/Off").activeSelf);
+        UIPlaySound _click = TestWorld.Find(_window + "/Btn_Close").GetComponent<UIPlaySound>();
+        TestWorld.Click(_window + "/Btn_Close");
+        Assert.Equal(0, _click.playCount);
+
+        TestWorld.Click(_window + "/Btn_GoHome");
+        TestWorld.Run(10f);
+        DropEyeCatchPlaceholder();
+        Assert.Equal("MainScene", Host.ActiveSceneName);
+        Assert.Equal(0, TestWorld.Find(POPUPS).transform.childCount);
+
+        TestWorld.Click(MENU + "/Btn_Start");
+        TestWorld.Run(6.5f);
+        Host.PressKey(KeyCode.LeftArrow);
+        TestWorld.Run(0.3f);
+        Assert.Equal(BrickMove.PlayerState.eActive, TestWorld.Find("UI_Root/Drill").GetComponent<BrickMove>().GetPlayerState());
+        Assert.Equal(0, SoundManager.instance.GetComponent<AudioSource>().oneShotCount);
     }
 }

@@ -23,14 +23,18 @@ namespace UnityEngine
     {
         [SerializeField] bool m_loop;
         [SerializeField] AudioClip m_clip;
-        bool m_playing;
+        // play on awake (the engine's default): a source plays from its start and again when enabled; disabled, it stops
+        bool m_playing = true;
 
         public bool loop { get => m_loop; set => m_loop = value; }
         public AudioClip clip { get => m_clip; set => m_clip = value; }
         public bool isPlaying => m_playing && isActiveAndEnabled;
+        public new bool enabled { get => base.enabled; set { if (value != base.enabled) m_playing = value; base.enabled = value; } }
         public void Play() => m_playing = true;
         public void Stop() => m_playing = false;
-        public void PlayOneShot(AudioClip clip) { }
+        // nothing is heard: each one-shot sound is counted here
+        public int oneShotCount { get; private set; }
+        public void PlayOneShot(AudioClip clip) => ++oneShotCount;
     }
     public class SpriteRenderer : Component { }
     public class Sprite : Object { }
