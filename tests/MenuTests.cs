@@ -232,4 +232,47 @@ public class MenuTests
         Assert.Equal(BrickMove.PlayerState.eActive, TestWorld.Find("UI_Root/Drill").GetComponent<BrickMove>().GetPlayerState());
         Assert.Equal(0, SoundManager.instance.GetComponent<AudioSource>().oneShotCount);
     }
+
+    // Refusing shows the notice and then the terms again; agreeing is kept, so the next start skips them.
+    [Fact]
+    public void Policy_RefuseShowsNoticeAgreeingIsKept()
+    {
+        TestWorld.Start(SystemLanguage.Korean, RuntimePlatform.Android);
+        string _data = Application.persistentDataPath;
+        Host.LoadFirstScene();
+        TestWorld.Run(5f);
+
+        Transform _parent = TestWorld.Find(POPUPS).transform;
+        string _policy = POPUPS + "/" + _parent.GetChild(0).name;
+        TestWorld.Click(_policy + "/Btn_Close");
+        TestWorld.Run(1f);
+        Assert.Equal(1, _parent.childCount);
+        ScriptPopupOk _notice = _parent.GetChild(0).GetComponent<ScriptPopupOk>();
+        Assert.Equal("게임진행 안내", _notice.m_titleLabel.GetComponent<UILabel>().text);
+        Assert.False(STD.I.MAINMENU_POLICY);
+
+        TestWorld.Click(POPUPS + "/" + _notice.name + "/Btn_Ok");
+        TestWorld.Run(1f);
+        Assert.Equal(1, _parent.childCount);
+        Assert.NotNull(_parent.GetChild(0).GetComponent<ScriptPopupPolicy>());
+        TestWorld.Click(_policy + "/Toggle_Terms");
+        TestWorld.Click(_policy + "/Toggle_Privacy");
+        TestWorld.Click(_policy + "/Btn_Ok");
+        TestWorld.Run(10f);
+        Assert.Equal("MainScene", Host.ActiveSceneName);
+        Assert.Equal("true", Net_ST.I.LOADTEXT("MAINMENU_POLICY", string.Empty));
+
+        // the app starts again on the same device
+        Host.Reset();
+        Commands.Setup(SystemLanguage.Korean, RuntimePlatform.Android, _data);
+        Host.LoadFirstScene();
+        for (int i = 0; i < 600 && Host.ActiveSceneName != "MainScene"; i++)
+        {
+            Assert.Null(UnityEngine.Object.FindObjectOfType(typeof(ScriptPopupPolicy)));
+            Commands.Frames(1);
+        }
+        TestWorld.Run(5f);
+        Assert.Equal("MainScene", Host.ActiveSceneName);
+        Assert.Null(UnityEngine.Object.FindObjectOfType(typeof(ScriptPopupPolicy)));
+    }
 }
