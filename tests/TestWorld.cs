@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 // The shared start of every test: a fresh world with the game's scenes and views registered, and
@@ -11,8 +12,21 @@ public static class TestWorld
     public static void Start(SystemLanguage language, RuntimePlatform platform)
     {
         Host.Reset();
+        Fresh_Singletons();
         string _data = Path.Combine(Path.GetTempPath(), "testworld-" + Guid.NewGuid().ToString("N"));
         Commands.Setup(language, platform, _data);
+    }
+
+    // The app starts anew, as in a new process: the studio's singletons (client, data, utilities)
+    // are made again, the client's connection closed first.
+    static void Fresh_Singletons()
+    {
+        Net_ST.I.Exit();
+        foreach (Type _type in new Type[] { typeof(Net_ST), typeof(STD), typeof(STM) })
+        {
+            FieldInfo _field = _type.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static);
+            _field.SetValue(null, Activator.CreateInstance(_type, true));
+        }
     }
 
     // A tap on the active object at the path, followed by one frame, as the player's click does.
