@@ -226,7 +226,9 @@ public static class Commands
         {
             _types.Add(_component.GetType().Name);
         }
-        return string.Format(CultureInfo.InvariantCulture, "{0} local ({1:0.##}, {2:0.##}) world ({3:0.####}, {4:0.####}) {5} tag {6} [{7}]",
-            path, _local.x, _local.y, _world.x, _world.y, _go.activeInHierarchy ? "active" : "inactive", _go.tag, string.Join(", ", _types));
+        UIWidget _widget = _go.GetComponent<UIWidget>();
+        return string.Format(CultureInfo.InvariantCulture, "{0} local ({1:0.##}, {2:0.##}) world ({3:0.####}, {4:0.####}) {5}{6} tag {7} [{8}]",
+            path, _local.x, _local.y, _world.x, _world.y, _go.activeInHierarchy ? "active" : "inactive",
+            _widget != null ? string.Format(CultureInfo.InvariantCulture, " alpha {0:0.##}", _widget.alpha) : string.Empty, _go.tag, string.Join(", ", _types));
     }
 }
