@@ -269,7 +269,7 @@ public class MenuTests
         for (int i = 0; i < 600 && Host.ActiveSceneName != "MainScene"; i++)
         {
             Assert.Null(UnityEngine.Object.FindObjectOfType(typeof(ScriptPopupPolicy)));
-            Commands.Frames(1);
+            Host.Frame();
         }
         TestWorld.Run(5f);
         Assert.Equal("MainScene", Host.ActiveSceneName);
