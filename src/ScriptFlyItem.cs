@@ -4,7 +4,7 @@ using UnityEngine;
 public class ScriptFlyItem : MonoBehaviour {
 
 	public GameObject m_sprite_icon;
-	public float m_fly_time = 0.5f;
+	private const float m_fly_time = 0.5f;
 
 	private Vector3 m_pos_start;
 	private Vector3 m_pos_end;

@@ -9,7 +9,6 @@ public class ScriptPopupText : MonoBehaviour {
 
 	public GameObject m_sprite_shadow;
 
-	public GameObject m_BtnOk;
 	public string m_Ok_return = null;
 
 	private string m_return = null;

@@ -3,7 +3,7 @@ using UnityEngine;
 // 운석 경고: 로켓의 x 위치에 경고를 보여준 뒤, 자식 운석(Meteor)을 떨어뜨린다
 public class WarnSprite : MonoBehaviour
 {
-    public float fWarnTime = 1.0f;
+    private const float fWarnTime = 1.0f;
 
     private GameObject MeteorObj;
     private AF_SPRITE_ANI Ani;

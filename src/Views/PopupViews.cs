@@ -15,7 +15,7 @@ public static partial class Views
         _script.m_textLabel = ViewParts.Label("Label_Text", _popup, string.Empty).gameObject;
         _script.m_input = ViewParts.Sprite("Input", _popup).gameObject;
         _script.m_input.AddComponent<UIInput>();
-        _script.m_BtnOk = ViewParts.Button("Btn_Ok", _popup, _script, "Button_OK");
+        ViewParts.Button("Btn_Ok", _popup, _script, "Button_OK");
         ViewParts.Button("Btn_Close", _popup, _script, "Close");
         return _popup;
     }
