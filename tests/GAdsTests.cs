@@ -12,6 +12,7 @@ public class GAdsTests
         G.Ads.StartCoroutine(Then(routine, () => _done = true));
         for (int i = 0; i < 120 && !_done; i++) Host.Frame();
         Assert.True(_done);
+        Assert.Empty(Host.Exceptions);
     }
 
     static IEnumerator Then(IEnumerator routine, Action done) { yield return routine; done(); }
@@ -21,7 +22,6 @@ public class GAdsTests
         GoogleMobileAds.Api.AdRequest.FailLoads = fail;
         AdColony.Ads.FailLoads = fail;
         Vungle.FailLoads = fail;
-        AudienceNetwork.NativeAd.FailLoads = fail;
     }
 
     [Fact]
@@ -57,7 +57,7 @@ public class GAdsTests
     public void MenuCoverShowsNativeAdTitleAndBannerStaysHiddenWhileLoaded(bool fail, string title, CustomBannerAd.AdState banner)
     {
         Host.Reset();
-        FailLoads(fail);
+        AudienceNetwork.NativeAd.FailLoads = fail;
         try
         {
             FbNativeAdCoverNgui _cover = Views.FbNativeAdCover().GetComponent<FbNativeAdCoverNgui>();
@@ -69,8 +69,9 @@ public class GAdsTests
             G.Ads.BannerAd.SetEnable(true);
             Host.Frames(5);
             Assert.Equal(banner, G.Ads.BannerAd.State);
+            Assert.Empty(Host.Exceptions);
         }
-        finally { FailLoads(false); }
+        finally { AudienceNetwork.NativeAd.FailLoads = false; }
     }
 
     [Theory]
@@ -90,27 +91,27 @@ public class GAdsTests
         Assert.Equal(shown, string.Join(",", _shown));
     }
 
+    // the menu's free box (the shop's +15 goes through Admob in GOnlineTests)
     [Theory]
-    [InlineData(false, PublisherType.Pelnono, false)]
-    [InlineData(false, PublisherType.Pelnono, true)]
     [InlineData(true, PublisherType.Pelnono, false)]
     [InlineData(true, PublisherType.Pelnono, true)]
     [InlineData(false, PublisherType.Linevungle, false)]
     [InlineData(false, PublisherType.Linevungle, true)]
-    public void RewardVideoRewardsOnlyWhenWatchedToTheEnd(bool adColonyOnly, PublisherType publisher, bool fail)
+    public void FreeBoxVideoRewardsOnlyWhenWatchedToTheEnd(bool adColonyOnly, PublisherType publisher, bool fail)
     {
-        Host.Reset();
+        TestWorld.Start(SystemLanguage.English, RuntimePlatform.Android);
         G.BuildSettings.IsAdColonyOnly = adColonyOnly;
         G.BuildSettings.PublisherType = publisher;
-        G.Init();
-        Host.Frames(3);
         FailLoads(fail);
         try
         {
-            RewardAdResult _result = null;
-            Run(G.Ads.RewardAd.ProcessShow(r => _result = r, "test"));
-            Assert.Equal(!fail, _result.IsSuccess);
-            Assert.Equal(!fail, _result.GetAdResultMessage(15).Contains("15"));
+            Host.LoadFirstScene();
+            TestWorld.Run(10f);
+            TestWorld.Click("UI Root/WidgedParent/RewardBox_Time");
+            TestWorld.Run(1f);
+            string _message = new RewardAdResult(!fail, false).GetAdResultMessage(50);
+            Assert.Equal("광고 보상: " + _message, GOnlineTests.Popup("UI Root/PopupParent"));
+            Assert.Empty(Host.Exceptions);
         }
         finally { FailLoads(false); }
     }
