@@ -5,19 +5,14 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 // The game (issue 5): GameScene entered as the menu leaves it (Amazing_STM, G and the client set up),
-// the rocket steered by keys and touches, with no server.
+// the rocket steered by keys and touches.
 public class GameTests
 {
     const string CANVAS = "UI_Root/Canvas/";
     const string CONTINUE = CANVAS + "ContinuePopup/";
 
-    // From the logo to the menu, the given local values saved as earlier games left them, then the
-    // game: the engine roars, the rocket rises by itself and waits for the first tap.
-    static BrickMove EnterGame(params string[] saved)
-    {
-        return EnterGame(null, saved);
-    }
-
+    // From the logo to the menu (with the server, if given), local values saved as earlier games left
+    // them, then the game: the engine roars, the rocket rises by itself and waits for the first tap.
     static BrickMove EnterGame(GameServer server, params string[] saved)
     {
         TestWorld.Start(SystemLanguage.English, RuntimePlatform.Android);
@@ -71,6 +66,11 @@ public class GameTests
         return Children("UI_Root/MonsterPool", prefab + "(Clone)");
     }
 
+    static GameObject Active(string prefab)
+    {
+        return Pool(prefab).Find(go => go.activeSelf);
+    }
+
     // The rocket flies through the spawn point (the point is met where the rocket is), and on
     // (physics steps at 50 Hz, frames at 60 Hz).
     static void PassSpawnPoint(BrickMove rocket)
@@ -99,7 +99,7 @@ public class GameTests
     [Fact]
     public void Launch_TouchesAndKeysJump_ScoreFromHeight_CameraFollows_BestLine()
     {
-        BrickMove _rocket = EnterGame("score_week", "300");
+        BrickMove _rocket = EnterGame(null, "score_week", "300");
         Transform _rt = _rocket.transform;
         Assert.True(_rt.localPosition.y > 1000f);
         Assert.Equal(4000f, Y("UI_Root/MonsterPool/FeedLine(Clone)"));
@@ -138,7 +138,7 @@ public class GameTests
     [Fact]
     public void PassingTheSpawnPoint_PlacesTheRowOfTheScoreBand_AndReusesFullPools()
     {
-        BrickMove _rocket = EnterGame();
+        BrickMove _rocket = EnterGame(null);
         string[][] _bands = { new[] { "Bird" }, new[] { "Baloon" }, new[] { "AirPlane1" }, new[] { "Bomb" },
             new[] { "AirPlane2", "Astronaut" }, new[] { "UFO", "AirPlane2" } };
         int _obstacles = 0;
@@ -185,13 +185,13 @@ public class GameTests
     [Fact]
     public void Hits_CostALife_HealPackGivesOneBack_StarAddsAGem_LaunchPadCostsTwo()
     {
-        BrickMove _rocket = EnterGame();
+        BrickMove _rocket = EnterGame(null);
         SpawnBrick _spawn = TestWorld.Find("UI_Root/Spawn").GetComponent<SpawnBrick>();
         Assert.Equal(2, Children("UI_Root/Canvas", "Life(Clone)").Count);
         PassSpawnPoint(_rocket);
         PassSpawnPoint(_rocket);
 
-        Reach(_rocket, Pool("Obstacle")[0]);
+        Reach(_rocket, Active("Obstacle"));
         Assert.Equal(1, _rocket.nHp);
         Assert.Equal(BrickMove.PlayerState.eAttacked, _rocket.GetPlayerState());
         Assert.NotEqual(0f, TestWorld.Find("UI_Root/Camera").transform.localPosition.x);
@@ -203,21 +203,23 @@ public class GameTests
         _spawn.nHealTime = 0;
         PassSpawnPoint(_rocket);
         PassSpawnPoint(_rocket);
-        Reach(_rocket, Pool("HpPack")[0]);
+        Reach(_rocket, Active("HpPack"));
+        Assert.Null(Active("HpPack"));
         Assert.Equal(2, _rocket.nHp);
         Assert.Single(Children("UI_Root/Canvas", "LifeImage(Clone)"));
         _spawn.nHealTime = 0;
         PassSpawnPoint(_rocket);
         PassSpawnPoint(_rocket);
-        Reach(_rocket, Pool("HpPack")[0]);
-        Host.Frame();
+        Reach(_rocket, Active("HpPack"));
+        Assert.Null(Active("HpPack"));
         Assert.Equal(2, _rocket.nHp);
+        Assert.Single(Children("UI_Root/Canvas", "LifeImage(Clone)"));
 
         for (int i = 0; i < 30 && Pool("StarItem").Count == 0; i++)
         {
             PassSpawnPoint(_rocket);
         }
-        Reach(_rocket, Pool("StarItem")[0]);
+        Reach(_rocket, Active("StarItem"));
         Assert.Equal(1, Net_ST.I.INVEN_GEM);
         Host.Frame();
         Assert.Equal("1", Text(CANVAS + "Label_Gem"));
@@ -235,7 +237,7 @@ public class GameTests
     [Fact]
     public void Death_ContinueByStarThenVideo_AtMostTwice_ThenRetryStartsOver()
     {
-        BrickMove _rocket = EnterGame("gem", "1");
+        BrickMove _rocket = EnterGame(null, "gem", "1");
         TestWorld.Run(3f);
         Assert.Equal(BrickMove.PlayerState.eDead, _rocket.GetPlayerState());
         Assert.Equal("10", Text(CONTINUE + "Label_Retry"));
@@ -305,7 +307,7 @@ public class GameTests
     {
         PlayGamesPlatform.Instance.Achievements.Clear();
         PlayGamesPlatform.Instance.Scores.Clear();
-        BrickMove _rocket = EnterGame("score_week", "100", "score_best", "2000");
+        BrickMove _rocket = EnterGame(null, "score_week", "100", "score_best", "2000");
         PlayerPrefs.SetInt("play_time", 4);
         PlayGamesPlatform.Instance.Authenticate(_ => { });
         List<AdsType> _shown = new List<AdsType>();
@@ -339,7 +341,7 @@ public class GameTests
     [Fact]
     public void Pause_ByEscapeOrBackground_FreezesThenCountsThreeTwoOne()
     {
-        BrickMove _rocket = EnterGame();
+        BrickMove _rocket = EnterGame(null);
         Host.PressKey(KeyCode.RightArrow);
         TestWorld.Run(0.2f);
         Host.PressKey(KeyCode.Escape);
