@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Text;
-using System.Threading;
 using UnityEngine;
 
 // The typed commands of the player (one a line), also used by the tests.
@@ -41,10 +40,10 @@ public static class Commands
             switch (_words[0])
             {
                 case "frames":
-                    Frames(int.Parse(_rest, CultureInfo.InvariantCulture));
+                    Host.Frames(int.Parse(_rest, CultureInfo.InvariantCulture));
                     return "ok";
                 case "seconds":
-                    Seconds(float.Parse(_rest, CultureInfo.InvariantCulture));
+                    Host.Seconds(float.Parse(_rest, CultureInfo.InvariantCulture));
                     return "ok";
                 case "key":
                     Host.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), _rest, true));
@@ -84,25 +83,6 @@ public static class Commands
         {
             return "error: " + e.Message;
         }
-    }
-
-    // Frames of game time. The game's client connects on a thread: while it is connecting, each frame
-    // also lets a little real time pass, so its answer arrives within the frames it would on a device.
-    public static void Frames(int count)
-    {
-        for (int i = 0; i < count; i++)
-        {
-            if (Net_ST.I.Get_State() == SOCKET_STATE.CONNECTING)
-            {
-                Thread.Sleep(2);
-            }
-            Host.Frame();
-        }
-    }
-
-    public static void Seconds(float seconds)
-    {
-        Frames((int)Math.Ceiling(seconds * 60 - 0.001));
     }
 
     // A tap on an active object: its OnClick answers (buttons, toggles, event triggers). Gives the
@@ -148,20 +128,30 @@ public static class Commands
             Transform _at = _root.transform;
             for (int i = 1; i < _names.Length && _at != null; i++)
             {
-                Transform _next = null;
-                for (int c = 0; c < _at.childCount; c++)
-                {
-                    if (_at.GetChild(c).name == _names[i])
-                    {
-                        _next = _at.GetChild(c);
-                        break;
-                    }
-                }
-                _at = _next;
+                _at = Child(_at, _names[i]);
             }
             if (_at != null)
             {
                 return _at.gameObject;
+            }
+        }
+        return null;
+    }
+
+    // The child of that name; "Name[2]" is the third child so named (copies share their name).
+    static Transform Child(Transform parent, string name)
+    {
+        int _nth = 0;
+        int _open = name.LastIndexOf('[');
+        if (_open > 0 && name.EndsWith("]") && int.TryParse(name.Substring(_open + 1, name.Length - _open - 2), out _nth))
+        {
+            name = name.Substring(0, _open);
+        }
+        for (int c = 0; c < parent.childCount; c++)
+        {
+            if (parent.GetChild(c).name == name && _nth-- == 0)
+            {
+                return parent.GetChild(c);
             }
         }
         return null;
@@ -205,10 +195,14 @@ public static class Commands
         {
             output.Append('\n').Append("input ").Append(path).Append(" = ").Append(_input.value);
         }
+        Dictionary<string, int> _seen = new Dictionary<string, int>();
         for (int i = 0; i < at.childCount; i++)
         {
             Transform _child = at.GetChild(i);
-            ShowTree(_child, path + "/" + _child.name, output);
+            int _nth;
+            _seen.TryGetValue(_child.name, out _nth);
+            _seen[_child.name] = _nth + 1;
+            ShowTree(_child, path + "/" + _child.name + (_nth > 0 ? "[" + _nth + "]" : string.Empty), output);
         }
     }
 

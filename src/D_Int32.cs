@@ -1,18 +1,12 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using LitJson;
-using UnityEngine;
-
 public struct D_Int32
 {
-    int m_value;
+    private int m_value;
 
     public static implicit operator D_Int32(int value)
     {
-        D_Int32 _new;
-        _new.m_value = value;
-        return _new;
+        D_Int32 _result;
+        _result.m_value = value;
+        return _result;
     }
 
     public static implicit operator int(D_Int32 value)
