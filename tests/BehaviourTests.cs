@@ -29,7 +29,7 @@ public class BehaviourTests
     [Fact]
     public void Menu_GemLabelFollowsTheCount_PublisherStateHidesOrShows()
     {
-        TestWorld.Start(SystemLanguage.English, RuntimePlatform.Android);
+        DeviceTests.Begin(SystemLanguage.English);
         G.BuildSettings.PublisherType = PublisherType.Lanlarel;
         Host.LoadFirstScene();
         TestWorld.Run(10f);

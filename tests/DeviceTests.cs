@@ -10,10 +10,21 @@ public class DeviceTests
 {
     public const string MENU = "UI Root/WidgedParent";
 
-    public static void ToMenu(SystemLanguage language)
+    // a fresh world, and the app's start state, which outlives the engine's reset
+    internal static void Begin(SystemLanguage language)
     {
         TestWorld.Start(language, RuntimePlatform.Android);
-        STM.I.Lang_X = -1;   // the app reads its language once a run
+        Net_ST.I.Exit();
+        STM.I.Lang_X = -1;
+        STD.I.m_skeleton_json = string.Empty;
+        STD.I.m_isView_MainNotice = VIEW_STATE.NONE;
+        STD.I.m_isView_MainOthergame = VIEW_STATE.NONE;
+        STD.I.m_isView_MainAttendance = VIEW_STATE.NONE;
+    }
+
+    internal static void ToMenu(SystemLanguage language)
+    {
+        Begin(language);
         Host.LoadFirstScene();
         TestWorld.Run(10f);
     }
@@ -32,8 +43,7 @@ public class DeviceTests
     [Fact]
     public void TranslatedLabel_KoreanStays_OtherwiseTranslatedAtStartAndOnEachChange()
     {
-        TestWorld.Start(SystemLanguage.Korean, RuntimePlatform.Android);
-        STM.I.Lang_X = -1;
+        Begin(SystemLanguage.Korean);
         Host.LoadFirstScene();
         TestWorld.Run(5f);
         Assert.Equal("이용약관", TestWorld.Find(Popup() + "/Label_Title").GetComponent<UILabel>().text);
@@ -51,7 +61,7 @@ public class DeviceTests
     [Fact]
     public void LeavingTheLogo_SchedulesFourWeeksOfPushes_NoneWhenSwitchedOff()
     {
-        TestWorld.Start(SystemLanguage.English, RuntimePlatform.Android);
+        Begin(SystemLanguage.English);
         G.BuildSettings.PublisherType = PublisherType.Beltenex;
         List<LocalNotification> _pushes = NPBinding.NotificationService.Scheduled;
         _pushes.Add(new LocalNotification { Id = "old" });
@@ -128,7 +138,7 @@ public class DeviceTests
     [Fact]
     public void SceneLoaderHoldsTheGame_RestartOpensTheMenuFromTheLogo()
     {
-        TestWorld.Start(SystemLanguage.English, RuntimePlatform.Android);
+        Begin(SystemLanguage.English);
         Host.LoadFirstScene();
         TestWorld.Run(1f);
         new GameObject("Restart").AddComponent<RestartScrpt>().restartGame();
