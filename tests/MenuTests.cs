@@ -83,7 +83,7 @@ public class MenuTests
         // enough stars: spent, unlocked, both saved
         Tap(Slot(_window, 1).btnBuy);
         Assert.Equal(10, Net_ST.I.INVEN_GEM);
-        Assert.False(Slot(_window, 1).lockObject.activeSelf);
+        Assert.False(Slot(_window, 1).btnBuy.gameObject.activeInHierarchy);
         Assert.Equal("10", Net_ST.I.LOADTEXT("gem", string.Empty));
         Assert.Equal(1, JsonUtility.FromJson<CharacterCheck>(Net_ST.I.LOADTEXT("char_unlock", string.Empty)).m_nbuycheck[1]);
 

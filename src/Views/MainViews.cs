@@ -261,7 +261,8 @@ public static partial class Views
         return _popup;
     }
 
-    // The ship window: one CharacterSlot per ship is cloned into the grid from the slot template.
+    // The ship window: one CharacterSlot per ship is cloned into the grid from the slot template; the buy
+    // button lies on the lock cover, so it goes with it once the ship is owned.
     static GameObject PopupCharacter(GameObject parent, GameObject shop)
     {
         GameObject _popup = ViewParts.Node("PopupCharacter", parent);
@@ -273,7 +274,7 @@ public static partial class Views
         _slotScript.lockObject = ViewParts.Sprite("Sprite_Lock", _slot).gameObject;
         _slotScript.priceLabel = ViewParts.Label("Label_Price", _slot, string.Empty);
         _slotScript.characterSprite = ViewParts.Sprite("Sprite_Rocket", _slot);
-        _slotScript.btnBuy = ViewParts.SoundButton("Btn_Buy", _slot, null).GetComponent<UIButton>();
+        _slotScript.btnBuy = ViewParts.SoundButton("Btn_Buy", _slotScript.lockObject, null).GetComponent<UIButton>();
         _slotScript.btnSelect = ViewParts.SoundButton("Btn_Select", _slot, null).GetComponent<UIButton>();
         _script.CharacterSlotPrefab = _slot;
 
