@@ -53,7 +53,8 @@ namespace VoxelBusters.NativePlugins
         public void ScheduleLocalNotification(LocalNotification notification)
         {
             Scheduled.Add(notification);
-            Console.WriteLine("[notification] " + notification.Id + " at " + notification.FireDate.ToString("ddd yyyy-MM-dd HH:mm") + ": " + notification.Title + " / " + notification.Message);
+            // the fire date printed to the nearest minute
+            Console.WriteLine("[notification] " + notification.Id + " at " + notification.FireDate.AddSeconds(30).ToString("ddd yyyy-MM-dd HH:mm") + ": " + notification.Title + " / " + notification.Message);
         }
 
         public void CancelAllLocalNotifications()
