@@ -15,21 +15,6 @@ public class MenuTests
         TestWorld.Start(language, RuntimePlatform.Android);
         Host.LoadFirstScene();
         TestWorld.Run(10f);
-        DropEyeCatchPlaceholder();
-    }
-
-    // until the eye-catch popup lands its placeholder view stays in the popup parent: drop it
-    static void DropEyeCatchPlaceholder()
-    {
-        Transform _parent = TestWorld.Find(POPUPS).transform;
-        for (int i = 0; i < _parent.childCount; i++)
-        {
-            if (_parent.GetChild(i).GetComponent<ScriptPopupEyeCatch>() == null)
-            {
-                UnityEngine.Object.Destroy(_parent.GetChild(i).gameObject);
-            }
-        }
-        TestWorld.Run(0.1f);
     }
 
     // The window the menu button opened: its path under the popup parent.
@@ -221,7 +206,6 @@ public class MenuTests
 
         TestWorld.Click(_window + "/Btn_GoHome");
         TestWorld.Run(10f);
-        DropEyeCatchPlaceholder();
         Assert.Equal("MainScene", Host.ActiveSceneName);
         Assert.Equal(0, TestWorld.Find(POPUPS).transform.childCount);
 
@@ -269,7 +253,7 @@ public class MenuTests
         for (int i = 0; i < 600 && Host.ActiveSceneName != "MainScene"; i++)
         {
             Assert.Null(UnityEngine.Object.FindObjectOfType(typeof(ScriptPopupPolicy)));
-            Commands.Frames(1);
+            Host.Frame();
         }
         TestWorld.Run(5f);
         Assert.Equal("MainScene", Host.ActiveSceneName);
