@@ -15,21 +15,6 @@ public class MenuTests
         TestWorld.Start(language, RuntimePlatform.Android);
         Host.LoadFirstScene();
         TestWorld.Run(10f);
-        DropEyeCatchPlaceholder();
-    }
-
-    // until the eye-catch popup lands its placeholder view stays in the popup parent: drop it
-    static void DropEyeCatchPlaceholder()
-    {
-        Transform _parent = TestWorld.Find(POPUPS).transform;
-        for (int i = 0; i < _parent.childCount; i++)
-        {
-            if (_parent.GetChild(i).GetComponent<ScriptPopupEyeCatch>() == null)
-            {
-                UnityEngine.Object.Destroy(_parent.GetChild(i).gameObject);
-            }
-        }
-        TestWorld.Run(0.1f);
     }
 
     // The window the menu button opened: its path under the popup parent.
@@ -83,7 +68,7 @@ public class MenuTests
         // enough stars: spent, unlocked, both saved
         Tap(Slot(_window, 1).btnBuy);
         Assert.Equal(10, Net_ST.I.INVEN_GEM);
-        Assert.False(Slot(_window, 1).lockObject.activeSelf);
+        Assert.False(Slot(_window, 1).btnBuy.gameObject.activeInHierarchy);
         Assert.Equal("10", Net_ST.I.LOADTEXT("gem", string.Empty));
         Assert.Equal(1, JsonUtility.FromJson<CharacterCheck>(Net_ST.I.LOADTEXT("char_unlock", string.Empty)).m_nbuycheck[1]);
 
@@ -221,7 +206,6 @@ public class MenuTests
 
         TestWorld.Click(_window + "/Btn_GoHome");
         TestWorld.Run(10f);
-        DropEyeCatchPlaceholder();
         Assert.Equal("MainScene", Host.ActiveSceneName);
         Assert.Equal(0, TestWorld.Find(POPUPS).transform.childCount);
 
