@@ -1,0 +1,115 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+// the app framework's jobs in the menu's shop and options popups, against the server stand-in
+public class GOnlineTests : IDisposable
+{
+    const string SHOP = "UI Root/PopupParent/PopupShop(Clone)";
+    const string OPTION = "UI Root/PopupParent/PopupOption(Clone)";
+    GameServer m_server;
+
+    void Open(string popup = "shop")
+    {
+        TestWorld.Start(SystemLanguage.English, RuntimePlatform.Android);
+        m_server = GameServer.Start(0);
+        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", m_server.Port.ToString());
+        Net_ST.I.Exit();
+        Net_ST.I.INVEN_GEM = 0;
+        Host.LoadFirstScene();
+        TestWorld.Run(8f);
+        // the shop opened as the menu's Make_Popup does
+        SceneMain _main = TestWorld.Find("UI Root").GetComponent<SceneMain>();
+        GameObject _popup = UnityEngine.Object.Instantiate(popup == "shop" ? _main.m_PopupShop : _main.m_PopupOption);
+        _popup.SetActive(true);
+        _popup.transform.parent = _main.m_PopupParent.transform;
+        TestWorld.Run(2f);
+    }
+
+    public void Dispose()
+    {
+        Billing.AppStore.AnswerPaid = false;
+        GoogleMobileAds.Api.AdRequest.FailLoads = false;
+        Net_ST.I.Exit();
+        m_server.Stop();
+    }
+
+    // the newest popup in the shop (or the given popup): its title and text
+    public static string Popup(string parent = SHOP)
+    {
+        Transform _shop = TestWorld.Find(parent).transform;
+        for (int i = _shop.childCount - 1; i >= 0; i--)
+        {
+            ScriptPopupOk _ok = _shop.GetChild(i).GetComponent<ScriptPopupOk>();
+            if (_ok != null) return _ok.m_titleLabel.GetComponent<UILabel>().text + ": " + _ok.m_textLabel.GetComponent<UILabel>().text;
+        }
+        return null;
+    }
+
+    void Buy(string button, int gems, string popup)
+    {
+        TestWorld.Click(SHOP + "/" + button);
+        TestWorld.Run(2f);
+        Assert.Equal(popup, Popup());
+        Assert.Equal(gems, Net_ST.I.INVEN_GEM);
+    }
+
+    [Fact]
+    public void StoreUnpaidGivesNothingAndRestoreReports()
+    {
+        Open();
+        Buy("Btn_Star1", 0, "별 구매: 실패");
+        Buy("Btn_RemoveAD", 0, "별 구매: 실패");
+        Assert.True(G.Ads.BannerAdEnabled);
+        Buy("Btn_Restore", 0, "결제 복구: 성공");
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void StorePaidByTheTestGivesTheStars()
+    {
+        Open();
+        Billing.AppStore.AnswerPaid = true;
+        Buy("Btn_Star1", 100, "별 구매: 성공");
+        Buy("Btn_Star2", 650, "별 구매: 성공");
+        Buy("Btn_Star3", 1850, "별 구매: 성공");
+        TestWorld.Click(SHOP + "/Btn_RemoveAD");
+        TestWorld.Run(1f);
+        Assert.False(G.Ads.BannerAdEnabled);
+    }
+
+    [Theory]
+    [InlineData(false, 15)]
+    [InlineData(true, 0)]
+    public void ShopRewardVideoGives15StarsOnlyWhenWatched(bool fail, int gems)
+    {
+        GoogleMobileAds.Api.AdRequest.FailLoads = fail;
+        Open();
+        Buy("Btn_VideoAd", gems, "광고 보상: " + new RewardAdResult(!fail, false).GetAdResultMessage(15));
+    }
+
+    [Fact]
+    public void TapjoyOfferWallWithLoadingThenSpentCurrencyArrivesAsStars()
+    {
+        Open();
+        Tapjoy.TJCurrency.Balance = 5;
+        TestWorld.Click(SHOP + "/Btn_Tapjoy");
+        Assert.NotNull(TestWorld.Find(SHOP + "/PopupLoading(Clone)"));
+        TestWorld.Run(2f);
+        Assert.Null(TestWorld.Find(SHOP + "/PopupLoading(Clone)"));
+        Assert.Equal("광고 보상: 15" + STM.I.Trans("별"), Popup());
+        Assert.Equal(15, Net_ST.I.INVEN_GEM);
+        Assert.Equal(0, Tapjoy.TJCurrency.Balance);
+    }
+
+    [Fact]
+    public void OptionsFacebookSignsInAndLinksTheIdThroughTheServer()
+    {
+        Open("option");
+        TestWorld.Click(OPTION + "/Btn_Social");
+        TestWorld.Run(2f);
+        Assert.True(G.Platform.IsAuth(ServiceType.Facebook));
+        Assert.Equal("연결 성공: 소셜 계정이 등록되었습니다.", Popup(OPTION));
+        Assert.Equal("local-test-user", Net_ST.I.LOADTEXT("SOCIAL_ID", string.Empty));
+    }
+}
