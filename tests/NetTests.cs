@@ -130,6 +130,75 @@ public class NetTests : IDisposable
         Assert.Equal("market://details?id=com.example.spacerun&referrer=ow_" + G.BuildSettings.ProductName, Host.OpenedUrls.Last());
     }
 
+    static string Text(string path)
+    {
+        return TestWorld.Find(path).GetComponent<UILabel>().text;
+    }
+
+    static string Nick(string nick)
+    {
+        string _text = POPUPS + "/" + Popup(POPUPS).name;
+        Commands.Run("input " + _text + "/Input " + nick);
+        TestWorld.Click(_text + "/Btn_Ok");
+        TestWorld.Run(0.5f);
+        return TestWorld.Find(POPUPS).transform.childCount == 0 ? null : Text(POPUPS + "/" + Popup(POPUPS).name + "/Label_Text");
+    }
+
+    [Fact]
+    public void Nickname_AskedForRanking_RulesShown_SetOnServerAndFoundNextStart()
+    {
+        Menu();
+        TestWorld.Click("UI Root/WidgedParent/Btn_Ranking");
+        TestWorld.Run(0.5f);
+        Assert.Equal(STM.I.Trans("잘못된 닉네임입니다. (2~10 글자)"), Nick("N"));
+        Assert.Equal(STM.I.Trans("금지된 단어를 사용한 닉네임입니다."), Nick("gm_neo"));
+        Assert.Null(Nick("Neo"));
+        Assert.Equal("Neo", STD.I.m_myNick);
+
+        TestWorld.Start(SystemLanguage.English, RuntimePlatform.Android);
+        Net_ST.I.Exit();
+        STD.I.m_myNick = string.Empty;
+        Menu();
+        TestWorld.Run(0.5f);
+        Assert.Equal("Neo", Text("UI Root/WidgedParent/Label_Nickname"));
+    }
+
+    [Fact]
+    public void StarShop_ItemsPackagesRewardsAndBuying()
+    {
+        Menu();
+        TestWorld.Click("UI Root/WidgedParent/Btn_Shop");
+        TestWorld.Run(0.5f);
+        string _shop = POPUPS + "/" + Popup(POPUPS).name;
+        string _table = _shop + "/Panel_Items/Table/";
+        Assert.Equal("30%", Text(_table + "Item_pack_1/Sprite_할인률/Label_퍼센트"));
+        Assert.StartsWith("12월 31일", Text(_table + "Item_pack_1/Sprite_정보백판/Label_마감날짜"));
+        Assert.False(TestWorld.Find(_table + "Item_방어막/Sprite_보유백판").activeSelf);
+
+        TestWorld.Click(_shop + "/Btn_VideoAd");
+        TestWorld.Run(2f);
+        Assert.Equal("15", Text(_shop + "/Label_Gem"));
+        TestWorld.Click(_shop + "/" + Popup(_shop).name + "/Btn_Ok");
+        TestWorld.Run(0.5f);
+        TestWorld.Click(_table + "Item_자석/Btn_Buy");
+        TestWorld.Run(0.5f);
+        TestWorld.Click(_shop + "/" + Popup(_shop).name + "/Btn_Ok");
+        TestWorld.Run(0.5f);
+        Assert.StartsWith("not enough stars", Text(_shop + "/" + Popup(_shop).name + "/Label_Text"));
+        TestWorld.Click(_shop + "/" + Popup(_shop).name + "/Btn_Ok");
+
+        TestWorld.Click("UI Root/WidgedParent/RewardBox_Time");
+        TestWorld.Run(2f);
+        Assert.Equal("65", Text(_shop + "/Label_Gem"));
+        TestWorld.Click(_table + "Item_방어막/Btn_Buy");
+        TestWorld.Run(0.5f);
+        TestWorld.Click(_shop + "/" + Popup(_shop).name + "/Btn_Ok");
+        TestWorld.Run(0.1f);
+        Assert.Equal("1", Text(_table + "Item_방어막/Sprite_보유백판/Label_개수"));
+        Assert.Equal("35", Text(_shop + "/Label_Gem"));
+        Assert.NotNull(TestWorld.Find(_shop + "/FlyItem(Clone)"));
+    }
+
     [Fact]
     public void Ranking_WeeklyBestWithOwnRow_AndMailCount()
     {
