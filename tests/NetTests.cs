@@ -35,7 +35,7 @@ public class NetTests : IDisposable
 
     static SceneMain Menu()
     {
-        Host.LoadFirstScene();
+        if (TestWorld.Find("UI Root") == null) Host.LoadFirstScene();
         TestWorld.Run(8f);
         SceneMain _main = TestWorld.Find("UI Root").GetComponent<SceneMain>();
         Assert.True(_main.m_UI_SATATE == SceneMain.UI_STATE.READY_TOUCH, _main.m_UI_SATATE + " " + Host.ActiveSceneName + " " + Net_ST.I.Get_State() + string.Join("\n", Host.Exceptions));
@@ -197,6 +197,29 @@ public class NetTests : IDisposable
         Assert.Equal("1", Text(_table + "Item_방어막/Sprite_보유백판/Label_개수"));
         Assert.Equal("35", Text(_shop + "/Label_Gem"));
         Assert.NotNull(TestWorld.Find(_shop + "/FlyItem(Clone)"));
+    }
+
+    [Fact]
+    public void StarsEarnedOffline_StayOnline_AndAServerRewardAddsToThem()
+    {
+        int _port = m_server.Port;
+        m_server.Stop();
+        Net_ST.I.SAVETEXT("last_week", "1");
+        Menu();
+        Assert.Equal("100", Net_ST.I.LOADTEXT("gem", string.Empty));
+        TestWorld.Click(POPUPS + "/" + Popup(POPUPS).name + "/Btn_Ok");
+
+        m_server = GameServer.Start(_port);
+        m_server.PublicValues["skeleton_json"] = "{\"view_bigbanner\":false,\"view_moregame\":false,\"view_attendance\":false}";
+        SceneManager.LoadScene("CiScene");
+        Menu();
+        Assert.Equal(100, Net_ST.I.INVEN_GEM);
+        TestWorld.Click("UI Root/WidgedParent/Btn_Shop");
+        TestWorld.Run(0.5f);
+        string _shop = POPUPS + "/" + Popup(POPUPS).name;
+        TestWorld.Click(_shop + "/Btn_VideoAd");
+        TestWorld.Run(2f);
+        Assert.Equal("115", Text(_shop + "/Label_Gem"));
     }
 
     [Fact]
