@@ -8,7 +8,6 @@ public class LocalizationTests
     public void Trans_English_KoreanSourceGivesEnglishColumn_UnknownTextUnchanged()
     {
         TestWorld.Start(SystemLanguage.English, RuntimePlatform.Android);
-        STM.I.Lang_X = -1;
 
         Assert.Equal("Not enough stars", STM.I.Trans("별 부족"));
         // quoted fields: commas, a line break, doubled quotes

@@ -13,28 +13,15 @@ public class MenuPopupTests : IDisposable
     void Start(string skeleton)
     {
         TestWorld.Start(SystemLanguage.English, RuntimePlatform.Android);
-        STM.I.Lang_X = -1;
         m_server = GameServer.Start(0);
         m_server.PublicValues["skeleton_json"] = skeleton;
         Environment.SetEnvironmentVariable("GAME_SERVER_PORT", m_server.Port.ToString());
-        Fresh();
         Host.LoadFirstScene();
-    }
-
-    // the app's start state, which outlives the engine's reset
-    static void Fresh()
-    {
-        Net_ST.I.Exit();
-        STD.I.m_myNick = string.Empty;
-        STD.I.m_skeleton_json = string.Empty;
-        STD.I.m_isView_MainNotice = VIEW_STATE.NONE;
-        STD.I.m_isView_MainOthergame = VIEW_STATE.NONE;
-        STD.I.m_isView_MainAttendance = VIEW_STATE.NONE;
     }
 
     public void Dispose()
     {
-        Fresh();
+        Net_ST.I.Exit();
         Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
         if (m_server != null) m_server.Stop();
     }
