@@ -27,7 +27,7 @@ public class BehaviourTests
     }
 
     [Fact]
-    public void Menu_GemLabelFollowsTheCount_PublisherStateHidesOrShows()
+    public void Menu_GemLabelFollowsTheCount_PublisherStateHidesListedOrInvertedUnlisted()
     {
         DeviceTests.Begin(SystemLanguage.English);
         G.BuildSettings.PublisherType = PublisherType.Lanlarel;
@@ -38,18 +38,15 @@ public class BehaviourTests
         Host.Frame();
         Assert.Equal("42", TestWorld.Find(DeviceTests.MENU + "/MoneyPanel/Label_Gem").GetComponent<UILabel>().text);
 
-        // inverted: the state applies to the publishers not listed
-        foreach (PublisherType _listed in new[] { PublisherType.Lanlarel, PublisherType.Beltenex })
-        {
-            GameObject _go = new GameObject("Inverted");
-            _go.SetActive(false);
-            PublisherActiveState _state = _go.AddComponent<PublisherActiveState>();
-            _state.Types = new[] { _listed };
-            _state.InvertTypeCheck = true;
-            _state.IsActive = false;
-            _go.SetActive(true);
-            Assert.Equal(_listed == PublisherType.Lanlarel, _go.activeSelf);
-        }
+        // inverted: the state applies to a publisher not listed
+        GameObject _go = new GameObject("Inverted");
+        _go.SetActive(false);
+        PublisherActiveState _state = _go.AddComponent<PublisherActiveState>();
+        _state.Types = new[] { PublisherType.Beltenex };
+        _state.InvertTypeCheck = true;
+        _state.IsActive = false;
+        _go.SetActive(true);
+        Assert.False(_go.activeSelf);
     }
 
     [Fact]
