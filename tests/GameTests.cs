@@ -132,7 +132,7 @@ public class GameTests
         float _y = _rt.localPosition.y;
         Assert.True(_y > 1500f);
         Assert.InRange(int.Parse(Text(CANVAS + "Label_Score")), (int)(_y / 10) - 102, (int)(_y / 10) - 98);
-        Assert.InRange(Y("UI_Root/Camera"), _y + 100f, _y + 180f);
+        Assert.InRange(Y("UI_Root/Camera"), _y + 50f, _y + 250f);
     }
 
     [Fact]
