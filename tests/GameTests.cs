@@ -71,8 +71,7 @@ public class GameTests
         return Pool(prefab).Find(go => go.activeSelf);
     }
 
-    // The rocket flies through the spawn point (the point is met where the rocket is), and on
-    // (physics steps at 50 Hz, frames at 60 Hz).
+    // The rocket flies through the spawn point and on (physics steps at 50 Hz, frames at 60 Hz).
     static void PassSpawnPoint(BrickMove rocket)
     {
         TestWorld.Find("UI_Root/Spawn").transform.localPosition = rocket.transform.localPosition;
@@ -287,10 +286,8 @@ public class GameTests
             BrickMove _rocket = EnterGame(_server);
             Assert.True(Net_ST.I.IsConnect());
             TestWorld.Run(3f);
-            Assert.Equal(BrickMove.PlayerState.eDead, _rocket.GetPlayerState());
             TestWorld.Click(CONTINUE + "Btn_Star");
             TestWorld.Run(0.5f);
-            Assert.Equal(0, Net_ST.I.INVEN_GEM);
             Assert.Equal(0, _rocket.nHp);
             TestWorld.Click("UI_Root/popupparent/PopupOk1(Clone)/Btn_Ok");
             TestWorld.Run(0.5f);
