@@ -13,6 +13,9 @@ public class MenuTests
     static void OpenMenu(SystemLanguage language)
     {
         TestWorld.Start(language, RuntimePlatform.Android);
+        // the app's start state outlives the engine's reset
+        Net_ST.I.Exit();
+        STD.I.m_skeleton_json = string.Empty;
         Host.LoadFirstScene();
         TestWorld.Run(10f);
     }
@@ -114,6 +117,33 @@ public class MenuTests
         Tap(Slot(_window, 14).btnBuy);
         Assert.Equal(0, Net_ST.I.INVEN_GEM);
         Assert.Equal(new[] { "5_starship", "10_starship", "5 Starship", "10 Starship", "15 Starship" }, PlayGamesPlatform.Instance.Achievements);
+    }
+
+    [Fact]
+    public void RocketShop_TooFewStarsOnlineOffersTheShop()
+    {
+        GameServer _server = GameServer.Start(0);
+        _server.PublicValues["skeleton_json"] = "{\"view_bigbanner\":false,\"view_moregame\":false,\"view_attendance\":false}";
+        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", _server.Port.ToString());
+        try
+        {
+            OpenMenu(SystemLanguage.English);
+            Assert.True(Net_ST.I.IsConnect());
+            string _window = Open("Btn_Character");
+            Net_ST.I.INVEN_GEM = 0;
+            Tap(Slot(_window, 1).btnBuy);
+            Transform _offer = TestWorld.Find("UI Root/panel_팝업영역").transform.GetChild(0);
+            Assert.Equal("Not enough stars", _offer.GetComponent<ScriptPopupOk>().m_titleLabel.GetComponent<UILabel>().text);
+            TestWorld.Click("UI Root/panel_팝업영역/" + _offer.name + "/Btn_Ok");
+            TestWorld.Run(1f);
+            Assert.NotNull(TestWorld.Find(_window + "/PopupShop(Clone)").GetComponent<ScriptPopupShopLite>());
+        }
+        finally
+        {
+            Net_ST.I.Exit();
+            Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
+            _server.Stop();
+        }
     }
 
     // The older grid, paid with Amazing_STM's gold, opened by its own menu button.
