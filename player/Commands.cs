@@ -40,7 +40,7 @@ public static class Commands
             switch (_words[0])
             {
                 case "frames":
-                    Host.Frames(int.Parse(_rest, CultureInfo.InvariantCulture));
+                    Frames(int.Parse(_rest, CultureInfo.InvariantCulture));
                     return "ok";
                 case "seconds":
                     Host.Seconds(float.Parse(_rest, CultureInfo.InvariantCulture));
@@ -83,6 +83,12 @@ public static class Commands
         {
             return "error: " + e.Message;
         }
+    }
+
+    // Frames of game time, as "frames N" runs them.
+    public static void Frames(int count)
+    {
+        Host.Frames(count);
     }
 
     // A tap on an active object: its OnClick answers (buttons, toggles, event triggers). Gives the
@@ -220,7 +226,9 @@ public static class Commands
         {
             _types.Add(_component.GetType().Name);
         }
-        return string.Format(CultureInfo.InvariantCulture, "{0} local ({1:0.##}, {2:0.##}) world ({3:0.####}, {4:0.####}) {5} tag {6} [{7}]",
-            path, _local.x, _local.y, _world.x, _world.y, _go.activeInHierarchy ? "active" : "inactive", _go.tag, string.Join(", ", _types));
+        UIWidget _widget = _go.GetComponent<UIWidget>();
+        return string.Format(CultureInfo.InvariantCulture, "{0} local ({1:0.##}, {2:0.##}) world ({3:0.####}, {4:0.####}) {5}{6} tag {7} [{8}]",
+            path, _local.x, _local.y, _world.x, _world.y, _go.activeInHierarchy ? "active" : "inactive",
+            _widget != null ? string.Format(CultureInfo.InvariantCulture, " alpha {0:0.##}", _widget.alpha) : string.Empty, _go.tag, string.Join(", ", _types));
     }
 }
