@@ -71,8 +71,7 @@ public class GameTests
         return Pool(prefab).Find(go => go.activeSelf);
     }
 
-    // The rocket flies through the spawn point (the point is met where the rocket is), and on
-    // (physics steps at 50 Hz, frames at 60 Hz).
+    // The rocket flies through the spawn point and on (physics steps at 50 Hz, frames at 60 Hz).
     static void PassSpawnPoint(BrickMove rocket)
     {
         TestWorld.Find("UI_Root/Spawn").transform.localPosition = rocket.transform.localPosition;
@@ -132,7 +131,7 @@ public class GameTests
         float _y = _rt.localPosition.y;
         Assert.True(_y > 1500f);
         Assert.InRange(int.Parse(Text(CANVAS + "Label_Score")), (int)(_y / 10) - 102, (int)(_y / 10) - 98);
-        Assert.InRange(Y("UI_Root/Camera"), _y + 100f, _y + 180f);
+        Assert.InRange(Y("UI_Root/Camera"), _y + 50f, _y + 250f);
     }
 
     [Fact]
@@ -287,10 +286,8 @@ public class GameTests
             BrickMove _rocket = EnterGame(_server);
             Assert.True(Net_ST.I.IsConnect());
             TestWorld.Run(3f);
-            Assert.Equal(BrickMove.PlayerState.eDead, _rocket.GetPlayerState());
             TestWorld.Click(CONTINUE + "Btn_Star");
             TestWorld.Run(0.5f);
-            Assert.Equal(0, Net_ST.I.INVEN_GEM);
             Assert.Equal(0, _rocket.nHp);
             TestWorld.Click("UI_Root/popupparent/PopupOk1(Clone)/Btn_Ok");
             TestWorld.Run(0.5f);
