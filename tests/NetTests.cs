@@ -38,7 +38,7 @@ public class NetTests : IDisposable
         if (TestWorld.Find("UI Root") == null) Host.LoadFirstScene();
         TestWorld.Run(8f);
         SceneMain _main = TestWorld.Find("UI Root").GetComponent<SceneMain>();
-        Assert.True(_main.m_UI_SATATE == SceneMain.UI_STATE.READY_TOUCH, _main.m_UI_SATATE + " " + Host.ActiveSceneName + " " + Net_ST.I.Get_State() + string.Join("\n", Host.Exceptions));
+        Assert.Equal(SceneMain.UI_STATE.READY_TOUCH, _main.m_UI_SATATE);
         return _main;
     }
 
@@ -54,12 +54,12 @@ public class NetTests : IDisposable
         m_server.PublicValues["ver_and"] = "2";
         Host.LoadFirstScene();
         TestWorld.Run(5f);
-        Assert.True(STD.I.m_skeleton_json.Contains("view_bigbanner"), string.Join("\n", Host.Exceptions));
-        GameObject _update = Popup("UI Root/PopupParent");
+        Assert.Contains("view_bigbanner", STD.I.m_skeleton_json);
+        GameObject _update = Popup(POPUPS);
         Assert.Equal("ok_업데이트", _update.GetComponent<ScriptPopupOk>().m_Ok_return);
 
         m_server.PublicValues["ver_and"] = "1";
-        TestWorld.Click("UI Root/PopupParent/" + _update.name + "/Btn_Ok");
+        TestWorld.Click(POPUPS + "/" + _update.name + "/Btn_Ok");
         Assert.Equal(G.BuildSettings.PatchUrl_GOOGLE, Host.OpenedUrls.Last());
         TestWorld.Run(5f);
         Assert.Equal("MainScene", Host.ActiveSceneName);
@@ -91,7 +91,7 @@ public class NetTests : IDisposable
         m_server.Alert("Hello pilots");
         Thread.Sleep(100);
         TestWorld.Run(0.2f);
-        Assert.Equal("Hello pilots", TestWorld.Find("UI Root/TopMessage/Label").GetComponent<UILabel>().text);
+        Assert.Equal("Hello pilots", Text("UI Root/TopMessage/Label"));
 
         _main.CallBack("ok_건의한다|Too hard");
         TestWorld.Run(0.5f);
@@ -242,38 +242,20 @@ public class NetTests : IDisposable
         TestWorld.Click("UI Root/WidgedParent/Btn_Ranking");
         TestWorld.Run(0.5f);
         string _rank = POPUPS + "/" + Popup(POPUPS).name;
-        Assert.Equal("Ann", TestWorld.Find(_rank + "/Grid/Row_0/Label_Nick").GetComponent<UILabel>().text);
-        Assert.Equal("Neo", TestWorld.Find(_rank + "/Grid/Row_1/Label_Nick").GetComponent<UILabel>().text);
-        Assert.Equal("300", TestWorld.Find(_rank + "/Grid/Row_2/Label_Score").GetComponent<UILabel>().text);
-        Assert.Equal("2", TestWorld.Find(_rank + "/MyRow/Label_Rank").GetComponent<UILabel>().text);
+        Assert.Equal("Ann", Text(_rank + "/Grid/Row_0/Label_Nick"));
+        Assert.Equal("Neo", Text(_rank + "/Grid/Row_1/Label_Nick"));
+        Assert.Equal("300", Text(_rank + "/Grid/Row_2/Label_Score"));
+        Assert.Equal("2", Text(_rank + "/MyRow/Label_Rank"));
         Assert.Equal(2, STD.I.PLAYING_RANK);
-        Assert.Equal("2nd", TestWorld.Find("UI Root/WidgedParent/Label_Rank").GetComponent<UILabel>().text);
+        Assert.Equal("2nd", Text("UI Root/WidgedParent/Label_Rank"));
     }
 
     // a second client on the raw wire
     static Func<string, string> Wire(int port)
     {
-        StreamReader _in = null;
-        StreamWriter _out = null;
         TcpClient _tcp = new TcpClient(G.BuildSettings.ServerHost, port);
-        _in = new StreamReader(_tcp.GetStream());
-        _out = new StreamWriter(_tcp.GetStream()) { AutoFlush = true, NewLine = "\n" };
+        StreamReader _in = new StreamReader(_tcp.GetStream());
+        StreamWriter _out = new StreamWriter(_tcp.GetStream()) { AutoFlush = true, NewLine = "\n" };
         return line => { _out.WriteLine(line); return _in.ReadLine(); };
-    }
-
-    static void Until(Func<bool> done, int frames = 3000)
-    {
-        for (int i = 0; i < frames && !done(); i++) Host.Frame();
-        Assert.True(done());
-    }
-
-    static string Printed(Action run)
-    {
-        TextWriter _out = Console.Out;
-        StringWriter _writer = new StringWriter();
-        Console.SetOut(_writer);
-        try { run(); }
-        finally { Console.SetOut(_out); }
-        return _writer.ToString();
     }
 }
