@@ -31,6 +31,7 @@ public class GOnlineTests : IDisposable
         Billing.AppStore.AnswerPaid = false;
         GoogleMobileAds.Api.AdRequest.FailLoads = false;
         Net_ST.I.Exit();
+        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
         m_server.Stop();
     }
 

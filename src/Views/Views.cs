@@ -77,10 +77,13 @@ public static partial class Views
     public static GameObject PopupExit2()
     {
         ScriptPopupPause _script = Pause("PopupExit2", null);
-        ViewParts.OnClick(_script.m_BtnOk, _script, "Close");
-        ViewParts.OnClick(_script.m_BtnCancel, _script, "Close");
-        ViewParts.OnClick(_script.m_BtnClose, _script, "Close");
-        ViewParts.OnShadowTap(_script.m_sprite_shadow, _script, "Close");
+        // Close runs after the callbacks that init_yes_no adds (a later component answers the tap later):
+        // in the menu it stops at the game's rocket, which is not there.
+        foreach (GameObject _button in new GameObject[] { _script.m_BtnOk, _script.m_BtnCancel, _script.m_BtnClose })
+        {
+            EventDelegate.Add(_button.AddComponent<UIEventTrigger>().onClick, new EventDelegate(_script, "Close"));
+        }
+        EventDelegate.Add(_script.m_sprite_shadow.AddComponent<UIButton>().onClick, new EventDelegate(_script, "Close"));
         return _script.gameObject;
     }
 
