@@ -5,19 +5,8 @@ using System.Globalization;
 using LitJson;
 
 // 패키지 상품 상세: 이름, 가격, 판매 마감 날짜
-public class ScriptPopupShopDetail : MonoBehaviour
+public class ScriptPopupShopDetail : ScriptPopupBase
 {
-	public enum UI_STATE
-	{
-		CREATED,
-		READY_TOUCH,
-		CLOSE_ANI,
-		CLOSED,
-	}
-
-	public UI_STATE m_UI_SATATE = UI_STATE.CREATED;
-
-	public GameObject m_sprite_shadow = null;
 	public GameObject m_label_name = null;
 	public GameObject m_label_price = null;
 	public GameObject m_sprite_price_icon = null;
@@ -45,50 +34,5 @@ public class ScriptPopupShopDetail : MonoBehaviour
 		m_sprite_price_icon.GetComponent<UISprite> ().spriteName = STM.I.Table_Text ("item", 3, _kind);
 		m_label_price.GetComponent<UILabel> ().text = "" + _price;
 		m_label_date.GetComponent<UILabel> ().text = date.ToString ("MM월 dd일 ") + "까지" + "\r\n" + "한정 판매 !!";
-	}
-
-	// Use this for initialization
-	void Start ()
-	{
-		m_UI_SATATE = UI_STATE.CREATED;
-	}
-
-	// Update is called once per frame
-	void Update ()
-	{
-		switch (m_UI_SATATE)
-		{
-		case UI_STATE.CREATED:
-			if (m_sprite_shadow.GetComponent<TweenAlpha> ().isActiveAndEnabled == false)
-			{
-				m_UI_SATATE = UI_STATE.READY_TOUCH;
-			}
-			break;
-		}
-
-		if (m_UI_SATATE == UI_STATE.READY_TOUCH)
-		{
-			if (STM.I.Is_PRESS_BACK(this))
-			{
-				Close();
-			}
-		}
-	}
-
-	public void Close()
-	{
-		if (m_UI_SATATE != UI_STATE.READY_TOUCH)		return;
-		m_UI_SATATE = UI_STATE.CLOSE_ANI;
-
-		GetComponent<UIPlayTween> ().Play (true);
-	}
-
-	public void Closed()
-	{
-		if (m_sprite_shadow.GetComponent<UISprite> ().alpha < 0.1f)
-		{
-			m_UI_SATATE = UI_STATE.CLOSED;
-			Destroy (this.gameObject);
-		}
 	}
 }
