@@ -32,6 +32,7 @@ public class GOnlineTests : IDisposable
         GoogleMobileAds.Api.AdRequest.FailLoads = false;
         Net_ST.I.Exit();
         m_server.Stop();
+        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
     }
 
     // the newest popup in the shop (or the given popup): its title and text
