@@ -33,6 +33,7 @@ public class GOnlineTests : IDisposable
         Net_ST.I.Exit();
         m_server.Stop();
         Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
+        STD.I.m_myNick = string.Empty;
     }
 
     // the newest popup in the shop (or the given popup): its title and text
