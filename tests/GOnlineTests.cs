@@ -33,6 +33,8 @@ public class GOnlineTests : IDisposable
         Net_ST.I.Exit();
         Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
         m_server.Stop();
+        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
+        STD.I.m_myNick = string.Empty;
     }
 
     // the newest popup in the shop (or the given popup): its title and text
