@@ -31,7 +31,6 @@ public class GOnlineTests : IDisposable
         Billing.AppStore.AnswerPaid = false;
         GoogleMobileAds.Api.AdRequest.FailLoads = false;
         Net_ST.I.Exit();
-        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
         m_server.Stop();
         Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
         STD.I.m_myNick = string.Empty;
