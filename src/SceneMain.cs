@@ -142,7 +142,7 @@ public class SceneMain : MonoBehaviour, MonoBehaviour_Event
                 break;
 
             case "ok_탈퇴한다":
-                Make_Popup(m_PopupLeaveAccount);
+                Make_Popup(m_PopupLeaveAccount, true);
                 break;
 
             case "ok_문의한다":

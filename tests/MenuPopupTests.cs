@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using VoxelBusters.NativePlugins;
 using Xunit;
 
 // The main menu's popups (issue 8 job 5), against the server stand-in on a free loopback port.
@@ -158,5 +159,91 @@ public class MenuPopupTests : IDisposable
         Assert.Contains("[OpenURL] " + G.BuildSettings.PatchUrl_GOOGLE, _printed.ToString());
         Until(Ready);
         Assert.Equal("5", Net_ST.I.LOADTEXT("FIVE_STAR_VIEW", "0"));
+    }
+
+    [Fact]
+    public void RecommendedGames_OkLetsTheMenuGoOn_ThenBackAsksToQuit()
+    {
+        Start("{\"view_bigbanner\":false,\"view_moregame\":true,\"view_attendance\":false}");
+
+        ScriptPopupPause _games = Popup<ScriptPopupPause>();
+        Assert.Equal("추천 게임", Text(_games, "Label_Title"));
+        Tap(_games, "Btn_Ok");
+        Until(Ready);
+        Assert.Equal(VIEW_STATE.OPENED, STD.I.m_isView_MainOthergame);
+
+        // the back key: cancel closes the exit popup; the menu's back button, then OK, quits
+        Host.PressKey(KeyCode.Escape);
+        ScriptPopupPause _exit = Popup<ScriptPopupPause>();
+        Assert.Equal("게임 종료", Text(_exit, "Label_Title"));
+        Tap(_exit, "Btn_Cancel");
+        Until(Ready);
+        Assert.False(Host.QuitRequested);
+        TestWorld.Click("UI Root/WidgedParent/Btn_Back");
+        Tap(Popup<ScriptPopupPause>(), "Btn_Ok");
+        Assert.True(Host.QuitRequested);
+    }
+
+    [Fact]
+    public void LeaveAccount_NoCloses_YesOpensTheLeavePopup()
+    {
+        Start(NO_POPUP);
+        Until(Ready);
+
+        TestWorld.Click("UI Root/WidgedParent/Btn_LeaveAccount");
+        Tap(Popup<ScriptPopupOk>(), "Btn_Cancel");
+        Until(Ready);
+        TestWorld.Click("UI Root/WidgedParent/Btn_LeaveAccount");
+        ScriptPopupOk _ask = Popup<ScriptPopupOk>();
+        Assert.Equal("안내", Text(_ask, "Label_Title"));
+        Tap(_ask, "Btn_Ok");
+        TestWorld.Run(1f);
+        Assert.Equal("PopupLeaveAccount(Clone)", TestWorld.Find(POPUPS).transform.GetChild(0).name);
+    }
+
+    [Fact]
+    public void Media_AlternatesThePublishersPages_ShareSendsTheMessage()
+    {
+        Start(NO_POPUP);
+        G.BuildSettings.PublisherType = PublisherType.Beltenex;
+        Until(Ready);
+
+        for (int i = 0; i < 2; i++)
+        {
+            bool _facebook = TestWorld.Find("UI Root/WidgedParent/Btn_Facebook").activeSelf;
+            Assert.NotEqual(_facebook, TestWorld.Find("UI Root/WidgedParent/Btn_Youtube").activeSelf);
+            TestWorld.Click("UI Root/WidgedParent/" + (_facebook ? "Btn_Facebook" : "Btn_Youtube"));
+            Assert.Equal(_facebook ? "https://www.facebook.com/example-publisher-b/" : "https://www.youtube.com/channel/EXAMPLE_CHANNEL_B", Host.OpenedUrls[Host.OpenedUrls.Count - 1]);
+            Assert.Equal(!_facebook, TestWorld.Find("UI Root/WidgedParent/Btn_Facebook").activeSelf);
+        }
+
+        NPBinding.Sharing.Shared.Clear();
+        TestWorld.Click("UI Root/WidgedParent/Btn_Share");
+        Assert.StartsWith("Rocket Escape\n", Assert.Single(NPBinding.Sharing.Shared));
+        Assert.EndsWith(G.BuildSettings.ShareLink, NPBinding.Sharing.Shared[0]);
+    }
+
+    [Fact]
+    public void WeeklyReward_100StarsOnceTheSavedRewardTimeHasPassed()
+    {
+        Start(NO_POPUP);
+        // the reward time saved at the last visit: the Wednesday or Saturday 12:30 just gone
+        DateTime _due = DateTime.Now.Date.AddHours(12.5);
+        while (_due > DateTime.Now || (_due.DayOfWeek != DayOfWeek.Wednesday && _due.DayOfWeek != DayOfWeek.Saturday)) _due = _due.AddDays(-1);
+        Net_ST.I.SAVETEXT("last_week", _due.Ticks.ToString());
+
+        ScriptPopupOk _reward = Popup<ScriptPopupOk>();
+        Assert.Equal(STM.I.Trans("보상 받기"), Text(_reward, "Label_Title"));
+        Assert.Equal("100", Net_ST.I.LOADTEXT("gem", "0"));
+        DateTime _next = new DateTime(long.Parse(Net_ST.I.LOADTEXT("last_week", "0")));
+        Assert.InRange((_next - _due).TotalDays, 3, 4);
+        Tap(_reward, "Btn_Ok");
+        Until(Ready);
+
+        // the next visit before that time: nothing more
+        UnityEngine.SceneManagement.SceneManager.LoadScene("MainScene");
+        TestWorld.Run(1f);
+        Until(Ready);
+        Assert.Equal("100", Net_ST.I.LOADTEXT("gem", "0"));
     }
 }
