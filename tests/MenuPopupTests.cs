@@ -235,6 +235,8 @@ public class MenuPopupTests : IDisposable
         ScriptPopupOk _reward = Popup<ScriptPopupOk>();
         Assert.Equal(STM.I.Trans("보상 받기"), Text(_reward, "Label_Title"));
         Assert.Equal("100", Net_ST.I.LOADTEXT("gem", "0"));
+        Host.Frame();
+        Assert.Equal("100", TestWorld.Find("UI Root/WidgedParent/MoneyPanel/Label_Gem").GetComponent<UILabel>().text);
         DateTime _next = new DateTime(long.Parse(Net_ST.I.LOADTEXT("last_week", "0")));
         Assert.InRange((_next - _due).TotalDays, 3, 4);
         Tap(_reward, "Btn_Ok");
@@ -244,6 +246,6 @@ public class MenuPopupTests : IDisposable
         UnityEngine.SceneManagement.SceneManager.LoadScene("MainScene");
         TestWorld.Run(1f);
         Until(Ready);
-        Assert.Equal("100", Net_ST.I.LOADTEXT("gem", "0"));
+        Assert.Equal(100, Net_ST.I.INVEN_GEM);
     }
 }
