@@ -11,7 +11,12 @@ public class UFO : EnemyBrickMgr
     bool isinRange;
     AF_SPRITE_ANI script;
     float fDeadt;
-    float fAct_dis = 600;
+    protected float fAct_dis = 600;
+    protected float fMoveX = 10;
+    protected float fMoveY = 0;
+    protected int nAniRight = 40044;
+    protected int nAniLeft = 40043;
+    float fYSpeed;
 
     void Start()
     {
@@ -28,19 +33,25 @@ public class UFO : EnemyBrickMgr
         }
 
         if (Amazing_STM.Instance.isPause)
+        {
             fSpeed = 0;
+            fYSpeed = 0;
+        }
         else
-            fSpeed = 10;
+        {
+            fSpeed = fMoveX;
+            fYSpeed = fMoveY;
+        }
 
         if (bisDead == false && isinRange == true)
         {
             if (nSpawnRand == 0)
             {
-                if (script.GetAnimationID() != 40044)
+                if (script.GetAnimationID() != nAniRight)
                 {
-                    script.SetAnimation(40044);
+                    script.SetAnimation(nAniRight);
                 }
-                this.transform.localPosition = new Vector3(this.transform.localPosition.x + fSpeed, this.transform.localPosition.y);
+                this.transform.localPosition = new Vector3(this.transform.localPosition.x + fSpeed, this.transform.localPosition.y + fYSpeed);
 
                 if (this.transform.localPosition.x >= 400)
                 {
@@ -49,11 +60,11 @@ public class UFO : EnemyBrickMgr
             }
             else
             {
-                if (script.GetAnimationID() != 40043)
+                if (script.GetAnimationID() != nAniLeft)
                 {
-                    script.SetAnimation(40043);
+                    script.SetAnimation(nAniLeft);
                 }
-                this.transform.localPosition = new Vector3(this.transform.localPosition.x - fSpeed, this.transform.localPosition.y);
+                this.transform.localPosition = new Vector3(this.transform.localPosition.x - fSpeed, this.transform.localPosition.y + fYSpeed);
 
                 if (this.transform.localPosition.x <= -400)
                 {

@@ -4,139 +4,14 @@ using UnityEngine;
 //1. 옆에서 들어와 천천히 떠오르며 옆으로 떠다님
 //2. 로켓에 닿으면 죽음
 //3. 화면 밖 / DownWall 에서 사라짐
-public class astronaut : EnemyBrickMgr
+public class astronaut : UFO
 {
-    int nSpawnRand;
-    BrickMove Player;
-    bool isinRange;
-    AF_SPRITE_ANI script;
-    float fDeadt;
-    float fAct_dis = 100;
-    int fYSpeed = 2;
-
-    void Start()
+    void Awake()
     {
-        ResetSetting();
-        Player = GameObject.Find("Drill").GetComponent<BrickMove>();
-        script = this.gameObject.GetComponent<AF_SPRITE_ANI>();
-    }
-
-    void Update()
-    {
-        if (Player.transform.localPosition.y >= this.transform.localPosition.y - fAct_dis && isinRange == false)
-        {
-            isinRange = true;
-        }
-
-        if (Amazing_STM.Instance.isPause)
-        {
-            fSpeed = 0;
-            fYSpeed = 0;
-        }
-        else
-        {
-            fSpeed = 4;
-            fYSpeed = 2;
-        }
-
-        if (bisDead == false && isinRange == true)
-        {
-            if (nSpawnRand == 0)
-            {
-                if (script.GetAnimationID() != 40070)
-                {
-                    script.SetAnimation(40070);
-                }
-                this.transform.localPosition = new Vector3(this.transform.localPosition.x + fSpeed, this.transform.localPosition.y + fYSpeed);
-
-                if (this.transform.localPosition.x >= 400)
-                {
-                    this.transform.localPosition = StartPos;
-                }
-            }
-            else
-            {
-                if (script.GetAnimationID() != 40069)
-                {
-                    script.SetAnimation(40069);
-                }
-                this.transform.localPosition = new Vector3(this.transform.localPosition.x - fSpeed, this.transform.localPosition.y + fYSpeed);
-
-                if (this.transform.localPosition.x <= -400)
-                {
-                    this.transform.localPosition = StartPos;
-                }
-            }
-        }
-
-        if (bisDead == true)
-        {
-            DeadAniLoad();
-
-            fDeadt += Time.deltaTime;
-            if (fDeadt >= 0.8f)
-            {
-                this.gameObject.SetActive(false);
-            }
-        }
-
-        if (this.transform.localPosition.x >= 900 || this.transform.localPosition.x <= -900)
-        {
-            this.gameObject.SetActive(false);
-        }
-    }
-
-    void OnTriggerEnter2D(Collider2D collision)
-    {
-        BrickMove playerscript = GameObject.Find("Drill").GetComponent<BrickMove>();
-        if (collision.gameObject.tag == "DownWall")
-        {
-            this.gameObject.SetActive(false);
-        }
-
-        if (collision.gameObject.tag == "Player" && playerscript.GetPlayerState() != BrickMove.PlayerState.eAttacked)
-        {
-            bisDead = true;
-        }
-    }
-
-    void OnCollisionEnter2D(Collision2D collision)
-    {
-        BrickMove playerscript = GameObject.Find("Drill").GetComponent<BrickMove>();
-        if (collision.gameObject.tag == "Player" && playerscript.GetPlayerState() != BrickMove.PlayerState.eAttacked)
-        {
-            bisDead = true;
-        }
-    }
-
-    void DeadAniLoad()
-    {
-        AF_SPRITE_ANI aniscript = this.gameObject.GetComponent<AF_SPRITE_ANI>();
-        if (aniscript.GetAnimationID() != 40049)
-        {
-            aniscript.SetAnimation(40049);
-        }
-    }
-
-    public void ResetSetting()
-    {
-        nSpawnRand = Random.Range(0, 2);
-
-        if (nSpawnRand == 0)
-        {
-            this.transform.localPosition = new Vector3(-430, this.transform.localPosition.y);
-        }
-        else
-        {
-            this.transform.localPosition = new Vector3(430, this.transform.localPosition.y);
-        }
-
-        StartPos = this.transform.localPosition;
-        AF_SPRITE_ANI aniscript = this.gameObject.GetComponent<AF_SPRITE_ANI>();
-        aniscript.SetAnimation(40037);
-
-        isinRange = false;
-        bisDead = false;
-        fDeadt = 0;
+        fAct_dis = 100;
+        fMoveX = 4;
+        fMoveY = 2;
+        nAniRight = 40070;
+        nAniLeft = 40069;
     }
 }
