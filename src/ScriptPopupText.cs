@@ -1,29 +1,17 @@
 using UnityEngine;
 
-public class ScriptPopupText : MonoBehaviour {
+public class ScriptPopupText : ScriptPopupBase {
 
 	public GameObject m_titleLabel;
 	public GameObject m_orderLabel;
 	public GameObject m_textLabel;
 	public GameObject m_input;
 
-	public GameObject m_sprite_shadow;
-
 	public string m_Ok_return = null;
 
 	private string m_return = null;
 	private bool m_isMultiLine = true;
 	private EventDelegate m_Callback_Btn = null;
-
-	public enum UI_STATE
-	{
-		CREATED,
-		READY_TOUCH,
-		CLOSE_ANI,
-		CLOSED,
-	}
-
-	public UI_STATE	m_UI_SATATE = UI_STATE.CREATED;
 
 	public void init_ok(MonoBehaviour _sender, string _Ok_method, string _Ok_return, string _title, string _text, string _order, bool _isMultiLine, bool _isRed)
 	{
@@ -45,34 +33,6 @@ public class ScriptPopupText : MonoBehaviour {
 		m_input.GetComponent<UIInput> ().value = string.Empty;
 	}
 
-	// Use this for initialization
-	void Start()
-	{
-		m_UI_SATATE = UI_STATE.CREATED;
-	}
-
-	// Update is called once per frame
-	void Update()
-	{
-		switch (m_UI_SATATE)
-		{
-		case UI_STATE.CREATED:
-			if (m_sprite_shadow.GetComponent<TweenAlpha> ().isActiveAndEnabled == false)
-			{
-				m_UI_SATATE = UI_STATE.READY_TOUCH;
-			}
-			break;
-		}
-
-		if (m_UI_SATATE == UI_STATE.READY_TOUCH)
-		{
-			if (STM.I.Is_PRESS_BACK (this))
-			{
-				Close ();
-			}
-		}
-	}
-
 	// 입력한 글을 "return|입력한 글" 로 돌려줌
 	public void Button_OK()
 	{
@@ -89,23 +49,6 @@ public class ScriptPopupText : MonoBehaviour {
 		if (m_Callback_Btn != null)
 		{
 			m_Callback_Btn.Execute ();
-		}
-	}
-
-	public void Close()
-	{
-		if (m_UI_SATATE != UI_STATE.READY_TOUCH)		return;
-		m_UI_SATATE = UI_STATE.CLOSE_ANI;
-
-		GetComponent<UIPlayTween> ().Play (true);
-	}
-
-	public void Closed()
-	{
-		if (m_sprite_shadow.GetComponent<UISprite> ().alpha < 0.1f)
-		{
-			m_UI_SATATE = UI_STATE.CLOSED;
-			Destroy (this.gameObject);
 		}
 	}
 }

@@ -6,10 +6,8 @@ public static partial class Views
     // The text input popup: title, guide line, message, input, OK (sends the text) and close.
     public static GameObject PopupText()
     {
-        GameObject _popup = ViewParts.Node("PopupText", null);
-        ScriptPopupText _script = _popup.AddComponent<ScriptPopupText>();
-        _script.m_sprite_shadow = ViewParts.Shell(_popup, _script, 50);
-        ViewParts.OnShadowTap(_script.m_sprite_shadow, _script, "Close");
+        ScriptPopupText _script = Shelled<ScriptPopupText>("PopupText", 50);
+        GameObject _popup = _script.gameObject;
         _script.m_titleLabel = ViewParts.Label("Label_Title", _popup, string.Empty).gameObject;
         _script.m_orderLabel = ViewParts.Label("Label_Order", _popup, string.Empty).gameObject;
         _script.m_textLabel = ViewParts.Label("Label_Text", _popup, string.Empty).gameObject;
@@ -50,10 +48,8 @@ public static partial class Views
 
     public static GameObject PopupAttendance()
     {
-        GameObject _popup = ViewParts.Node("PopupAttendance", null);
-        ScriptPopupAttendance _script = _popup.AddComponent<ScriptPopupAttendance>();
-        _script.m_sprite_shadow = ViewParts.Shell(_popup, _script, 50);
-        ViewParts.OnShadowTap(_script.m_sprite_shadow, _script, "Close");
+        ScriptPopupAttendance _script = Shelled<ScriptPopupAttendance>("PopupAttendance", 50);
+        GameObject _popup = _script.gameObject;
         ViewParts.TransLabel("Label_Title", _popup, "출석 체크");
         ViewParts.Button("Btn_Ok", _popup, _script, "Close");
         return _popup;
@@ -61,10 +57,8 @@ public static partial class Views
 
     public static GameObject PopupGacha()
     {
-        GameObject _popup = ViewParts.Node("PopupGacha", null);
-        ScriptPopupGacha _script = _popup.AddComponent<ScriptPopupGacha>();
-        _script.m_sprite_shadow = ViewParts.Shell(_popup, _script, 50);
-        ViewParts.OnShadowTap(_script.m_sprite_shadow, _script, "Close");
+        ScriptPopupGacha _script = Shelled<ScriptPopupGacha>("PopupGacha", 50);
+        GameObject _popup = _script.gameObject;
         _script.m_titleLabel = ViewParts.Label("Label_Title", _popup, string.Empty).gameObject;
         ViewParts.Button("Btn_Close", _popup, _script, "Close");
         return _popup;
@@ -73,10 +67,8 @@ public static partial class Views
     // The big banner: one blank placeholder image.
     public static GameObject PopupBigBanner()
     {
-        GameObject _popup = ViewParts.Node("PopupBigBanner", null);
-        ScriptPopupBannerBig _script = _popup.AddComponent<ScriptPopupBannerBig>();
-        _script.m_sprite_shadow = ViewParts.Shell(_popup, _script, 50);
-        ViewParts.OnShadowTap(_script.m_sprite_shadow, _script, "Close");
+        ScriptPopupBannerBig _script = Shelled<ScriptPopupBannerBig>("PopupBigBanner", 50);
+        GameObject _popup = _script.gameObject;
         ViewParts.Node("Texture_Banner", _popup).AddComponent<UITexture>();
         ViewParts.Button("Btn_Close", _popup, _script, "Close");
         return _popup;
@@ -84,10 +76,8 @@ public static partial class Views
 
     public static GameObject PopupFiveStar()
     {
-        GameObject _popup = ViewParts.Node("PopupFiveStar", null);
-        ScriptPopupFiveStar _script = _popup.AddComponent<ScriptPopupFiveStar>();
-        _script.m_sprite_shadow = ViewParts.Shell(_popup, _script, 50);
-        ViewParts.OnShadowTap(_script.m_sprite_shadow, _script, "Close");
+        ScriptPopupFiveStar _script = Shelled<ScriptPopupFiveStar>("PopupFiveStar", 50);
+        GameObject _popup = _script.gameObject;
         ViewParts.TransLabel("Label_Title", _popup, "별점 평가");
         ViewParts.TransLabel("Label_Text", _popup, "재미있게 즐기셨다면 별점을 남겨주세요!");
         ViewParts.Button("Btn_Rate", _popup, _script, "Click_Rate");
@@ -98,15 +88,23 @@ public static partial class Views
     // The shop's package detail: name, price with its currency icon, end date.
     public static GameObject PopupShopDetail()
     {
-        GameObject _popup = ViewParts.Node("PopupShopDetail", null);
-        ScriptPopupShopDetail _script = _popup.AddComponent<ScriptPopupShopDetail>();
-        _script.m_sprite_shadow = ViewParts.Shell(_popup, _script, 60);
-        ViewParts.OnShadowTap(_script.m_sprite_shadow, _script, "Close");
+        ScriptPopupShopDetail _script = Shelled<ScriptPopupShopDetail>("PopupShopDetail", 60);
+        GameObject _popup = _script.gameObject;
         _script.m_label_name = ViewParts.Label("Label_Name", _popup, string.Empty).gameObject;
         _script.m_sprite_price_icon = ViewParts.Sprite("Sprite_PriceIcon", _popup).gameObject;
         _script.m_label_price = ViewParts.Label("Label_Price", _popup, string.Empty).gameObject;
         _script.m_label_date = ViewParts.Label("Label_Date", _popup, string.Empty).gameObject;
         ViewParts.Button("Btn_Close", _popup, _script, "Close");
         return _popup;
+    }
+
+    // A popup root with its script and its fading shadow; a tap on the shadow closes it.
+    static T Shelled<T>(string name, int depth) where T : ScriptPopupBase
+    {
+        GameObject _popup = ViewParts.Node(name, null);
+        T _script = _popup.AddComponent<T>();
+        _script.m_sprite_shadow = ViewParts.Shell(_popup, _script, depth);
+        ViewParts.OnShadowTap(_script.m_sprite_shadow, _script, "Close");
+        return _script;
     }
 }
