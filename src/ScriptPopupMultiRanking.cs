@@ -5,18 +5,8 @@ using LitJson;
 using UnityEngine;
 
 // the weekly ranking: the players by their weekly best (score_week), and the player's own row
-public class ScriptPopupMultiRanking : MonoBehaviour, MonoBehaviour_Event
+public class ScriptPopupMultiRanking : ScriptPopupBase, MonoBehaviour_Event
 {
-    public enum UI_STATE
-    {
-        CREATED,
-        READY_TOUCH,
-        CLOSE_ANI,
-        CLOSED,
-    }
-    public UI_STATE m_UI_SATATE = UI_STATE.CREATED;
-
-    public GameObject m_sprite_shadow;
     public GameObject m_grid;
     public GameObject m_RowBase;
     public GameObject m_MyRow;
@@ -73,39 +63,5 @@ public class ScriptPopupMultiRanking : MonoBehaviour, MonoBehaviour_Event
         _row.transform.Find("Label_Rank").GetComponent<UILabel>().text = _rank;
         _row.transform.Find("Label_Nick").GetComponent<UILabel>().text = _nick;
         _row.transform.Find("Label_Score").GetComponent<UILabel>().text = _score;
-    }
-
-    void Update()
-    {
-        switch (m_UI_SATATE)
-        {
-            case UI_STATE.CREATED:
-                if (!m_sprite_shadow.GetComponent<TweenAlpha>().isActiveAndEnabled)
-                {
-                    m_UI_SATATE = UI_STATE.READY_TOUCH;
-                }
-                break;
-        }
-
-        if (m_UI_SATATE == UI_STATE.READY_TOUCH && STM.I.Is_PRESS_BACK(this))
-        {
-            Close();
-        }
-    }
-
-    public void Close()
-    {
-        if (m_UI_SATATE != UI_STATE.READY_TOUCH) return;
-        m_UI_SATATE = UI_STATE.CLOSE_ANI;
-        GetComponent<UIPlayTween>().Play(true);
-    }
-
-    public void Closed()
-    {
-        if (m_sprite_shadow.GetComponent<UISprite>().alpha < 0.1f)
-        {
-            m_UI_SATATE = UI_STATE.CLOSED;
-            Destroy(gameObject);
-        }
     }
 }
