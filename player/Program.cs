@@ -5,7 +5,7 @@ using UnityEngine;
 // The start: plays the engine host's part. Registers the scenes and views, loads CiScene and runs
 // the typed commands of standard input, one a line, printing what each gives.
 // Settings: GAME_LANGUAGE (Korean), GAME_PLATFORM (Android), GAME_DATA (a folder under the temp
-// folder); GAME_SERVER_PORT is read by the game's client itself.
+// folder), GAME_SERVER_PORT (the game's BuildSettings.ServerPort, 7777).
 public static class Program
 {
     public static int Main(string[] args)
@@ -19,6 +19,11 @@ public static class Program
         }
 
         Commands.Setup(_language, _platform, _data);
+        string _port = Environment.GetEnvironmentVariable("GAME_SERVER_PORT");
+        if (!string.IsNullOrEmpty(_port))
+        {
+            G.BuildSettings.ServerPort = int.Parse(_port);
+        }
         Host.LoadFirstScene();
         Host.Frame();
 

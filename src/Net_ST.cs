@@ -81,11 +81,6 @@ public class Net_ST
         int _gen = m_gen;
         string _host = G.BuildSettings.ServerHost;
         int _port = G.BuildSettings.ServerPort;
-        string _env = Environment.GetEnvironmentVariable("GAME_SERVER_PORT");
-        if (!string.IsNullOrEmpty(_env))
-        {
-            _port = int.Parse(_env);
-        }
 
         System.Threading.Thread _thread = new System.Threading.Thread(() =>
         {

@@ -12,8 +12,7 @@ public class GOnlineTests : IDisposable
     void Open(string popup = "shop")
     {
         TestWorld.Start(SystemLanguage.English, RuntimePlatform.Android);
-        m_server = GameServer.Start(0);
-        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", m_server.Port.ToString());
+        m_server = TestWorld.StartServer();
         Net_ST.I.Exit();
         Net_ST.I.INVEN_GEM = 0;
         Host.LoadFirstScene();
@@ -32,7 +31,6 @@ public class GOnlineTests : IDisposable
         GoogleMobileAds.Api.AdRequest.FailLoads = false;
         Net_ST.I.Exit();
         m_server.Stop();
-        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
         STD.I.m_myNick = string.Empty;
     }
 

@@ -14,16 +14,13 @@ public class MenuPopupTests : IDisposable
     void Start(string skeleton)
     {
         TestWorld.Start(SystemLanguage.English, RuntimePlatform.Android);
-        m_server = GameServer.Start(0);
-        m_server.PublicValues["skeleton_json"] = skeleton;
-        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", m_server.Port.ToString());
+        m_server = TestWorld.StartServer(skeleton);
         Host.LoadFirstScene();
     }
 
     public void Dispose()
     {
         Net_ST.I.Exit();
-        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
         if (m_server != null) m_server.Stop();
     }
 

@@ -12,10 +12,14 @@ public class MenuTests
     const string SHOP = "UI Root/CharShop";
     const string STAR = SHOP + "/Label_Star";
 
-    // From the start to the main menu, ready for taps, with no server.
-    static void OpenMenu(SystemLanguage language)
+    // From the start to the main menu, ready for taps, with no server unless one is given.
+    static void OpenMenu(SystemLanguage language, GameServer server = null)
     {
         TestWorld.Start(language, RuntimePlatform.Android);
+        if (server != null)
+        {
+            G.BuildSettings.ServerPort = server.Port;
+        }
         // the app's start state outlives the engine's reset
         Net_ST.I.Exit();
         STD.I.m_skeleton_json = string.Empty;
@@ -123,11 +127,10 @@ public class MenuTests
     public void RocketShop_TooFewStarsOnlineOffersTheShop()
     {
         GameServer _server = GameServer.Start(0);
-        _server.PublicValues["skeleton_json"] = "{\"view_bigbanner\":false,\"view_moregame\":false,\"view_attendance\":false}";
-        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", _server.Port.ToString());
+        _server.PublicValues["skeleton_json"] = TestWorld.NO_START_POPUPS;
         try
         {
-            OpenMenu(SystemLanguage.English);
+            OpenMenu(SystemLanguage.English, _server);
             string _window = Open("Btn_Character");
             Net_ST.I.INVEN_GEM = 0;
             Tap(Slot(_window, 1).btnBuy);
@@ -140,7 +143,6 @@ public class MenuTests
         finally
         {
             Net_ST.I.Exit();
-            Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
             _server.Stop();
         }
     }

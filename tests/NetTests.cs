@@ -16,9 +16,7 @@ public class NetTests : IDisposable
     public NetTests()
     {
         TestWorld.Start(SystemLanguage.English, RuntimePlatform.Android);
-        m_server = GameServer.Start(0);
-        m_server.PublicValues["skeleton_json"] = "{\"view_bigbanner\":false,\"view_moregame\":false,\"view_attendance\":false}";
-        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", m_server.Port.ToString());
+        m_server = TestWorld.StartServer();
         Net_ST.I.Exit();
         STD.I.m_myNick = string.Empty;
         STD.I.m_skeleton_json = string.Empty;
@@ -28,7 +26,6 @@ public class NetTests : IDisposable
     {
         Net_ST.I.Exit();
         m_server.Stop();
-        Environment.SetEnvironmentVariable("GAME_SERVER_PORT", null);
     }
 
     const string POPUPS = "UI Root/PopupParent";
@@ -156,6 +153,7 @@ public class NetTests : IDisposable
         Assert.Equal("Neo", STD.I.m_myNick);
 
         TestWorld.Start(SystemLanguage.English, RuntimePlatform.Android);
+        G.BuildSettings.ServerPort = m_server.Port;
         Net_ST.I.Exit();
         STD.I.m_myNick = string.Empty;
         Menu();
@@ -210,7 +208,7 @@ public class NetTests : IDisposable
         TestWorld.Click(POPUPS + "/" + Popup(POPUPS).name + "/Btn_Ok");
 
         m_server = GameServer.Start(_port);
-        m_server.PublicValues["skeleton_json"] = "{\"view_bigbanner\":false,\"view_moregame\":false,\"view_attendance\":false}";
+        m_server.PublicValues["skeleton_json"] = TestWorld.NO_START_POPUPS;
         SceneManager.LoadScene("CiScene");
         Menu();
         Assert.Equal(100, Net_ST.I.INVEN_GEM);

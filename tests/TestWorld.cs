@@ -49,4 +49,31 @@ public static class TestWorld
     {
         Host.Seconds(seconds);
     }
+
+    // Frames until the condition holds (at most a minute of frames), then asserts it.
+    public static void Until(Func<bool> done)
+    {
+        for (int i = 0; i < 3000 && !done(); i++) Host.Frame();
+        Xunit.Assert.True(done());
+    }
+
+    // The server's start popups all off.
+    public const string NO_START_POPUPS = "{\"view_bigbanner\":false,\"view_moregame\":false,\"view_attendance\":false}";
+
+    // The server stand-in on a free loopback port (with the given start popups), and the game's
+    // BuildSettings pointed at it, as the player does with GAME_SERVER_PORT.
+    public static GameServer StartServer(string skeleton = NO_START_POPUPS)
+    {
+        GameServer _server = GameServer.Start(0);
+        _server.PublicValues["skeleton_json"] = skeleton;
+        G.BuildSettings.ServerPort = _server.Port;
+        return _server;
+    }
+
+    // The app from its first scene to the menu, offline unless a server was started.
+    public static void ToMenu()
+    {
+        Host.LoadFirstScene();
+        Run(10f);
+    }
 }
