@@ -893,6 +893,7 @@ public class SceneMain : MonoBehaviour, MonoBehaviour_Event
             return;
         }
         GameObject _popup = Make_Popup(m_PopupMail);
+        rankreceiver.Show_MailList(_popup);
     }
 
     public void Show_Inven()

@@ -33,7 +33,7 @@ public static partial class Views
         _main.m_PopupCharater = PopupCharacter(_prefabs, _main.m_PopupShop);
         _main.m_PopupInven = Blank("PopupInven", _prefabs);
         _main.m_PopupCoupon = Blank("PopupCoupon", _prefabs);
-        _main.m_PopupMail = Blank("PopupMail", _prefabs);
+        _main.m_PopupMail = PopupMail(_prefabs);
         _main.m_PopupLeaveAccount = Blank("PopupLeaveAccount", _prefabs);
         _main.m_PopupTutorial = Blank("PopupTutorial", _prefabs);
 

@@ -18,6 +18,18 @@ public static partial class Views
         return _popup;
     }
 
+    // The mail box (RankingEmailReceiver fills it as it opens): one row a mail in a grid, from a row template.
+    static GameObject PopupMail(GameObject parent)
+    {
+        GameObject _popup = Blank("PopupMail", parent);
+        ViewParts.Node("Grid", _popup).AddComponent<UIGrid>();
+        GameObject _row = ViewParts.Node("Row", _popup);
+        ViewParts.Label("Label_From", _row, string.Empty);
+        ViewParts.Label("Label_Title", _row, string.Empty);
+        _row.SetActive(false);
+        return _popup;
+    }
+
     static GameObject RankingRow(string name, GameObject parent)
     {
         GameObject _row = ViewParts.Node(name, parent);

@@ -152,13 +152,12 @@ public static partial class Views
         return _script;
     }
 
-    // A view no script reads: a blank panel in place of the missing prefab.
+    // A view no script reads: the plainest popup, closed by its button, a tap on its shadow or the back key.
     static GameObject Blank(string name, GameObject parent)
     {
-        GameObject _popup = ViewParts.Node(name, parent);
-        _popup.AddComponent<UIPanel>().depth = 50;
-        ViewParts.Sprite("Sprite_Blank", _popup);
-        return _popup;
+        ScriptPopupBase _script = Shelled<ScriptPopupBase>(name, 50);
+        ViewParts.SoundButton("Btn_Close", _script.gameObject, _script, "Close");
+        return Place(_script.gameObject, parent);
     }
 
     static GameObject Place(GameObject view, GameObject parent)

@@ -1,0 +1,55 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+// The menu's placeholder popups and its mail box (issue 12, items 3 and 4), against the server stand-in.
+public class MailTests : IDisposable
+{
+    GameServer m_server;
+    const string MENU = "UI Root/WidgedParent";
+    const string POPUPS = "UI Root/PopupParent";
+
+    public MailTests()
+    {
+        TestWorld.Start(SystemLanguage.English, RuntimePlatform.Android);
+        m_server = TestWorld.StartServer();
+        TestWorld.ToMenu();
+    }
+
+    public void Dispose()
+    {
+        Net_ST.I.Exit();
+        m_server.Stop();
+    }
+
+    static string Text(string path)
+    {
+        return TestWorld.Find(path).GetComponent<UILabel>().text;
+    }
+
+    [Fact]
+    public void Inven_ClosesWithItsButton_ThenTheMenuOpensTheShop()
+    {
+        TestWorld.Click(MENU + "/Btn_Inven");
+        TestWorld.Run(0.5f);
+        TestWorld.Click(POPUPS + "/PopupInven(Clone)/Btn_Close");
+        TestWorld.Until(() => TestWorld.Find(POPUPS).transform.childCount == 0);
+
+        TestWorld.Click(MENU + "/Btn_Shop");
+        Assert.NotNull(TestWorld.Find(POPUPS + "/PopupShop(Clone)"));
+    }
+
+    [Fact]
+    public void Mail_CountOnTheMenu_AndARowAMailWithSenderAndTitle()
+    {
+        Assert.Equal("2", Text(MENU + "/Label_MailCount"));
+
+        TestWorld.Click(MENU + "/Btn_Mail");
+        string _grid = POPUPS + "/PopupMail(Clone)/Grid";
+        Assert.Equal(2, TestWorld.Find(_grid).transform.childCount);
+        Assert.Equal("GM", Text(_grid + "/Mail_0/Label_From"));
+        Assert.Equal("Welcome", Text(_grid + "/Mail_0/Label_Title"));
+        Assert.Equal("GM", Text(_grid + "/Mail_1/Label_From"));
+        Assert.Equal("Weekly ranking opens", Text(_grid + "/Mail_1/Label_Title"));
+    }
+}
