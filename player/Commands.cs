@@ -227,8 +227,10 @@ public static class Commands
             _types.Add(_component.GetType().Name);
         }
         UIWidget _widget = _go.GetComponent<UIWidget>();
-        return string.Format(CultureInfo.InvariantCulture, "{0} local ({1:0.##}, {2:0.##}) world ({3:0.####}, {4:0.####}) {5}{6} tag {7} [{8}]",
+        AF_SPRITE_ANI _ani = _go.GetComponent<AF_SPRITE_ANI>();
+        return string.Format(CultureInfo.InvariantCulture, "{0} local ({1:0.##}, {2:0.##}) world ({3:0.####}, {4:0.####}) {5}{6}{7} tag {8} [{9}]",
             path, _local.x, _local.y, _world.x, _world.y, _go.activeInHierarchy ? "active" : "inactive",
-            _widget != null ? string.Format(CultureInfo.InvariantCulture, " alpha {0:0.##}", _widget.alpha) : string.Empty, _go.tag, string.Join(", ", _types));
+            _widget != null ? string.Format(CultureInfo.InvariantCulture, " alpha {0:0.##}", _widget.alpha) : string.Empty,
+            _ani != null ? " animation " + _ani.GetAnimationID() : string.Empty, _go.tag, string.Join(", ", _types));
     }
 }

@@ -473,6 +473,7 @@ public class Net_ST
         foreach (string _key in data.Keys)
         {
             SAVETEXT(_key, data[_key]);
+            if (_key == "gem") INVEN_GEM = int.Parse(data[_key]);
         }
         Dirty_Set(data.Keys, true);
         Save_Server(data.Keys.ToList());

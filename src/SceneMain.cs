@@ -1192,7 +1192,7 @@ public class SceneMain : MonoBehaviour, MonoBehaviour_Event
             {
                 Net_ST.I.SAVETEXT("last_week", newtime.Ticks.ToString());
                 Dictionary<string, string> _diac = new Dictionary<string, string>();
-                _diac.Add("gem", (Net_ST.I.INVEN_GEM += 100).ToString());
+                _diac.Add("gem", ((int)Net_ST.I.INVEN_GEM + 100).ToString());
 
                 StartCoroutine(Net_ST.I.OFF_Save(_diac, () =>
                 {

@@ -33,7 +33,7 @@ public class SlotScript : MonoBehaviour
     void CheckisSelected()
     {
         string ss =string.Empty;
-        ss = Net_ST.I.LOADTEXT("charselect", ss);
+        ss = Net_ST.I.LOADTEXT("char_select", ss);
         CharacterSelectCheck selectcheck;
         if (ss == string.Empty)
         {
@@ -124,7 +124,7 @@ public class SlotScript : MonoBehaviour
         Selected.SetActive(true);
 
         string Temp = string.Empty;
-        Temp = Net_ST.I.LOADTEXT("charselect", Temp);
+        Temp = Net_ST.I.LOADTEXT("char_select", Temp);
         CharacterSelectCheck selectcheck;
         selectcheck = new CharacterSelectCheck();
         if (Temp == string.Empty)
@@ -151,7 +151,7 @@ public class SlotScript : MonoBehaviour
         }
         string result = string.Empty;
         result = JsonUtility.ToJson(selectcheck, true);
-        Net_ST.I.SAVETEXT("charselect", result);
+        StartCoroutine(Net_ST.I.OFF_Save(new System.Collections.Generic.Dictionary<string, string> { { "char_select", result } }, null));
         Amazing_STM.Instance.SetRocketAni(40073 + m_nIndex * 3, 40074+ m_nIndex * 3, 40075 + m_nIndex * 3, 40136+ m_nIndex);
 
         CharacterSelect Var = GameObject.Find("CharGrid").GetComponent<CharacterSelect>();

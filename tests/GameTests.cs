@@ -368,4 +368,15 @@ public class GameTests
         Assert.Single(Children("UI_Root/popupparent", "PopupStop(Clone)"));
         Assert.True(Amazing_STM.Instance.isPause);
     }
+
+    // The debug button saves ten more stars than the game shows, and the game then shows what it saved.
+    [Fact]
+    public void AddGem_SavesTenMore_AndShowsThem()
+    {
+        EnterGame(null, "gem", "5");
+        TestWorld.Click(CANVAS + "DebugPanel/Btn_AddGem");
+        Host.Frame();
+        Assert.Equal("15", Net_ST.I.LOADTEXT("gem", string.Empty));
+        Assert.Equal("15", Text(CANVAS + "Label_Gem"));
+    }
 }

@@ -184,7 +184,7 @@ public class MenuTests
         Press(_second, "Btn_Select");
         Assert.True(_second.Selected.activeSelf);
         Assert.False(_first.Selected.activeSelf);
-        Assert.Equal(1, JsonUtility.FromJson<CharacterSelectCheck>(Net_ST.I.LOADTEXT("charselect", string.Empty)).m_nSelectCheck[1]);
+        Assert.Equal(1, JsonUtility.FromJson<CharacterSelectCheck>(Net_ST.I.LOADTEXT("char_select", string.Empty)).m_nSelectCheck[1]);
         Assert.Equal(40076, Amazing_STM.Instance.m_nAni);
 
         TestWorld.Click(SHOP + "/Btn_Exit");
@@ -288,5 +288,20 @@ public class MenuTests
         TestWorld.Run(5f);
         Assert.Equal("MainScene", Host.ActiveSceneName);
         Assert.Null(UnityEngine.Object.FindObjectOfType(typeof(ScriptPopupPolicy)));
+    }
+
+    // The older grid's choice is the rocket the game starts with.
+    [Fact]
+    public void OldRocketGrid_TheSelectedRocketFliesInTheGame()
+    {
+        OpenMenu(SystemLanguage.English);
+        TestWorld.Click(MENU + "/Btn_CharShop");
+        TestWorld.Click(SHOP + "/CharGrid/CharSlot(Clone)[1]/Btn_Buy");
+        TestWorld.Click(SHOP + "/CharGrid/CharSlot(Clone)[2]/Btn_Buy");
+        TestWorld.Click(SHOP + "/CharGrid/CharSlot(Clone)[2]/Btn_Select");
+        TestWorld.Click(SHOP + "/Btn_Exit");
+        TestWorld.Click(MENU + "/Btn_Start");
+        TestWorld.Run(7f);
+        Assert.Equal(40079, TestWorld.Find("UI_Root/Drill").GetComponent<AF_SPRITE_ANI>().GetAnimationID());
     }
 }

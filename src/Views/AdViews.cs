@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// Views of the sdkg work: one method per view, each returning the view's root object.
+// The ad views (the main menu's native-ad cover): one method per view, each returning the view's root object.
 public static partial class Views
 {
     // the main menu's native-ad cover (placed under SceneMain.FbNativeAdCover)

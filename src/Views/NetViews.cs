@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// Views of the net work: one method per view, each returning the view's root object.
+// The server's ranking views (the weekly ranking and its rows): one method per view, each returning its root object.
 public static partial class Views
 {
     // The weekly ranking (ScriptPopupMultiRanking): rows in a grid from a row template, the player's own row, close.

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// Views of the popups work: one method per view, each returning the view's root object.
+// The small popups and the shell they share: one method per view, each returning the view's root object.
 public static partial class Views
 {
     // The text input popup: title, guide line, message, input, OK (sends the text) and close.
