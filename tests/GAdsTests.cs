@@ -110,7 +110,7 @@ public class GAdsTests
             TestWorld.Click("UI Root/WidgedParent/RewardBox_Time");
             TestWorld.Run(1f);
             string _message = new RewardAdResult(!fail, false).GetAdResultMessage(50);
-            Assert.Equal("광고 보상: " + _message, GOnlineTests.Popup("UI Root/PopupParent"));
+            Assert.Equal("Ad reward: " + _message, GOnlineTests.Popup("UI Root/PopupParent"));
             Assert.Empty(Host.Exceptions);
         }
         finally { FailLoads(false); }

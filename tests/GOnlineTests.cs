@@ -58,10 +58,10 @@ public class GOnlineTests : IDisposable
     public void StoreUnpaidGivesNothingAndRestoreReports()
     {
         Open();
-        Buy("Btn_Star1", 0, "별 구매: 실패");
-        Buy("Btn_RemoveAD", 0, "별 구매: 실패");
+        Buy("Btn_Star1", 0, "Buy stars: Failed");
+        Buy("Btn_RemoveAD", 0, "Buy stars: Failed");
         Assert.True(G.Ads.BannerAdEnabled);
-        Buy("Btn_Restore", 0, "결제 복구: 성공");
+        Buy("Btn_Restore", 0, "Restore purchases: Success");
         Assert.Empty(Host.Exceptions);
     }
 
@@ -70,9 +70,9 @@ public class GOnlineTests : IDisposable
     {
         Open();
         Billing.AppStore.AnswerPaid = true;
-        Buy("Btn_Star1", 100, "별 구매: 성공");
-        Buy("Btn_Star2", 650, "별 구매: 성공");
-        Buy("Btn_Star3", 1850, "별 구매: 성공");
+        Buy("Btn_Star1", 100, "Buy stars: Success");
+        Buy("Btn_Star2", 650, "Buy stars: Success");
+        Buy("Btn_Star3", 1850, "Buy stars: Success");
         TestWorld.Click(SHOP + "/Btn_RemoveAD");
         TestWorld.Run(1f);
         Assert.False(G.Ads.BannerAdEnabled);
@@ -85,7 +85,7 @@ public class GOnlineTests : IDisposable
     {
         GoogleMobileAds.Api.AdRequest.FailLoads = fail;
         Open();
-        Buy("Btn_VideoAd", gems, "광고 보상: " + new RewardAdResult(!fail, false).GetAdResultMessage(15));
+        Buy("Btn_VideoAd", gems, "Ad reward: " + new RewardAdResult(!fail, false).GetAdResultMessage(15));
     }
 
     [Fact]
@@ -97,7 +97,7 @@ public class GOnlineTests : IDisposable
         Assert.NotNull(TestWorld.Find(SHOP + "/PopupLoading(Clone)"));
         TestWorld.Run(2f);
         Assert.Null(TestWorld.Find(SHOP + "/PopupLoading(Clone)"));
-        Assert.Equal("광고 보상: 15" + STM.I.Trans("별"), Popup());
+        Assert.Equal("Ad reward: 15" + STM.I.Trans("별"), Popup());
         Assert.Equal(15, Net_ST.I.INVEN_GEM);
         Assert.Equal(0, Tapjoy.TJCurrency.Balance);
     }
@@ -109,7 +109,7 @@ public class GOnlineTests : IDisposable
         TestWorld.Click(OPTION + "/Btn_Social");
         TestWorld.Run(2f);
         Assert.True(G.Platform.IsAuth(ServiceType.Facebook));
-        Assert.Equal("연결 성공: 소셜 계정이 등록되었습니다.", Popup(OPTION));
+        Assert.Equal("Linked: Your social account is registered.", Popup(OPTION));
         Assert.Equal("local-test-user", Net_ST.I.LOADTEXT("SOCIAL_ID", string.Empty));
     }
 }

@@ -73,14 +73,14 @@ public class MenuPopupTests : IDisposable
 
         TestWorld.Click("UI Root/WidgedParent/Btn_SendMail");
         ScriptPopupText _text = Popup<ScriptPopupText>();
-        Assert.Equal("신고및 건의", Text(_text, "Label_Title"));
-        Assert.Equal("신고및 건의사항을 적어주세요", Text(_text, "Label_Order"));
+        Assert.Equal("Report and suggestion", Text(_text, "Label_Title"));
+        Assert.Equal("Write your report or suggestion", Text(_text, "Label_Order"));
         Type(_text, "More rockets,\nplease");
         Tap(_text, "Btn_Ok");
 
         // the server took the mail: its answer opens the sent notice
         ScriptPopupOk _sent = Popup<ScriptPopupOk>();
-        Assert.Equal("문의메일 발송성공", Text(_sent, "Label_Title"));
+        Assert.Equal("Inquiry mail sent", Text(_sent, "Label_Title"));
     }
 
     [Fact]
@@ -164,7 +164,7 @@ public class MenuPopupTests : IDisposable
         Start("{\"view_bigbanner\":false,\"view_moregame\":true,\"view_attendance\":false}");
 
         ScriptPopupPause _games = Popup<ScriptPopupPause>();
-        Assert.Equal("추천 게임", Text(_games, "Label_Title"));
+        Assert.Equal("Recommended games", Text(_games, "Label_Title"));
         Tap(_games, "Btn_Ok");
         Until(Ready);
         Assert.Equal(VIEW_STATE.OPENED, STD.I.m_isView_MainOthergame);
@@ -172,7 +172,7 @@ public class MenuPopupTests : IDisposable
         // the back key: cancel closes the exit popup; the menu's back button, then OK, quits
         Host.PressKey(KeyCode.Escape);
         ScriptPopupPause _exit = Popup<ScriptPopupPause>();
-        Assert.Equal("게임 종료", Text(_exit, "Label_Title"));
+        Assert.Equal("Exit game", Text(_exit, "Label_Title"));
         Tap(_exit, "Btn_Cancel");
         Until(Ready);
         Assert.False(Host.QuitRequested);
@@ -192,7 +192,7 @@ public class MenuPopupTests : IDisposable
         Until(Ready);
         TestWorld.Click("UI Root/WidgedParent/Btn_LeaveAccount");
         ScriptPopupOk _ask = Popup<ScriptPopupOk>();
-        Assert.Equal("안내", Text(_ask, "Label_Title"));
+        Assert.Equal("Notice", Text(_ask, "Label_Title"));
         Tap(_ask, "Btn_Ok");
         TestWorld.Run(1f);
         Assert.Equal("PopupLeaveAccount(Clone)", TestWorld.Find(POPUPS).transform.GetChild(0).name);

@@ -71,7 +71,7 @@ public class MenuTests
         Assert.Equal(60, Net_ST.I.INVEN_GEM);
         Assert.True(Slot(_window, 2).lockObject.activeSelf);
         Transform _notice = TestWorld.Find("UI Root/panel_팝업영역").transform;
-        Assert.Equal("별이 부족합니다.", _notice.GetChild(0).GetComponent<ScriptPopupOk>().m_titleLabel.GetComponent<UILabel>().text);
+        Assert.Equal("Not enough stars.", _notice.GetChild(0).GetComponent<ScriptPopupOk>().m_titleLabel.GetComponent<UILabel>().text);
 
         // enough stars: spent, unlocked, both saved
         Tap(Slot(_window, 1).btnBuy);

@@ -92,7 +92,7 @@ public class NetTests : IDisposable
 
         _main.CallBack("ok_건의한다|Too hard");
         TestWorld.Run(0.5f);
-        Assert.Equal("문의메일 발송성공", Popup(POPUPS).GetComponent<ScriptPopupOk>().m_titleLabel.GetComponent<UILabel>().text);
+        Assert.Equal("Inquiry mail sent", Popup(POPUPS).GetComponent<ScriptPopupOk>().m_titleLabel.GetComponent<UILabel>().text);
         TestWorld.Click(POPUPS + "/" + Popup(POPUPS).name + "/Btn_Ok");
         TestWorld.Run(0.5f);
 
@@ -100,7 +100,7 @@ public class NetTests : IDisposable
         Thread.Sleep(100);
         TestWorld.Run(0.5f);
         GameObject _dup = Popup(POPUPS);
-        Assert.StartsWith("다른 기기에서", _dup.GetComponent<ScriptPopupOk>().m_textLabel.GetComponent<UILabel>().text);
+        Assert.StartsWith("This account signed in on another device.", _dup.GetComponent<ScriptPopupOk>().m_textLabel.GetComponent<UILabel>().text);
         TestWorld.Click(POPUPS + "/" + _dup.name + "/Btn_Ok");
         Assert.Equal("CiScene", Host.ActiveSceneName);
     }

@@ -201,7 +201,7 @@ public static partial class Views
         ViewParts.Sprite("Sprite_아이콘", _item);
         GameObject _info = ViewParts.Node("Sprite_정보백판", _item);
         _info.AddComponent<UISprite>().spriteName = string.Empty;
-        ViewParts.Label("Label_아이템이름", _info, string.Empty);
+        ViewParts.TransLabel("Label_아이템이름", _info, string.Empty);
         GameObject _cost = ViewParts.Node("Sprite_금액백판", _item);
         _cost.AddComponent<UISprite>().spriteName = string.Empty;
         ViewParts.Sprite("Sprite_아이콘", _cost);

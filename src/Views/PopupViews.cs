@@ -8,9 +8,9 @@ public static partial class Views
     {
         ScriptPopupText _script = Shelled<ScriptPopupText>("PopupText", 50);
         GameObject _popup = _script.gameObject;
-        _script.m_titleLabel = ViewParts.Label("Label_Title", _popup, string.Empty).gameObject;
-        _script.m_orderLabel = ViewParts.Label("Label_Order", _popup, string.Empty).gameObject;
-        _script.m_textLabel = ViewParts.Label("Label_Text", _popup, string.Empty).gameObject;
+        _script.m_titleLabel = ViewParts.TransLabel("Label_Title", _popup, string.Empty).gameObject;
+        _script.m_orderLabel = ViewParts.TransLabel("Label_Order", _popup, string.Empty).gameObject;
+        _script.m_textLabel = ViewParts.TransLabel("Label_Text", _popup, string.Empty).gameObject;
         _script.m_input = ViewParts.Sprite("Input", _popup).gameObject;
         _script.m_input.AddComponent<UIInput>();
         ViewParts.Button("Btn_Ok", _popup, _script, "Button_OK");
@@ -59,7 +59,7 @@ public static partial class Views
     {
         ScriptPopupGacha _script = Shelled<ScriptPopupGacha>("PopupGacha", 50);
         GameObject _popup = _script.gameObject;
-        _script.m_titleLabel = ViewParts.Label("Label_Title", _popup, string.Empty).gameObject;
+        _script.m_titleLabel = ViewParts.TransLabel("Label_Title", _popup, string.Empty).gameObject;
         ViewParts.Button("Btn_Close", _popup, _script, "Close");
         return _popup;
     }

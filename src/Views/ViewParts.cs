@@ -43,7 +43,7 @@ static class ViewParts
         return _label;
     }
 
-    // A label whose fixed Korean text is shown in the player's language.
+    // A label whose Korean text, fixed or set by a script, is shown in the player's language.
     public static UILabel TransLabel(string name, GameObject parent, string text)
     {
         UILabel _label = Label(name, parent, text);

@@ -67,8 +67,8 @@ public static partial class Views
         ScriptPopupOk _script = _popup.AddComponent<ScriptPopupOk>();
         _script.m_sprite_shadow = ViewParts.Shell(_popup, _script, 50);
         ViewParts.OnShadowTap(_script.m_sprite_shadow, _script, "Close");
-        _script.m_titleLabel = ViewParts.Label("Label_Title", _popup, string.Empty).gameObject;
-        _script.m_textLabel = ViewParts.Label("Label_Text", _popup, string.Empty).gameObject;
+        _script.m_titleLabel = ViewParts.TransLabel("Label_Title", _popup, string.Empty).gameObject;
+        _script.m_textLabel = ViewParts.TransLabel("Label_Text", _popup, string.Empty).gameObject;
         _script.m_BtnOk = ViewParts.SoundButton("Btn_Ok", _popup, _script, "Button_OK", "Close");
         _script.m_BtnCancel = ViewParts.SoundButton("Btn_Cancel", _popup, _script, "Button_CANCEL", "Close");
         return _popup;
@@ -129,8 +129,8 @@ public static partial class Views
         ScriptPopupPause _script = _popup.AddComponent<ScriptPopupPause>();
         _script.m_sprite_shadow = ViewParts.Shell(_popup, _script, 50);
         _script.m_frame = ViewParts.Sprite("Sprite_Frame", _popup);
-        _script.m_titleLabel = ViewParts.Label("Label_Title", _popup, string.Empty).gameObject;
-        _script.m_textLabel = ViewParts.Label("Label_Text", _popup, string.Empty).gameObject;
+        _script.m_titleLabel = ViewParts.TransLabel("Label_Title", _popup, string.Empty).gameObject;
+        _script.m_textLabel = ViewParts.TransLabel("Label_Text", _popup, string.Empty).gameObject;
 
         GameObject _panel = ViewParts.Node("Panel_List", _popup);
         _panel.AddComponent<UIScrollView>();
@@ -138,7 +138,8 @@ public static partial class Views
         GameObject _table = ViewParts.Node("Table", _panel);
         _table.AddComponent<UITable>();
         _script.m_item_table = _table;
-        GameObject _row = ViewParts.Node("Item_Row", _table);
+        // the template is the first row: Check_List keeps it under its name and fills it as "Item_0"
+        GameObject _row = ViewParts.Node("Item_0", _table);
         _row.AddComponent<UICenterOnChild>();
         ViewParts.Node("poster", _row).AddComponent<UITexture>();
         EventDelegate _click = ViewParts.OnClick(ViewParts.Button("Btn_Poster", _row, _script, "Press_URL"), _script, "Click_URL");
