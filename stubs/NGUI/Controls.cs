@@ -3,9 +3,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class UIButtonColor : MonoBehaviour { }
-
-public class UIButton : UIButtonColor
+public class UIButton : MonoBehaviour
 {
     public List<EventDelegate> onClick = new List<EventDelegate>();
 

@@ -1,6 +1,6 @@
 // Stand-in for NGUI's EventDelegate: a call kept in a list (a button's onClick, a tween's onFinished).
 // Made from a plain callback, or from a target and a method name resolved by reflection when it runs;
-// each parameter is a given object, or an object's field (or property) read at call time.
+// each parameter is a given object, or an object's field read at call time.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -30,9 +30,6 @@ public class EventDelegate
                 {
                     FieldInfo _field = _type.GetField(this.field, FLAGS);
                     if (_field != null) return _field.GetValue(obj);
-
-                    PropertyInfo _property = _type.GetProperty(this.field, FLAGS);
-                    if (_property != null) return _property.GetValue(obj);
                 }
                 return null;
             }

@@ -4,18 +4,16 @@ using UnityEngine;
 
 public class UIGrid : MonoBehaviour
 {
-    public float cellHeight = 100f;
-
-    public void Reposition() { UITable.Column(transform, cellHeight); }
+    public void Reposition() { UITable.Column(transform); }
 }
 
 public class UITable : MonoBehaviour
 {
     const float STEP = 100f;
 
-    public void Reposition() { Column(transform, STEP); }
+    public void Reposition() { Column(transform); }
 
-    internal static void Column(Transform parent, float step)
+    internal static void Column(Transform parent)
     {
         int _row = 0;
         for (int i = 0; i < parent.childCount; ++i)
@@ -23,7 +21,7 @@ public class UITable : MonoBehaviour
             Transform _child = parent.GetChild(i);
             if (!_child.gameObject.activeSelf) continue;
 
-            _child.localPosition = new Vector3(0f, -step * _row, _child.localPosition.z);
+            _child.localPosition = new Vector3(0f, -STEP * _row, _child.localPosition.z);
             ++_row;
         }
     }

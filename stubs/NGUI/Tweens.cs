@@ -8,12 +8,11 @@ using UnityEngine;
 public abstract class UITweener : MonoBehaviour
 {
     public float duration = 1f;
-    // true: runs on real time, so it plays while the game is paused (time scale 0)
-    public bool ignoreTimeScale = true;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
     float m_fFactor;
     bool m_isForward = true;
+    // real time, so a tween plays while the game is paused (time scale 0)
     float m_fRealTime;
 
     protected void OnEnable()
@@ -24,7 +23,7 @@ public abstract class UITweener : MonoBehaviour
     protected void Update()
     {
         float _now = Time.realtimeSinceStartup;
-        float _delta = ignoreTimeScale ? _now - m_fRealTime : Time.deltaTime;
+        float _delta = _now - m_fRealTime;
         m_fRealTime = _now;
 
         float _step = duration > 0f ? _delta / duration : 1f;
@@ -69,9 +68,6 @@ public class TweenAlpha : UITweener
 
         UIWidget _widget = GetComponent<UIWidget>();
         if (_widget != null) _widget.alpha = _alpha;
-
-        UIPanel _panel = GetComponent<UIPanel>();
-        if (_panel != null) _panel.alpha = _alpha;
     }
 }
 

@@ -28,9 +28,7 @@ public class UIWidget : UIRect
     public int height { get => m_nHeight; set => m_nHeight = value; }
 }
 
-public class UIBasicSprite : UIWidget { }
-
-public class UISprite : UIBasicSprite
+public class UISprite : UIWidget
 {
     [SerializeField] string m_SpriteName;
     [SerializeField] UIAtlas m_Atlas;
@@ -46,7 +44,7 @@ public class UILabel : UIWidget
     public string text { get => m_Text; set => m_Text = value; }
 }
 
-public class UITexture : UIBasicSprite
+public class UITexture : UIWidget
 {
     [SerializeField] Texture m_MainTexture;
 
@@ -58,10 +56,8 @@ public class UIAtlas : MonoBehaviour { }
 public class UIPanel : UIRect
 {
     [SerializeField] int m_nDepth;
-    [SerializeField] float m_fAlpha = 1f;
 
     public int depth { get => m_nDepth; set => m_nDepth = value; }
-    public float alpha { get => m_fAlpha; set => m_fAlpha = value; }
 }
 
 public class UIRoot : MonoBehaviour

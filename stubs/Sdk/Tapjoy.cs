@@ -8,9 +8,6 @@ namespace Tapjoy
 {
     public class TJPlacement
     {
-        // tests may set this to make every placement request fail
-        public static bool FailLoads;
-
         public string Name { get; private set; }
         private bool m_IsContentReady;
 
@@ -22,7 +19,7 @@ namespace Tapjoy
         {
             Host.Later(() =>
             {
-                m_IsContentReady = !FailLoads;
+                m_IsContentReady = true;
                 answer(m_IsContentReady);
             });
         }

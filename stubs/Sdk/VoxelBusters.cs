@@ -1,5 +1,5 @@
 // Stand-in for the VoxelBusters native plugins (namespace VoxelBusters.NativePlugins): the device's toast,
-// local notifications and share sheet. Each is recorded in a public list and printed.
+// local notifications and share sheet. Each is printed; notifications and shares are also recorded in a public list.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -20,11 +20,8 @@ namespace VoxelBusters.NativePlugins
 
     public class UIHandler
     {
-        public readonly List<string> Toasts = new List<string>();
-
         public void ShowToast(string message, eToastMessageLength length)
         {
-            Toasts.Add(message);
             Console.WriteLine("[toast] " + message);
         }
     }
@@ -41,12 +38,10 @@ namespace VoxelBusters.NativePlugins
 
     public class NotificationService
     {
-        public bool IsPermitted;
         public readonly List<LocalNotification> Scheduled = new List<LocalNotification>();
 
         public void RequestPermission()
         {
-            IsPermitted = true;
             Console.WriteLine("[notification] permission given");
         }
 

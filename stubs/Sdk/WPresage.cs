@@ -1,5 +1,5 @@
-// Stand-in for the Ogury (Presage) SDK (global class WPresage): Load makes an ad available on a later frame
-// (none while a test sets WPresage.FailLoads); AdToServe shows it: displayed, then closed on later frames.
+// Stand-in for the Ogury (Presage) SDK (global class WPresage): Load makes an ad available on a later frame;
+// AdToServe shows it: displayed, then closed on later frames.
 using System;
 using UnityEngine;
 
@@ -15,9 +15,6 @@ public class WPresage
         void OnAdError(int code);
     }
 
-    // tests may set this to make Ogury have no ad
-    public static bool FailLoads;
-
     private static bool m_CanShow;
 
     public static void Initialize(string apiKey) { m_CanShow = false; }
@@ -26,11 +23,6 @@ public class WPresage
     {
         Host.Later(() =>
         {
-            if (FailLoads)
-            {
-                handler.OnAdNotAvailable();
-                return;
-            }
             m_CanShow = true;
             handler.OnAdAvailable();
             handler.OnAdLoaded();

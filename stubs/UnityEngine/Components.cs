@@ -7,27 +7,15 @@ namespace UnityEngine
         [SerializeField] float m_orthographicSize = 5;
 
         public float orthographicSize { get => m_orthographicSize; set => m_orthographicSize = value; }
-        // the first active camera tagged MainCamera
-        public static Camera main
-        {
-            get
-            {
-                foreach (GameObject go in Loop.s_objects)
-                    if (!go.m_destroyed && go.tag == "MainCamera" && go.activeInHierarchy && go.GetComponent<Camera>() is Camera c && c.enabled) return c;
-                return null;
-            }
-        }
     }
     public class AudioClip : Object { }
     public class AudioSource : Behaviour
     {
         [SerializeField] bool m_loop;
-        [SerializeField] AudioClip m_clip;
         // play on awake (the engine's default): a source plays from its start and again when enabled; disabled, it stops
         bool m_playing = true;
 
         public bool loop { get => m_loop; set => m_loop = value; }
-        public AudioClip clip { get => m_clip; set => m_clip = value; }
         public bool isPlaying => m_playing && isActiveAndEnabled;
         public new bool enabled { get => base.enabled; set { if (value != base.enabled) m_playing = value; base.enabled = value; } }
         public void Play() => m_playing = true;
@@ -53,8 +41,8 @@ namespace UnityEngine.UI
     {
         [UnityEngine.SerializeField] float m_value;
 
-        public float minValue, maxValue = 1;
-        public float value { get => m_value; set => m_value = value < minValue ? minValue : value > maxValue ? maxValue : value; }
+        public float maxValue = 1;
+        public float value { get => m_value; set => m_value = value < 0 ? 0 : value > maxValue ? maxValue : value; }
     }
     public class Image : UnityEngine.Behaviour
     {
@@ -62,10 +50,5 @@ namespace UnityEngine.UI
 
         public UnityEngine.Color color { get => m_color; set => m_color = value; }
     }
-    public class Text : UnityEngine.Behaviour
-    {
-        [UnityEngine.SerializeField] string m_text = "";
-
-        public string text { get => m_text; set => m_text = value; }
-    }
+    public class Text : UnityEngine.Behaviour { }
 }

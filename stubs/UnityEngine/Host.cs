@@ -23,8 +23,6 @@ namespace UnityEngine
         }
         // Resources.Load(path) gives a fresh build of this view (kept inactive, as a prefab)
         public static void RegisterView(string path, Func<GameObject> build) => Loop.s_views[path] = build;
-        // builds objects the way a scene's are made: Awake and OnEnable after the builder has set every field
-        public static GameObject Build(Func<GameObject> build) => Loop.Build(build);
         public static void LoadFirstScene() => Loop.LoadNow(0, false);
         public static void Frame() => Loop.Frame();
         public static void Frames(int count)
@@ -36,7 +34,6 @@ namespace UnityEngine
         public static void Touch(float x, float y) => Loop.s_touchQueued = new Vector2(x, y);
         public static void SetPlatform(RuntimePlatform platform) => Application.s_platform = platform;
         public static void SetLanguage(SystemLanguage language) => Application.s_language = language;
-        public static void SetReachability(NetworkReachability reachability) => Application.s_reachability = reachability;
         public static void SetPersistentDataPath(string path)
         {
             Application.s_persistentDataPath = path;
@@ -57,7 +54,7 @@ namespace UnityEngine
             return roots;
         }
         // drops every object, template, pending call, input and the PlayerPrefs cache; time starts at 0;
-        // platform, language and reachability back to their defaults; registered scenes, views and paths stay
+        // platform and language back to their defaults; registered scenes, views and paths stay
         public static void Reset()
         {
             Loop.Reset();
@@ -67,7 +64,6 @@ namespace UnityEngine
             QuitRequested = false;
             Application.s_platform = RuntimePlatform.Android;
             Application.s_language = SystemLanguage.English;
-            Application.s_reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         }
     }
 }

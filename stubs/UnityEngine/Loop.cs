@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's player loop: object registry, lifecycle messages (Awake, OnEnable, Start,
-// FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy), coroutines, Destroy, Instantiate, scene loading.
+// FixedUpdate, Update, OnDestroy), coroutines, Destroy, Instantiate, scene loading.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,7 +13,7 @@ namespace UnityEngine
         // the messages of one script type, looked up once
         internal sealed class Info
         {
-            public MethodInfo Awake, OnEnable, Start, Update, FixedUpdate, LateUpdate, OnDisable, OnDestroy;
+            public MethodInfo Awake, OnEnable, Start, Update, FixedUpdate, OnDestroy;
             public MethodInfo TriggerEnter, TriggerExit, CollisionEnter, CollisionExit, Pause;
         }
 
@@ -60,8 +60,7 @@ namespace UnityEngine
             info = new Info
             {
                 Awake = Method(t, "Awake"), OnEnable = Method(t, "OnEnable"), Start = Method(t, "Start"),
-                Update = Method(t, "Update"), FixedUpdate = Method(t, "FixedUpdate"), LateUpdate = Method(t, "LateUpdate"),
-                OnDisable = Method(t, "OnDisable"), OnDestroy = Method(t, "OnDestroy"),
+                Update = Method(t, "Update"), FixedUpdate = Method(t, "FixedUpdate"), OnDestroy = Method(t, "OnDestroy"),
                 TriggerEnter = Method(t, "OnTriggerEnter2D"), TriggerExit = Method(t, "OnTriggerExit2D"),
                 CollisionEnter = Method(t, "OnCollisionEnter2D"), CollisionExit = Method(t, "OnCollisionExit2D"),
                 Pause = Method(t, "OnApplicationPause"),
@@ -143,7 +142,6 @@ namespace UnityEngine
                 b.m_info = InfoOf(b.GetType());
                 b.m_update = Bind(b, b.m_info.Update);
                 b.m_fixedUpdate = Bind(b, b.m_info.FixedUpdate);
-                b.m_lateUpdate = Bind(b, b.m_info.LateUpdate);
                 s_behaviours.Add(b);
                 if (s_defer > 0) s_pendingAwake.Add(b);
                 else if (go.activeInHierarchy) Activate(b);
@@ -169,12 +167,7 @@ namespace UnityEngine
             }
         }
 
-        static void Deactivate(MonoBehaviour b)
-        {
-            if (!b.m_enableCalled) return;
-            b.m_enableCalled = false;
-            Call(b, b.m_info.OnDisable);
-        }
+        static void Deactivate(MonoBehaviour b) => b.m_enableCalled = false;
 
         static void FlushPending()
         {
@@ -516,7 +509,6 @@ namespace UnityEngine
                 if (w is WaitForEndOfFrame) go = endOfFrame;
                 else if (endOfFrame || w is Coroutine) go = false;
                 else if (w is WaitForSeconds) go = s_time >= c.m_until;
-                else if (w is AsyncOperation op) go = op.isDone;
                 else if (w is WWW www) go = www.isDone;
                 else go = c.m_waitFrame < s_frame;
                 if (go) Step(c);
@@ -561,14 +553,13 @@ namespace UnityEngine
             {
                 s_fixedTime += FIXED;
                 s_inFixed = true;
-                Run(2);
+                Run(false);
                 Physics2D.Step(FIXED);
                 s_inFixed = false;
             }
 
-            Run(1);
+            Run(true);
             ResumeCoroutines(false);
-            Run(3);
             ResumeCoroutines(true);
 
             while (s_destroyQueue.Count > 0)
@@ -588,13 +579,13 @@ namespace UnityEngine
             }
         }
 
-        static void Run(int which)
+        static void Run(bool update)
         {
             int n = s_behaviours.Count;
             for (int i = 0; i < n; i++)
             {
                 MonoBehaviour b = s_behaviours[i];
-                Action a = which == 1 ? b.m_update : which == 2 ? b.m_fixedUpdate : b.m_lateUpdate;
+                Action a = update ? b.m_update : b.m_fixedUpdate;
                 if (a == null || b.m_destroyed || !b.m_started || !b.m_enabled || !b.m_enableCalled) continue;
                 try { a(); }
                 catch (Exception e) { Report(e); }
@@ -651,7 +642,6 @@ namespace UnityEngine
                 s_asyncOps.Remove(op);
                 LoadNow(op.m_scene, op.m_additive);
                 op.m_progress = 1;
-                op.m_isDone = true;
             }
         }
 
@@ -675,16 +665,6 @@ namespace UnityEngine
                 s_buildScene = -1;
             }
             if (s_defer == 0) FlushPending();
-        }
-
-        internal static GameObject Build(Func<GameObject> build)
-        {
-            GameObject root;
-            s_defer++;
-            try { root = build(); }
-            finally { s_defer--; }
-            if (s_defer == 0) FlushPending();
-            return root;
         }
 
         internal static GameObject Template(string path)

@@ -11,7 +11,6 @@ namespace UnityEngine
         public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-        public override string ToString() => "(" + x.ToString("F2") + ", " + y.ToString("F2") + ")";
     }
     public struct Vector3
     {
@@ -49,27 +48,7 @@ namespace UnityEngine
             float cz = MathF.Cos(euler.z * H), sz = MathF.Sin(euler.z * H);
             return new Quaternion(cy * sx * cz + sy * cx * sz, sy * cx * cz - cy * sx * sz, cy * cx * sz - sy * sx * cz, cy * cx * cz + sy * sx * sz);
         }
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                const float D = (float)(180 / Math.PI);
-                float sx = Math.Clamp(2 * (w * x - y * z), -1f, 1f);
-                float ex = MathF.Asin(sx), ey, ez;
-                if (MathF.Abs(sx) < 0.9999f)
-                {
-                    ey = MathF.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y));
-                    ez = MathF.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z));
-                }
-                else
-                {
-                    ey = MathF.Atan2(-2 * (x * z - w * y), 1 - 2 * (y * y + z * z));
-                    ez = 0;
-                }
-                return new Vector3(Deg(ex * D), Deg(ey * D), Deg(ez * D));
-            }
-            set => this = Euler(value);
-        }
+        public Vector3 eulerAngles { set => this = Euler(value); }
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
             a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
             a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
@@ -80,9 +59,6 @@ namespace UnityEngine
             float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;
             return n == 0 ? q : new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
         }
-        public override string ToString() => eulerAngles.ToString();
-
-        static float Deg(float d) => d < 0 ? d + 360 : d;
     }
     public struct Color
     {
@@ -110,9 +86,8 @@ namespace UnityEngine
     }
     public static class Random
     {
-        static System.Random s_random = new System.Random();
+        static readonly System.Random s_random = new System.Random();
 
-        public static void InitState(int seed) => s_random = new System.Random(seed);
         public static int Range(int minInclusive, int maxExclusive) => maxExclusive <= minInclusive ? minInclusive : s_random.Next(minInclusive, maxExclusive);
         public static float Range(float minInclusive, float maxInclusive) => minInclusive + (float)s_random.NextDouble() * (maxInclusive - minInclusive);
         public static Vector2 insideUnitCircle

@@ -40,7 +40,7 @@ namespace UnityEngine
         public override string name { get => m_gameObject.m_name; set => m_gameObject.m_name = value; }
         public Transform transform => m_gameObject.m_transform;
         public GameObject gameObject => m_gameObject;
-        public string tag { get => m_gameObject.tag; set => m_gameObject.tag = value; }
+        public string tag => m_gameObject.tag;
         public T GetComponent<T>() => m_gameObject.GetComponent<T>();
         public void SendMessage(string methodName) => m_gameObject.SendMessage(methodName);
     }
@@ -66,12 +66,11 @@ namespace UnityEngine
     {
         internal Loop.Info m_info;
         internal bool m_awoken, m_enableCalled, m_started, m_pendingStart;
-        internal Action m_update, m_fixedUpdate, m_lateUpdate;
+        internal Action m_update, m_fixedUpdate;
         internal readonly List<Coroutine> m_coroutines = new List<Coroutine>();
 
         public Coroutine StartCoroutine(IEnumerator routine) => Loop.StartCoroutine(this, routine);
         public void StopCoroutine(Coroutine routine) => Loop.StopCoroutine(routine);
-        public void StopAllCoroutines() => Loop.StopAllCoroutines(this);
     }
 
     public sealed class GameObject : Object
@@ -84,7 +83,6 @@ namespace UnityEngine
         string m_tag = "Untagged";
         int m_layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) { m_name = name; Loop.NewObject(this); }
         public Transform transform => m_transform;
         public GameObject gameObject => this;
@@ -127,7 +125,6 @@ namespace UnityEngine
             return list.ToArray();
         }
         public T AddComponent<T>() where T : Component => (T)Loop.AddComponent(this, typeof(T));
-        public Component AddComponent(Type componentType) => Loop.AddComponent(this, componentType);
         public void SendMessage(string methodName) => Loop.SendMessage(this, methodName);
         public static GameObject Find(string name) => Loop.Find(name);
     }

@@ -6,22 +6,18 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public enum RigidbodyType2D { Dynamic, Kinematic }
-    public enum ForceMode2D { Force, Impulse }
+    public enum ForceMode2D { Impulse }
     public class Rigidbody2D : Component
     {
         [SerializeField] RigidbodyType2D m_bodyType;
         [SerializeField] internal float m_gravityScale = 1;
         [SerializeField] internal float m_mass = 1;
-        internal Vector2 m_velocity, m_force;
+        internal Vector2 m_velocity;
 
         public RigidbodyType2D bodyType { get => m_bodyType; set => m_bodyType = value; }
         public float gravityScale { get => m_gravityScale; set => m_gravityScale = value; }
         public Vector2 velocity { get => m_velocity; set => m_velocity = value; }
-        public void AddForce(Vector2 force, ForceMode2D mode)
-        {
-            if (mode == ForceMode2D.Impulse) m_velocity = new Vector2(m_velocity.x + force.x / m_mass, m_velocity.y + force.y / m_mass);
-            else m_force = new Vector2(m_force.x + force.x, m_force.y + force.y);
-        }
+        public void AddForce(Vector2 force, ForceMode2D mode) => m_velocity = new Vector2(m_velocity.x + force.x / m_mass, m_velocity.y + force.y / m_mass);
     }
     public class Collider2D : Behaviour
     {
@@ -58,7 +54,6 @@ namespace UnityEngine
         internal Collision2D(Collider2D other) { collider = other; }
         public Collider2D collider { get; }
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
     }
 
     internal static class Physics2D
@@ -96,12 +91,7 @@ namespace UnityEngine
             {
                 if (b.m_destroyed || !b.m_gameObject.activeInHierarchy) continue;
                 Vector2 v = b.m_velocity;
-                if (b.bodyType == RigidbodyType2D.Dynamic)
-                {
-                    v.x += b.m_force.x / b.m_mass * dt;
-                    v.y += (GRAVITY * b.m_gravityScale + b.m_force.y / b.m_mass) * dt;
-                }
-                b.m_force = default;
+                if (b.bodyType == RigidbodyType2D.Dynamic) v.y += GRAVITY * b.m_gravityScale * dt;
                 b.m_velocity = v;
                 if (v.x == 0 && v.y == 0) continue;
                 Transform t = b.transform;

@@ -22,13 +22,12 @@ namespace UnityEngine
         public static void LogError(object message) => Console.Error.WriteLine("[Error] " + (message ?? "Null"));
     }
     public enum RuntimePlatform { WindowsEditor, IPhonePlayer, Android }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
     public enum SystemLanguage { Korean, English }
     public static class Application
     {
         internal static RuntimePlatform s_platform = RuntimePlatform.Android;
         internal static SystemLanguage s_language = SystemLanguage.English;
-        internal static NetworkReachability s_reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         internal static string s_persistentDataPath = Path.Combine(Path.GetTempPath(), "headless-unity", "persistent");
         internal static string s_streamingAssetsPath = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
 
@@ -36,7 +35,7 @@ namespace UnityEngine
         public static bool isEditor => false;
         public static string persistentDataPath => s_persistentDataPath;
         public static string streamingAssetsPath => s_streamingAssetsPath;
-        public static NetworkReachability internetReachability => s_reachability;
+        public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
         public static SystemLanguage systemLanguage => s_language;
         public static int targetFrameRate { get; set; } = -1;
         public static AsyncOperation LoadLevelAsync(int index) => Loop.LoadSceneAsync(index, false);

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's PlayerPrefs: kept in PlayerPrefs.json under Application.persistentDataPath,
-// read on first use, written on every set.
+// read on first use (a missing or unreadable file is empty, as on the engine), written on every set.
+using System;
 using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json;
@@ -19,9 +20,9 @@ namespace UnityEngine
             {
                 if (s_values == null)
                 {
-                    s_values = File.Exists(FilePath)
-                        ? JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(FilePath)) ?? new Dictionary<string, string>()
-                        : new Dictionary<string, string>();
+                    try { s_values = JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(FilePath)); }
+                    catch (Exception) { }
+                    s_values = s_values ?? new Dictionary<string, string>();
                 }
                 return s_values;
             }

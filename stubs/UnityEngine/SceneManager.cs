@@ -4,7 +4,7 @@ using System;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Additive }
     public struct Scene
     {
         internal Scene(int index) { buildIndex = index; }
@@ -13,8 +13,7 @@ namespace UnityEngine.SceneManagement
     }
     public static class SceneManager
     {
-        public static void LoadScene(string sceneName) => LoadScene(Index(sceneName));
-        public static void LoadScene(int sceneBuildIndex) => Loop.LoadScene(sceneBuildIndex);
+        public static void LoadScene(string sceneName) => Loop.LoadScene(Index(sceneName));
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) => Loop.LoadSceneAsync(Index(sceneName), mode == LoadSceneMode.Additive);
         public static Scene GetActiveScene() => new Scene(Loop.s_activeScene);
 
@@ -31,7 +30,6 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        public static Object Load(string path) => Load(path, typeof(Object));
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
         public static Object Load(string path, Type systemTypeInstance)
         {

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's WWW download (file:// or a plain path read at once, http(s) through HttpClient on a background
-// task) and for Texture/Texture2D (size and bytes only: PNG and JPEG headers are read, nothing is decoded).
+// task) and for Texture/Texture2D (size and bytes only: a PNG is kept as it is, nothing is decoded).
 using System;
 using System.IO;
 using System.IO.Compression;
@@ -44,7 +44,6 @@ namespace UnityEngine
             });
         }
         public bool isDone => m_done;
-        public byte[] bytes => m_bytes;
         public string text
         {
             get
@@ -69,54 +68,22 @@ namespace UnityEngine
         public void Dispose() { }
     }
 
-    public class Texture : Object
-    {
-        internal int m_width, m_height;
-
-        public int width => m_width;
-        public int height => m_height;
-    }
+    public class Texture : Object { }
     public enum TextureFormat { ARGB32 }
     public class Texture2D : Texture
     {
+        int m_width, m_height;
         byte[] m_png;
 
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) { m_width = width; m_height = height; }
-        // true for PNG or JPEG bytes; the size is read from the header
+        // true for PNG bytes, which are kept as they are
         public bool LoadImage(byte[] data)
         {
-            if (data == null || data.Length < 24) return false;
-            if (data[0] == 0x89 && data[1] == 'P' && data[2] == 'N' && data[3] == 'G')
-            {
-                m_width = BigEndian(data, 16, 4);
-                m_height = BigEndian(data, 20, 4);
-                m_png = data;
-                return true;
-            }
-            if (data[0] != 0xFF || data[1] != 0xD8) return false;
-            for (int i = 2; i + 9 < data.Length;)
-            {
-                if (data[i] != 0xFF) return false;
-                int marker = data[i + 1];
-                if (marker >= 0xC0 && marker <= 0xCF && marker != 0xC4 && marker != 0xC8 && marker != 0xCC)
-                {
-                    m_height = BigEndian(data, i + 5, 2);
-                    m_width = BigEndian(data, i + 7, 2);
-                    m_png = null;
-                    return true;
-                }
-                i += 2 + BigEndian(data, i + 2, 2);
-            }
-            return false;
+            if (data == null || data.Length < 24 || data[0] != 0x89 || data[1] != 'P' || data[2] != 'N' || data[3] != 'G') return false;
+            m_png = data;
+            return true;
         }
         public byte[] EncodeToPNG() => m_png ?? BlankPng(m_width, m_height);
-
-        static int BigEndian(byte[] b, int at, int count)
-        {
-            int v = 0;
-            for (int i = 0; i < count; i++) v = v << 8 | b[at + i];
-            return v;
-        }
 
         // a transparent RGBA image of that size
         static byte[] BlankPng(int width, int height)
