@@ -5,6 +5,8 @@ using Xunit;
 // Issue 9, the small behaviours in their views.
 public class BehaviourTests
 {
+    const string MENU = "UI Root/WidgedParent";
+
     static GameObject Find(string path)
     {
         return TestWorld.Find("UI_Root/" + path);
@@ -12,8 +14,9 @@ public class BehaviourTests
 
     static BrickMove ToGame()
     {
-        DeviceTests.ToMenu(SystemLanguage.English);
-        TestWorld.Click(DeviceTests.MENU + "/Btn_Start");
+        TestWorld.Start();
+        TestWorld.ToMenu();
+        TestWorld.Click(MENU + "/Btn_Start");
         TestWorld.Run(2.5f);
         return Find("Drill").GetComponent<BrickMove>();
     }
@@ -29,14 +32,13 @@ public class BehaviourTests
     [Fact]
     public void Menu_GemLabelFollowsTheCount_PublisherStateHidesListedOrInvertedUnlisted()
     {
-        DeviceTests.Begin(SystemLanguage.English);
+        TestWorld.Start();
         G.BuildSettings.PublisherType = PublisherType.Lanlarel;
-        Host.LoadFirstScene();
-        TestWorld.Run(10f);
-        Assert.False(TestWorld.Find(DeviceTests.MENU + "/Btn_Share").activeSelf);
+        TestWorld.ToMenu();
+        Assert.False(TestWorld.Find(MENU + "/Btn_Share").activeSelf);
         Net_ST.I.INVEN_GEM = 42;
         Host.Frame();
-        Assert.Equal("42", TestWorld.Find(DeviceTests.MENU + "/MoneyPanel/Label_Gem").GetComponent<UILabel>().text);
+        Assert.Equal("42", TestWorld.Text(MENU + "/MoneyPanel/Label_Gem"));
 
         // inverted: the state applies to a publisher not listed
         GameObject _go = new GameObject("Inverted");

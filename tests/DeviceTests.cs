@@ -8,31 +8,7 @@ using Xunit;
 // Issue 9, the device side: translated labels, local pushes, the performance test scene, scene loading.
 public class DeviceTests
 {
-    public const string MENU = "UI Root/WidgedParent";
-
-    // a fresh world, and the app's start state, which outlives the engine's reset
-    internal static void Begin(SystemLanguage language)
-    {
-        TestWorld.Start(language, RuntimePlatform.Android);
-        Net_ST.I.Exit();
-        STM.I.Lang_X = -1;
-        STD.I.m_skeleton_json = string.Empty;
-        STD.I.m_isView_MainNotice = VIEW_STATE.NONE;
-        STD.I.m_isView_MainOthergame = VIEW_STATE.NONE;
-        STD.I.m_isView_MainAttendance = VIEW_STATE.NONE;
-    }
-
-    internal static void ToMenu(SystemLanguage language)
-    {
-        Begin(language);
-        Host.LoadFirstScene();
-        TestWorld.Run(10f);
-    }
-
-    static string Popup()
-    {
-        return "UI Root/PopupParent/" + TestWorld.Find("UI Root/PopupParent").transform.GetChild(0).name;
-    }
+    const string MENU = "UI Root/WidgedParent";
 
     // a push is due in whole seconds, so it fires within the second before its time
     static DateTime Due(LocalNotification push)
@@ -40,33 +16,28 @@ public class DeviceTests
         return push.FireDate.AddSeconds(1);
     }
 
+    // (in Korean the label stays: MenuTests' policy title)
     [Fact]
-    public void TranslatedLabel_KoreanStays_OtherwiseTranslatedAtStartAndOnEachChange()
+    public void TranslatedLabel_TranslatedAtStartAndOnEachChange()
     {
-        Begin(SystemLanguage.Korean);
-        Host.LoadFirstScene();
-        TestWorld.Run(5f);
-        Assert.Equal("이용약관", TestWorld.Find(Popup() + "/Label_Title").GetComponent<UILabel>().text);
-
-        ToMenu(SystemLanguage.English);
+        TestWorld.Start();
+        TestWorld.ToMenu();
         TestWorld.Click(MENU + "/Btn_Option");
-        UILabel _title = TestWorld.Find(Popup() + "/Label_Title").GetComponent<UILabel>();
-        Assert.NotEqual("환경설정", _title.text);
-        Assert.Equal(STM.I.Trans("환경설정"), _title.text);
+        UILabel _title = TestWorld.Find(TestWorld.Popup() + "/Label_Title").GetComponent<UILabel>();
+        Assert.Equal("Settings", _title.text);
         _title.text = "이용약관";
         Host.Frame();
-        Assert.Equal(STM.I.Trans("이용약관"), _title.text);
+        Assert.Equal("Terms of Service", _title.text);
     }
 
     [Fact]
     public void LeavingTheLogo_SchedulesFourWeeksOfPushes_NoneWhenSwitchedOff()
     {
-        Begin(SystemLanguage.English);
+        TestWorld.Start();
         G.BuildSettings.PublisherType = PublisherType.Beltenex;
         List<LocalNotification> _pushes = NPBinding.NotificationService.Scheduled;
         _pushes.Add(new LocalNotification { Id = "old" });
-        Host.LoadFirstScene();
-        TestWorld.Run(10f);
+        TestWorld.ToMenu();
 
         Assert.Equal(28, _pushes.Count);
         foreach (LocalNotification _push in _pushes)
@@ -74,7 +45,7 @@ public class DeviceTests
             DateTime _at = Due(_push);
             bool _weekend = _at.DayOfWeek == DayOfWeek.Saturday || _at.DayOfWeek == DayOfWeek.Sunday;
             Assert.Equal(_weekend ? "12:30:00" : "18:00:00", _at.ToString("HH:mm:ss"));
-            Assert.Equal(STM.I.Trans(_weekend ? "지금 출발하시면 우주여행이 무료!!" : "로켓 발사 5분 전 입니다."), _push.Message);
+            Assert.Equal(_weekend ? "Leave now and your trip to space is free!!" : "The rocket launches in 5 minutes.", _push.Message);
             Assert.Equal(_pushes[0].Title, _push.Title);
             int _week = _push.Id[8] - '0';
             Assert.Equal("weekPush" + _week + _at.DayOfWeek, _push.Id);
@@ -85,7 +56,7 @@ public class DeviceTests
         // the option's switch: off cancels them all and schedules none
         TestWorld.Click(MENU + "/Btn_Option");
         TestWorld.Run(0.5f);
-        string _option = Popup();
+        string _option = TestWorld.Popup();
         TestWorld.Click(_option + "/Btn_NOTI");
         Assert.Empty(_pushes);
         TestWorld.Click(_option + "/Btn_NOTI");
@@ -95,7 +66,7 @@ public class DeviceTests
         G.BuildSettings.PublisherType = PublisherType.Pelnono;
         STD.I.Local_Push1();
         Assert.Equal(new[] { DayOfWeek.Wednesday, DayOfWeek.Saturday }, _pushes.Select(p => Due(p).DayOfWeek).Distinct().OrderBy(d => d));
-        Assert.All(_pushes, p => Assert.Equal("100 " + STM.I.Trans("별"), p.Title));
+        Assert.All(_pushes, p => Assert.Equal("100 Stars", p.Title));
         STD.I.Local_Push();
         Assert.Equal(28, _pushes.Count);
         Assert.All(_pushes, p => Assert.Equal("12:30:00", Due(p).ToString("HH:mm:ss")));
@@ -105,7 +76,8 @@ public class DeviceTests
     [Fact]
     public void TestScene_ShipRidesTheOpeningSlot_StonesFallAndStartOver()
     {
-        ToMenu(SystemLanguage.English);
+        TestWorld.Start();
+        TestWorld.ToMenu();
         TestWorld.Click(MENU + "/Btn_Test");
         GameObject _ani = TestWorld.Find("UI Root/StartAni");
         _ani.transform.localPosition = new Vector3(10, 20, 0);
@@ -138,7 +110,7 @@ public class DeviceTests
     [Fact]
     public void SceneLoaderHoldsTheGame_RestartOpensTheMenuFromTheLogo()
     {
-        Begin(SystemLanguage.English);
+        TestWorld.Start();
         Host.LoadFirstScene();
         TestWorld.Run(1f);
         new GameObject("Restart").AddComponent<RestartScrpt>().restartGame();

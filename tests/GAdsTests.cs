@@ -6,7 +6,9 @@ using Xunit;
 
 public class GAdsTests
 {
-    public static void Run(IEnumerator routine)
+    const string MENU = "UI Root/WidgedParent";
+
+    static void Run(IEnumerator routine)
     {
         bool _done = false;
         G.Ads.StartCoroutine(Then(routine, () => _done = true));
@@ -74,11 +76,12 @@ public class GAdsTests
         finally { AudienceNetwork.NativeAd.FailLoads = false; }
     }
 
+    // ProcessShow itself (the one after a game: GameTests): Admob, AdColony only, or none
     [Theory]
     [InlineData(false, true, "AdmobInterstitial:True")]
     [InlineData(true, true, "AdColonyInterstitial:True")]
     [InlineData(false, false, "")]
-    public void InterstitialAfterGameOverThroughChosenNetwork(bool adColonyOnly, bool admob, string shown)
+    public void InterstitialShowGoesThroughTheChosenNetwork(bool adColonyOnly, bool admob, string shown)
     {
         Host.Reset();
         G.BuildSettings.IsAdColonyOnly = adColonyOnly;
@@ -91,26 +94,32 @@ public class GAdsTests
         Assert.Equal(shown, string.Join(",", _shown));
     }
 
-    // the menu's free box (the shop's +15 goes through Admob in GOnlineTests)
-    [Theory]
-    [InlineData(true, PublisherType.Pelnono, false)]
-    [InlineData(true, PublisherType.Pelnono, true)]
-    [InlineData(false, PublisherType.Linevungle, false)]
-    [InlineData(false, PublisherType.Linevungle, true)]
-    public void FreeBoxVideoRewardsOnlyWhenWatchedToTheEnd(bool adColonyOnly, PublisherType publisher, bool fail)
+    // the menu's free box through AdColony: nothing without an ad, 50 stars on the server when watched
+    // (the shop's +15 goes through Admob in GOnlineTests)
+    [Fact]
+    public void FreeBoxVideoGives50StarsOnlyWhenWatched()
     {
-        TestWorld.Start(SystemLanguage.English, RuntimePlatform.Android);
-        G.BuildSettings.IsAdColonyOnly = adColonyOnly;
-        G.BuildSettings.PublisherType = publisher;
-        FailLoads(fail);
+        TestWorld.Start();
+        G.BuildSettings.IsAdColonyOnly = true;
+        TestWorld.StartServer();
+        FailLoads(true);
         try
         {
-            Host.LoadFirstScene();
-            TestWorld.Run(10f);
-            TestWorld.Click("UI Root/WidgedParent/RewardBox_Time");
+            TestWorld.ToMenu();
+            TestWorld.Click(MENU + "/RewardBox_Time");
             TestWorld.Run(1f);
-            string _message = new RewardAdResult(!fail, false).GetAdResultMessage(50);
-            Assert.Equal("광고 보상: " + _message, GOnlineTests.Popup("UI Root/PopupParent"));
+            string _popup = TestWorld.Popup();
+            Assert.Equal("광고 보상", TestWorld.Text(_popup + "/Label_Title"));
+            Assert.Equal("There is no ad to watch right now.", TestWorld.Text(_popup + "/Label_Text"));
+            TestWorld.Click(_popup + "/Btn_Ok");
+            TestWorld.Run(1f);
+
+            FailLoads(false);
+            TestWorld.Click(MENU + "/RewardBox_Time");
+            TestWorld.Run(2f);
+            Assert.Equal("50Stars", TestWorld.Text(TestWorld.Popup() + "/Label_Text"));
+            Assert.Equal("50", TestWorld.Text(MENU + "/MoneyPanel/Label_Gem"));
+            Assert.Equal("50", Net_ST.I.LOADTEXT("gem", string.Empty));
             Assert.Empty(Host.Exceptions);
         }
         finally { FailLoads(false); }

@@ -7,18 +7,13 @@ public class GOnlineTests : IDisposable
 {
     const string SHOP = "UI Root/PopupParent/PopupShop(Clone)";
     const string OPTION = "UI Root/PopupParent/PopupOption(Clone)";
-    GameServer m_server;
 
     void Open(string popup = "shop")
     {
-        TestWorld.Start(SystemLanguage.English, RuntimePlatform.Android);
-        m_server = TestWorld.StartServer();
-        Net_ST.I.Exit();
-        Net_ST.I.INVEN_GEM = 0;
-        Host.LoadFirstScene();
-        TestWorld.Run(8f);
+        TestWorld.Start();
+        TestWorld.StartServer();
         // the shop opened as the menu's Make_Popup does
-        SceneMain _main = TestWorld.Find("UI Root").GetComponent<SceneMain>();
+        SceneMain _main = TestWorld.ToMenu();
         GameObject _popup = UnityEngine.Object.Instantiate(popup == "shop" ? _main.m_PopupShop : _main.m_PopupOption);
         _popup.SetActive(true);
         _popup.transform.parent = _main.m_PopupParent.transform;
@@ -29,13 +24,10 @@ public class GOnlineTests : IDisposable
     {
         Billing.AppStore.AnswerPaid = false;
         GoogleMobileAds.Api.AdRequest.FailLoads = false;
-        Net_ST.I.Exit();
-        m_server.Stop();
-        STD.I.m_myNick = string.Empty;
     }
 
     // the newest popup in the shop (or the given popup): its title and text
-    public static string Popup(string parent = SHOP)
+    static string Popup(string parent = SHOP)
     {
         Transform _shop = TestWorld.Find(parent).transform;
         for (int i = _shop.childCount - 1; i >= 0; i--)
@@ -78,14 +70,17 @@ public class GOnlineTests : IDisposable
         Assert.False(G.Ads.BannerAdEnabled);
     }
 
-    [Theory]
-    [InlineData(false, 15)]
-    [InlineData(true, 0)]
-    public void ShopRewardVideoGives15StarsOnlyWhenWatched(bool fail, int gems)
+    // (the menu's free box goes through AdColony in GAdsTests)
+    [Fact]
+    public void ShopRewardVideoGives15StarsOnlyWhenWatched_ShownAndSaved()
     {
-        GoogleMobileAds.Api.AdRequest.FailLoads = fail;
+        GoogleMobileAds.Api.AdRequest.FailLoads = true;
         Open();
-        Buy("Btn_VideoAd", gems, "광고 보상: " + new RewardAdResult(!fail, false).GetAdResultMessage(15));
+        Buy("Btn_VideoAd", 0, "광고 보상: There is no ad to watch right now.");
+        GoogleMobileAds.Api.AdRequest.FailLoads = false;
+        Buy("Btn_VideoAd", 15, "광고 보상: 15Stars");
+        Assert.Equal("15", TestWorld.Text(SHOP + "/Label_Gem"));
+        Assert.Equal("15", Net_ST.I.LOADTEXT("gem", string.Empty));
     }
 
     [Fact]
@@ -97,7 +92,7 @@ public class GOnlineTests : IDisposable
         Assert.NotNull(TestWorld.Find(SHOP + "/PopupLoading(Clone)"));
         TestWorld.Run(2f);
         Assert.Null(TestWorld.Find(SHOP + "/PopupLoading(Clone)"));
-        Assert.Equal("광고 보상: 15" + STM.I.Trans("별"), Popup());
+        Assert.Equal("광고 보상: 15Stars", Popup());
         Assert.Equal(15, Net_ST.I.INVEN_GEM);
         Assert.Equal(0, Tapjoy.TJCurrency.Balance);
     }

@@ -20,9 +20,8 @@ public class GServicesTests
     [Fact]
     public void SocialPopupSignsInFirstThenOpensAchievementsAndLeaderboard()
     {
-        TestWorld.Start(SystemLanguage.English, RuntimePlatform.Android);
-        Host.LoadFirstScene();
-        TestWorld.Run(10f);
+        TestWorld.Start();
+        TestWorld.ToMenu();
         PlayGamesPlatform.Instance.SignOut();
         string _printed = Printed(() =>
         {

@@ -11,17 +11,16 @@ public class GameTests
     const string CANVAS = "UI_Root/Canvas/";
     const string CONTINUE = CANVAS + "ContinuePopup/";
 
-    // From the logo to the menu (with the server, if given), local values saved as earlier games left
-    // them, then the game: the engine roars, the rocket rises by itself and waits for the first tap.
-    static BrickMove EnterGame(GameServer server, params string[] saved)
+    // From the logo to the menu (online with the server stand-in, if asked), local values saved as earlier
+    // games left them, then the game: the engine roars, the rocket rises by itself and waits for the first tap.
+    static BrickMove EnterGame(bool online, params string[] saved)
     {
-        TestWorld.Start(SystemLanguage.English, RuntimePlatform.Android);
-        if (server != null)
+        TestWorld.Start();
+        if (online)
         {
-            G.BuildSettings.ServerPort = server.Port;
+            TestWorld.StartServer();
         }
-        Host.LoadFirstScene();
-        TestWorld.Run(10f);
+        TestWorld.ToMenu();
         for (int i = 0; i < saved.Length; i += 2)
         {
             Net_ST.I.SAVETEXT(saved[i], saved[i + 1]);
@@ -40,11 +39,6 @@ public class GameTests
     static float Y(string path)
     {
         return TestWorld.Find(path).transform.localPosition.y;
-    }
-
-    static string Text(string path)
-    {
-        return TestWorld.Find(path).GetComponent<UILabel>().text;
     }
 
     static List<GameObject> Children(string parent, string name)
@@ -98,16 +92,16 @@ public class GameTests
     [Fact]
     public void Launch_TouchesAndKeysJump_ScoreFromHeight_CameraFollows_BestLine()
     {
-        BrickMove _rocket = EnterGame(null, "score_week", "300");
+        BrickMove _rocket = EnterGame(false, "score_week", "300");
         Transform _rt = _rocket.transform;
         Assert.True(_rt.localPosition.y > 1000f);
         Assert.Equal(4000f, Y("UI_Root/MonsterPool/FeedLine(Clone)"));
-        Assert.Equal("Best: 300", Text(CANVAS + "Label_Best"));
+        Assert.Equal("Best: 300", TestWorld.Text(CANVAS + "Label_Best"));
 
         // waiting, it sinks below the start height: the score stays 0
         TestWorld.Run(0.6f);
         Assert.True(_rt.localPosition.y < 990f);
-        Assert.Equal("0", Text(CANVAS + "Label_Score"));
+        Assert.Equal("0", TestWorld.Text(CANVAS + "Label_Score"));
 
         Vector3 _at = _rt.localPosition;
         Host.Touch(600, 640);
@@ -130,14 +124,14 @@ public class GameTests
         }
         float _y = _rt.localPosition.y;
         Assert.True(_y > 1500f);
-        Assert.InRange(int.Parse(Text(CANVAS + "Label_Score")), (int)(_y / 10) - 102, (int)(_y / 10) - 98);
+        Assert.InRange(int.Parse(TestWorld.Text(CANVAS + "Label_Score")), (int)(_y / 10) - 102, (int)(_y / 10) - 98);
         Assert.InRange(Y("UI_Root/Camera"), _y + 50f, _y + 250f);
     }
 
     [Fact]
     public void PassingTheSpawnPoint_PlacesTheRowOfTheScoreBand_AndReusesFullPools()
     {
-        BrickMove _rocket = EnterGame(null);
+        BrickMove _rocket = EnterGame(false);
         string[][] _bands = { new[] { "Bird" }, new[] { "Baloon" }, new[] { "AirPlane1" }, new[] { "Bomb" },
             new[] { "AirPlane2", "Astronaut" }, new[] { "UFO", "AirPlane2" } };
         int _obstacles = 0;
@@ -184,7 +178,7 @@ public class GameTests
     [Fact]
     public void Hits_CostALife_HealPackGivesOneBack_StarAddsAGem_LaunchPadCostsTwo()
     {
-        BrickMove _rocket = EnterGame(null);
+        BrickMove _rocket = EnterGame(false);
         SpawnBrick _spawn = TestWorld.Find("UI_Root/Spawn").GetComponent<SpawnBrick>();
         Assert.Equal(2, Children("UI_Root/Canvas", "Life(Clone)").Count);
         PassSpawnPoint(_rocket);
@@ -198,21 +192,17 @@ public class GameTests
         TestWorld.Run(0.3f);
         Assert.Equal(Color.clear, _rocket.GetComponent<AF_SPRITE_ANI>().m_Color);
 
-        // a heal pack comes with the next row between enemies once its time is due
-        _spawn.nHealTime = 0;
-        PassSpawnPoint(_rocket);
-        PassSpawnPoint(_rocket);
-        Reach(_rocket, Active("HpPack"));
-        Assert.Null(Active("HpPack"));
-        Assert.Equal(2, _rocket.nHp);
-        Assert.Single(Children("UI_Root/Canvas", "LifeImage(Clone)"));
-        _spawn.nHealTime = 0;
-        PassSpawnPoint(_rocket);
-        PassSpawnPoint(_rocket);
-        Reach(_rocket, Active("HpPack"));
-        Assert.Null(Active("HpPack"));
-        Assert.Equal(2, _rocket.nHp);
-        Assert.Single(Children("UI_Root/Canvas", "LifeImage(Clone)"));
+        // a heal pack comes with the next row between enemies once its time is due; at full life a second gives nothing
+        for (int i = 0; i < 2; i++)
+        {
+            _spawn.nHealTime = 0;
+            PassSpawnPoint(_rocket);
+            PassSpawnPoint(_rocket);
+            Reach(_rocket, Active("HpPack"));
+            Assert.Null(Active("HpPack"));
+            Assert.Equal(2, _rocket.nHp);
+            Assert.Single(Children("UI_Root/Canvas", "LifeImage(Clone)"));
+        }
 
         for (int i = 0; i < 30 && Pool("StarItem").Count == 0; i++)
         {
@@ -221,7 +211,7 @@ public class GameTests
         Reach(_rocket, Active("StarItem"));
         Assert.Equal(1, Net_ST.I.INVEN_GEM);
         Host.Frame();
-        Assert.Equal("1", Text(CANVAS + "Label_Gem"));
+        Assert.Equal("1", TestWorld.Text(CANVAS + "Label_Gem"));
 
         while (_rocket.GetPlayerState() == BrickMove.PlayerState.eAttacked)
         {
@@ -236,13 +226,13 @@ public class GameTests
     [Fact]
     public void Death_ContinueByStarThenVideo_AtMostTwice_ThenRetryStartsOver()
     {
-        BrickMove _rocket = EnterGame(null, "gem", "1");
+        BrickMove _rocket = EnterGame(false, "gem", "1");
         TestWorld.Run(3f);
         Assert.Equal(BrickMove.PlayerState.eDead, _rocket.GetPlayerState());
-        Assert.Equal("10", Text(CONTINUE + "Label_Retry"));
-        Assert.Equal("1", Text(CONTINUE + "Btn_Star/Label_Price"));
+        Assert.Equal("10", TestWorld.Text(CONTINUE + "Label_Retry"));
+        Assert.Equal("1", TestWorld.Text(CONTINUE + "Btn_Star/Label_Price"));
         TestWorld.Click(CONTINUE + "Btn_Fast");
-        Assert.Equal("9", Text(CONTINUE + "Label_Retry"));
+        Assert.Equal("9", TestWorld.Text(CONTINUE + "Label_Retry"));
 
         TestWorld.Click(CONTINUE + "Btn_Star");
         Assert.Equal(0, Net_ST.I.INVEN_GEM);
@@ -251,7 +241,7 @@ public class GameTests
         Assert.Equal(1, Amazing_STM.Instance.m_nContinueCount);
         Assert.False(TestWorld.Find(CANVAS + "ContinuePopup").activeSelf);
         Assert.Equal(Y("UI_Root/Camera") - 200f, _rocket.transform.localPosition.y);
-        Assert.Equal("3", Text(CANVAS + "StopCount/Label"));
+        Assert.Equal("3", TestWorld.Text(CANVAS + "StopCount/Label"));
         TestWorld.Run(2.1f);
         Assert.False(TestWorld.Find(CANVAS + "StopCount").activeSelf);
         Assert.Equal(BrickMove.PlayerState.eIdle, _rocket.GetPlayerState());
@@ -280,23 +270,15 @@ public class GameTests
     [Fact]
     public void ShortOfStarsOnline_OffersTheShop()
     {
-        GameServer _server = GameServer.Start(0);
-        try
-        {
-            BrickMove _rocket = EnterGame(_server);
-            Assert.True(Net_ST.I.IsConnect());
-            TestWorld.Run(3f);
-            TestWorld.Click(CONTINUE + "Btn_Star");
-            TestWorld.Run(0.5f);
-            Assert.Equal(0, _rocket.nHp);
-            TestWorld.Click("UI_Root/popupparent/PopupOk1(Clone)/Btn_Ok");
-            TestWorld.Run(0.5f);
-            Assert.Single(Children("UI_Root/popupparent", "PopupShop(Clone)"));
-        }
-        finally
-        {
-            _server.Stop();
-        }
+        BrickMove _rocket = EnterGame(true);
+        Assert.True(Net_ST.I.IsConnect());
+        TestWorld.Run(3f);
+        TestWorld.Click(CONTINUE + "Btn_Star");
+        TestWorld.Run(0.5f);
+        Assert.Equal(0, _rocket.nHp);
+        TestWorld.Click("UI_Root/popupparent/PopupOk1(Clone)/Btn_Ok");
+        TestWorld.Run(0.5f);
+        Assert.Single(Children("UI_Root/popupparent", "PopupShop(Clone)"));
     }
 
     [Fact]
@@ -304,11 +286,11 @@ public class GameTests
     {
         PlayGamesPlatform.Instance.Achievements.Clear();
         PlayGamesPlatform.Instance.Scores.Clear();
-        BrickMove _rocket = EnterGame(null, "score_week", "100", "score_best", "2000");
+        BrickMove _rocket = EnterGame(false, "score_week", "100", "score_best", "2000");
         PlayerPrefs.SetInt("play_time", 4);
         PlayGamesPlatform.Instance.Authenticate(_ => { });
-        List<AdsType> _shown = new List<AdsType>();
-        G.EventSystem.RegisterListener<OnShowAd>(e => _shown.Add(e.Type));
+        List<string> _shown = new List<string>();
+        G.EventSystem.RegisterListener<OnShowAd>(e => _shown.Add(e.Type + ":" + e.IsFilled));
 
         // high up (score 2500), then the rocket sinks 700 below the camera
         _rocket.transform.localPosition = new Vector3(0, 26000f);
@@ -324,11 +306,11 @@ public class GameTests
         // the continue offer runs out
         TestWorld.Run(11f);
         Assert.True(TestWorld.Find(CANVAS + "GameOver").activeSelf);
-        Assert.Equal(_score.ToString(), Text(CANVAS + "GameOver/Label_Score"));
+        Assert.Equal(_score.ToString(), TestWorld.Text(CANVAS + "GameOver/Label_Score"));
         Assert.Equal(1, PlayerPrefs.GetInt("PlayGameCount"));
         Assert.Equal(5, PlayerPrefs.GetInt("play_time"));
         Assert.Contains("Play 5", PlayGamesPlatform.Instance.Achievements);
-        Assert.NotEmpty(_shown);
+        Assert.Equal("AdmobInterstitial:True", Assert.Single(_shown));
 
         TestWorld.Click(CANVAS + "GameOver/Btn_Home");
         TestWorld.Run(0.5f);
@@ -338,7 +320,7 @@ public class GameTests
     [Fact]
     public void Pause_ByEscapeOrBackground_FreezesThenCountsThreeTwoOne()
     {
-        BrickMove _rocket = EnterGame(null);
+        BrickMove _rocket = EnterGame(false);
         Host.PressKey(KeyCode.RightArrow);
         TestWorld.Run(0.2f);
         Host.PressKey(KeyCode.Escape);
@@ -350,11 +332,11 @@ public class GameTests
         Assert.Equal(_at, _rocket.transform.localPosition);
 
         TestWorld.Click("UI_Root/popupparent/PopupStop(Clone)/Btn_Ok");
-        Assert.Equal("3", Text(CANVAS + "StopCount/Label"));
+        Assert.Equal("3", TestWorld.Text(CANVAS + "StopCount/Label"));
         TestWorld.Run(0.5f);
-        Assert.Equal("2", Text(CANVAS + "StopCount/Label"));
+        Assert.Equal("2", TestWorld.Text(CANVAS + "StopCount/Label"));
         TestWorld.Run(1f);
-        Assert.Equal("1", Text(CANVAS + "StopCount/Label"));
+        Assert.Equal("1", TestWorld.Text(CANVAS + "StopCount/Label"));
         Assert.Equal(_at, _rocket.transform.localPosition);
         TestWorld.Run(0.6f);
         Assert.False(Amazing_STM.Instance.isPause);

@@ -7,7 +7,7 @@ public class LocalizationTests
     [Fact]
     public void Trans_English_KoreanSourceGivesEnglishColumn_UnknownTextUnchanged()
     {
-        TestWorld.Start(SystemLanguage.English, RuntimePlatform.Android);
+        TestWorld.Start();
 
         Assert.Equal("Not enough stars", STM.I.Trans("별 부족"));
         // quoted fields: commas, a line break, doubled quotes

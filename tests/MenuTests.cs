@@ -12,19 +12,11 @@ public class MenuTests
     const string SHOP = "UI Root/CharShop";
     const string STAR = SHOP + "/Label_Star";
 
-    // From the start to the main menu, ready for taps, with no server unless one is given.
-    static void OpenMenu(SystemLanguage language, GameServer server = null)
+    // From the start to the main menu, ready for taps, with no server.
+    static void OpenMenu(SystemLanguage language = SystemLanguage.English)
     {
-        TestWorld.Start(language, RuntimePlatform.Android);
-        if (server != null)
-        {
-            G.BuildSettings.ServerPort = server.Port;
-        }
-        // the app's start state outlives the engine's reset
-        Net_ST.I.Exit();
-        STD.I.m_skeleton_json = string.Empty;
-        Host.LoadFirstScene();
-        TestWorld.Run(10f);
+        TestWorld.Start(language);
+        TestWorld.ToMenu();
     }
 
     // The window the menu button opened: its path under the popup parent.
@@ -32,9 +24,13 @@ public class MenuTests
     {
         TestWorld.Click(MENU + "/" + button);
         TestWorld.Run(1f);
-        Transform _parent = TestWorld.Find(POPUPS).transform;
-        Assert.Equal(1, _parent.childCount);
-        return POPUPS + "/" + _parent.GetChild(0).name;
+        return OnlyPopup();
+    }
+
+    static string OnlyPopup()
+    {
+        Assert.Equal(1, TestWorld.Find(POPUPS).transform.childCount);
+        return TestWorld.Popup();
     }
 
     static CharacterSlot Slot(string window, int index)
@@ -51,7 +47,7 @@ public class MenuTests
     [Fact]
     public void RocketShop_FirstRunBuySelectAndClose()
     {
-        OpenMenu(SystemLanguage.English);
+        OpenMenu();
         string _window = Open("Btn_Character");
 
         Assert.Equal(21, TestWorld.Find(_window + "/Scroll/Grid").transform.childCount);
@@ -70,8 +66,7 @@ public class MenuTests
         Tap(Slot(_window, 2).btnBuy);
         Assert.Equal(60, Net_ST.I.INVEN_GEM);
         Assert.True(Slot(_window, 2).lockObject.activeSelf);
-        Transform _notice = TestWorld.Find("UI Root/panel_팝업영역").transform;
-        Assert.Equal("별이 부족합니다.", _notice.GetChild(0).GetComponent<ScriptPopupOk>().m_titleLabel.GetComponent<UILabel>().text);
+        Assert.Equal("별이 부족합니다.", TestWorld.Text(TestWorld.Popup("UI Root/panel_팝업영역") + "/Label_Title"));
 
         // enough stars: spent, unlocked, both saved
         Tap(Slot(_window, 1).btnBuy);
@@ -98,7 +93,7 @@ public class MenuTests
     [Fact]
     public void RocketShop_OwningFiveTenFifteenReportsAchievements()
     {
-        OpenMenu(SystemLanguage.English);
+        OpenMenu();
         PlayGamesPlatform.Instance.Achievements.Clear();
         CharacterCheck _owned = new CharacterCheck();
         _owned.m_nbuycheck = new int[21];
@@ -126,25 +121,17 @@ public class MenuTests
     [Fact]
     public void RocketShop_TooFewStarsOnlineOffersTheShop()
     {
-        GameServer _server = GameServer.Start(0);
-        _server.PublicValues["skeleton_json"] = TestWorld.NO_START_POPUPS;
-        try
-        {
-            OpenMenu(SystemLanguage.English, _server);
-            string _window = Open("Btn_Character");
-            Net_ST.I.INVEN_GEM = 0;
-            Tap(Slot(_window, 1).btnBuy);
-            Transform _offer = TestWorld.Find("UI Root/panel_팝업영역").transform.GetChild(0);
-            Assert.Equal("Not enough stars", _offer.GetComponent<ScriptPopupOk>().m_titleLabel.GetComponent<UILabel>().text);
-            TestWorld.Click("UI Root/panel_팝업영역/" + _offer.name + "/Btn_Ok");
-            TestWorld.Run(1f);
-            Assert.NotNull(TestWorld.Find(_window + "/PopupShop(Clone)").GetComponent<ScriptPopupShopLite>());
-        }
-        finally
-        {
-            Net_ST.I.Exit();
-            _server.Stop();
-        }
+        TestWorld.Start();
+        TestWorld.StartServer();
+        TestWorld.ToMenu();
+        string _window = Open("Btn_Character");
+        Net_ST.I.INVEN_GEM = 0;
+        Tap(Slot(_window, 1).btnBuy);
+        string _offer = TestWorld.Popup("UI Root/panel_팝업영역");
+        Assert.Equal("Not enough stars", TestWorld.Text(_offer + "/Label_Title"));
+        TestWorld.Click(_offer + "/Btn_Ok");
+        TestWorld.Run(1f);
+        Assert.NotNull(TestWorld.Find(_window + "/PopupShop(Clone)").GetComponent<ScriptPopupShopLite>());
     }
 
     static void Press(SlotScript slot, string button)
@@ -157,7 +144,7 @@ public class MenuTests
     [Fact]
     public void OldRocketGrid_BuyWithGoldAndSelect()
     {
-        OpenMenu(SystemLanguage.English);
+        OpenMenu();
         TestWorld.Click(MENU + "/Btn_CharShop");
         Transform _grid = TestWorld.Find(SHOP + "/CharGrid").transform;
         Assert.Equal(21, _grid.childCount);
@@ -194,7 +181,7 @@ public class MenuTests
     [Fact]
     public void Options_SwitchesSupportViewsGoHome()
     {
-        OpenMenu(SystemLanguage.English);
+        OpenMenu();
         string _window = Open("Btn_Option");
         AudioSource _music = TestWorld.Find("UI Root/BGM").GetComponent<AudioSource>();
         Assert.True(_music.isPlaying);
@@ -247,38 +234,41 @@ public class MenuTests
         Assert.Equal(0, SoundManager.instance.GetComponent<AudioSource>().oneShotCount);
     }
 
-    // Refusing shows the notice and then the terms again; agreeing is kept, so the next start skips them.
+    // In Korean the terms come first (their title kept in Korean); refusing shows the notice and then the
+    // terms again; both boxes open the menu, and agreeing is kept, so the next start skips them.
     [Fact]
-    public void Policy_RefuseShowsNoticeAgreeingIsKept()
+    public void Policy_KoreanFirst_RefuseShowsNotice_BothBoxesOpenTheMenu_AgreeingIsKept()
     {
-        TestWorld.Start(SystemLanguage.Korean, RuntimePlatform.Android);
-        string _data = Application.persistentDataPath;
+        TestWorld.Start(SystemLanguage.Korean);
         Host.LoadFirstScene();
         TestWorld.Run(5f);
 
-        Transform _parent = TestWorld.Find(POPUPS).transform;
-        string _policy = POPUPS + "/" + _parent.GetChild(0).name;
+        Assert.Equal("CiScene", Host.ActiveSceneName);
+        string _policy = OnlyPopup();
+        Assert.NotNull(TestWorld.Find(_policy).GetComponent<ScriptPopupPolicy>());
+        Assert.Equal("이용약관", TestWorld.Text(_policy + "/Label_Title"));
         TestWorld.Click(_policy + "/Btn_Close");
         TestWorld.Run(1f);
-        Assert.Equal(1, _parent.childCount);
-        ScriptPopupOk _notice = _parent.GetChild(0).GetComponent<ScriptPopupOk>();
-        Assert.Equal("게임진행 안내", _notice.m_titleLabel.GetComponent<UILabel>().text);
+        string _notice = OnlyPopup();
+        Assert.Equal("게임진행 안내", TestWorld.Text(_notice + "/Label_Title"));
         Assert.False(STD.I.MAINMENU_POLICY);
 
-        TestWorld.Click(POPUPS + "/" + _notice.name + "/Btn_Ok");
+        TestWorld.Click(_notice + "/Btn_Ok");
         TestWorld.Run(1f);
-        Assert.Equal(1, _parent.childCount);
-        Assert.NotNull(_parent.GetChild(0).GetComponent<ScriptPopupPolicy>());
+        Assert.Equal(_policy, OnlyPopup());
+        Assert.False(TestWorld.Find(_policy + "/Btn_Ok").activeSelf);
         TestWorld.Click(_policy + "/Toggle_Terms");
+        Assert.False(TestWorld.Find(_policy + "/Btn_Ok").activeSelf);
         TestWorld.Click(_policy + "/Toggle_Privacy");
+        Assert.True(TestWorld.Find(_policy + "/Btn_Ok").activeSelf);
         TestWorld.Click(_policy + "/Btn_Ok");
         TestWorld.Run(10f);
         Assert.Equal("MainScene", Host.ActiveSceneName);
-        Assert.Equal("true", Net_ST.I.LOADTEXT("MAINMENU_POLICY", string.Empty));
+        Assert.Equal(SceneMain.UI_STATE.READY_TOUCH, TestWorld.Find("UI Root").GetComponent<SceneMain>().m_UI_SATATE);
+        Assert.True(STD.I.MAINMENU_POLICY);
 
         // the app starts again on the same device
-        Host.Reset();
-        Commands.Setup(SystemLanguage.Korean, RuntimePlatform.Android, _data);
+        TestWorld.Restart();
         Host.LoadFirstScene();
         for (int i = 0; i < 600 && Host.ActiveSceneName != "MainScene"; i++)
         {

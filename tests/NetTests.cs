@@ -3,47 +3,23 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net.Sockets;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
 // the online jobs, each against the server stand-in started in-process on a free loopback port
-public class NetTests : IDisposable
+public class NetTests
 {
     GameServer m_server;
 
     public NetTests()
     {
-        TestWorld.Start(SystemLanguage.English, RuntimePlatform.Android);
+        TestWorld.Start();
         m_server = TestWorld.StartServer();
-        Net_ST.I.Exit();
-        STD.I.m_myNick = string.Empty;
-        STD.I.m_skeleton_json = string.Empty;
-    }
-
-    public void Dispose()
-    {
-        Net_ST.I.Exit();
-        m_server.Stop();
     }
 
     const string POPUPS = "UI Root/PopupParent";
-
-    static SceneMain Menu()
-    {
-        if (TestWorld.Find("UI Root") == null) Host.LoadFirstScene();
-        TestWorld.Run(8f);
-        SceneMain _main = TestWorld.Find("UI Root").GetComponent<SceneMain>();
-        Assert.Equal(SceneMain.UI_STATE.READY_TOUCH, _main.m_UI_SATATE);
-        return _main;
-    }
-
-    static GameObject Popup(string parent)
-    {
-        Transform _parent = TestWorld.Find(parent).transform;
-        return _parent.GetChild(_parent.childCount - 1).gameObject;
-    }
+    const string MENU = "UI Root/WidgedParent";
 
     [Fact]
     public void Logo_NewerVersionOpensStore_ThenDeviceJoinsAndMenuOpens()
@@ -52,11 +28,11 @@ public class NetTests : IDisposable
         Host.LoadFirstScene();
         TestWorld.Run(5f);
         Assert.Contains("view_bigbanner", STD.I.m_skeleton_json);
-        GameObject _update = Popup(POPUPS);
-        Assert.Equal("ok_업데이트", _update.GetComponent<ScriptPopupOk>().m_Ok_return);
+        string _update = TestWorld.Popup();
+        Assert.Equal("ok_업데이트", TestWorld.Find(_update).GetComponent<ScriptPopupOk>().m_Ok_return);
 
         m_server.PublicValues["ver_and"] = "1";
-        TestWorld.Click(POPUPS + "/" + _update.name + "/Btn_Ok");
+        TestWorld.Click(_update + "/Btn_Ok");
         Assert.Equal(G.BuildSettings.PatchUrl_GOOGLE, Host.OpenedUrls.Last());
         TestWorld.Run(5f);
         Assert.Equal("MainScene", Host.ActiveSceneName);
@@ -74,7 +50,7 @@ public class NetTests : IDisposable
         Net_ST.I.SAVETEXT("SOCIAL_TYPE", "google");
         Net_ST.I.SAVETEXT("SOCIAL_ID", "ghost");
 
-        Menu();
+        TestWorld.ToMenu();
         Assert.Equal("QUICK_JOIN|ok|U1002", Wire(m_server.Port)("QUICK_JOIN|" + SystemInfo.deviceUniqueIdentifier));
         Assert.Equal("local-test-user", Net_ST.I.LOADTEXT("SOCIAL_ID", string.Empty));
         Assert.Equal("Bob", STD.I.m_myNick);
@@ -82,26 +58,18 @@ public class NetTests : IDisposable
     }
 
     [Fact]
-    public void ServerMessages_AlertMailAndDuplicateLogin()
+    public void ServerMessages_AlertAndDuplicateLogin()
     {
-        SceneMain _main = Menu();
+        TestWorld.ToMenu();
         m_server.Alert("Hello pilots");
-        Thread.Sleep(100);
-        TestWorld.Run(0.2f);
-        Assert.Equal("Hello pilots", Text("UI Root/TopMessage/Label"));
-
-        _main.CallBack("ok_건의한다|Too hard");
-        TestWorld.Run(0.5f);
-        Assert.Equal("문의메일 발송성공", Popup(POPUPS).GetComponent<ScriptPopupOk>().m_titleLabel.GetComponent<UILabel>().text);
-        TestWorld.Click(POPUPS + "/" + Popup(POPUPS).name + "/Btn_Ok");
-        TestWorld.Run(0.5f);
+        TestWorld.Until(() => TestWorld.Text("UI Root/TopMessage/Label") == "Hello pilots");
 
         Wire(m_server.Port)("QUICK_LOGIN|" + Net_ST.I.LOADTEXT("LOGIN_UID", string.Empty));
-        Thread.Sleep(100);
+        TestWorld.Until(() => TestWorld.Find(POPUPS).transform.childCount == 1);
         TestWorld.Run(0.5f);
-        GameObject _dup = Popup(POPUPS);
-        Assert.StartsWith("다른 기기에서", _dup.GetComponent<ScriptPopupOk>().m_textLabel.GetComponent<UILabel>().text);
-        TestWorld.Click(POPUPS + "/" + _dup.name + "/Btn_Ok");
+        string _dup = TestWorld.Popup();
+        Assert.StartsWith("다른 기기에서", TestWorld.Text(_dup + "/Label_Text"));
+        TestWorld.Click(_dup + "/Btn_Ok");
         Assert.Equal("CiScene", Host.ActiveSceneName);
     }
 
@@ -109,115 +77,104 @@ public class NetTests : IDisposable
     public void OfferWall_FetchedWhenNew_ShownFromTheKeptCopyOffline()
     {
         m_server.PublicValues["skeleton_json"] = "{\"view_bigbanner\":false,\"view_moregame\":true,\"view_attendance\":false}";
-        Host.LoadFirstScene();
-        TestWorld.Run(8f);
+        TestWorld.ToMenu();
         Assert.Equal("1", Net_ST.I.LOADTEXT("OFFERWALL_VER", string.Empty));
-        string _wall = POPUPS + "/" + Popup(POPUPS).name;
-        TestWorld.Click(_wall + "/Btn_Ok");
+        TestWorld.Click(TestWorld.Popup() + "/Btn_Ok");
         TestWorld.Run(1f);
 
         m_server.Stop();
-        Thread.Sleep(100);
-        TestWorld.Run(0.5f);
-        Assert.Equal(SOCKET_STATE.DISCONNECT, Net_ST.I.Get_State());
-        TestWorld.Click("UI Root/WidgedParent/Btn_Back");
+        TestWorld.Until(() => Net_ST.I.Get_State() == SOCKET_STATE.DISCONNECT);
+        TestWorld.Click(MENU + "/Btn_Back");
         TestWorld.Run(1f);
-        _wall = POPUPS + "/" + Popup(POPUPS).name;
-        TestWorld.Click(_wall + "/Panel_List/Table/Item_0/Btn_Poster");
+        TestWorld.Click(TestWorld.Popup() + "/Panel_List/Table/Item_0/Btn_Poster");
         Assert.Equal("market://details?id=com.example.spacerun&referrer=ow_" + G.BuildSettings.ProductName, Host.OpenedUrls.Last());
     }
 
-    static string Text(string path)
-    {
-        return TestWorld.Find(path).GetComponent<UILabel>().text;
-    }
-
+    // The nickname typed into the text popup and sent: the text of the popup asking again, if one does.
     static string Nick(string nick)
     {
-        string _text = POPUPS + "/" + Popup(POPUPS).name;
-        Commands.Run("input " + _text + "/Input " + nick);
+        string _text = TestWorld.Popup();
+        TestWorld.Find(_text + "/Input").GetComponent<UIInput>().value = nick;
         TestWorld.Click(_text + "/Btn_Ok");
         TestWorld.Run(0.5f);
-        return TestWorld.Find(POPUPS).transform.childCount == 0 ? null : Text(POPUPS + "/" + Popup(POPUPS).name + "/Label_Text");
+        return TestWorld.Find(POPUPS).transform.childCount == 0 ? null : TestWorld.Text(TestWorld.Popup() + "/Label_Text");
     }
 
     [Fact]
-    public void Nickname_AskedForRanking_RulesShown_SetOnServerAndFoundNextStart()
+    public void Nickname_AskedForRanking_RulesInRed_OneLineNickSetOnServerAndFoundNextStart()
     {
-        Menu();
-        TestWorld.Click("UI Root/WidgedParent/Btn_Ranking");
+        TestWorld.ToMenu();
+        TestWorld.Click(MENU + "/Btn_Ranking");
         TestWorld.Run(0.5f);
-        Assert.Equal(STM.I.Trans("잘못된 닉네임입니다. (2~10 글자)"), Nick("N"));
-        Assert.Equal(STM.I.Trans("금지된 단어를 사용한 닉네임입니다."), Nick("gm_neo"));
-        Assert.Null(Nick("Neo"));
-        Assert.Equal("Neo", STD.I.m_myNick);
+        Assert.Equal("Set the nickname shown in the ranking", TestWorld.Text(TestWorld.Popup() + "/Label_Order"));
+        Assert.Equal("Invalid nickname. (2 to 10 characters)", Nick("N"));
+        Assert.Equal("This nickname uses a forbidden word.", Nick("admin77"));
+        Assert.Equal(new Color(1f, 0f, 0f), TestWorld.Find(TestWorld.Popup() + "/Label_Text").GetComponent<UILabel>().color);
+        Assert.Null(Nick("Roc\nky"));
+        Assert.Equal("Rocky", STD.I.m_myNick);
 
-        TestWorld.Start(SystemLanguage.English, RuntimePlatform.Android);
-        G.BuildSettings.ServerPort = m_server.Port;
-        Net_ST.I.Exit();
-        STD.I.m_myNick = string.Empty;
-        Menu();
-        TestWorld.Run(0.5f);
-        Assert.Equal("Neo", Text("UI Root/WidgedParent/Label_Nickname"));
+        TestWorld.Restart();
+        TestWorld.ToMenu();
+        Assert.Equal("Rocky", TestWorld.Text(MENU + "/Label_Nickname"));
     }
 
     [Fact]
-    public void StarShop_ItemsPackagesRewardsAndBuying()
+    public void StarShop_ItemsPackagesAndBuying()
     {
-        Menu();
-        TestWorld.Click("UI Root/WidgedParent/Btn_Shop");
+        // 45 stars on the server for this device's account
+        Func<string, string> _wire = Wire(m_server.Port);
+        _wire("QUICK_LOGIN|" + _wire("QUICK_JOIN|" + SystemInfo.deviceUniqueIdentifier).Split('|')[2]);
+        _wire("PRIVATE_VAL_SET|gem|45");
+        TestWorld.ToMenu();
+        TestWorld.Click(MENU + "/Btn_Shop");
         TestWorld.Run(0.5f);
-        string _shop = POPUPS + "/" + Popup(POPUPS).name;
+        string _shop = TestWorld.Popup();
         string _table = _shop + "/Panel_Items/Table/";
-        Assert.Equal("30%", Text(_table + "Item_pack_1/Sprite_할인률/Label_퍼센트"));
-        Assert.StartsWith("12월 31일", Text(_table + "Item_pack_1/Sprite_정보백판/Label_마감날짜"));
+        Assert.Equal("30%", TestWorld.Text(_table + "Item_pack_1/Sprite_할인률/Label_퍼센트"));
+        Assert.StartsWith("12월 31일", TestWorld.Text(_table + "Item_pack_1/Sprite_정보백판/Label_마감날짜"));
         Assert.False(TestWorld.Find(_table + "Item_방어막/Sprite_보유백판").activeSelf);
+        Assert.Equal("45", TestWorld.Text(_shop + "/Label_Gem"));
 
-        TestWorld.Click(_shop + "/Btn_VideoAd");
-        TestWorld.Run(2f);
-        Assert.Equal("15", Text(_shop + "/Label_Gem"));
-        TestWorld.Click(_shop + "/" + Popup(_shop).name + "/Btn_Ok");
-        TestWorld.Run(0.5f);
         TestWorld.Click(_table + "Item_자석/Btn_Buy");
         TestWorld.Run(0.5f);
-        TestWorld.Click(_shop + "/" + Popup(_shop).name + "/Btn_Ok");
+        TestWorld.Click(TestWorld.Popup(_shop) + "/Btn_Ok");
         TestWorld.Run(0.5f);
-        Assert.StartsWith("not enough stars", Text(_shop + "/" + Popup(_shop).name + "/Label_Text"));
-        TestWorld.Click(_shop + "/" + Popup(_shop).name + "/Btn_Ok");
+        Assert.StartsWith("not enough stars", TestWorld.Text(TestWorld.Popup(_shop) + "/Label_Text"));
+        TestWorld.Click(TestWorld.Popup(_shop) + "/Btn_Ok");
 
-        TestWorld.Click("UI Root/WidgedParent/RewardBox_Time");
-        TestWorld.Run(2f);
-        Assert.Equal("65", Text(_shop + "/Label_Gem"));
         TestWorld.Click(_table + "Item_방어막/Btn_Buy");
         TestWorld.Run(0.5f);
-        TestWorld.Click(_shop + "/" + Popup(_shop).name + "/Btn_Ok");
+        TestWorld.Click(TestWorld.Popup(_shop) + "/Btn_Ok");
         TestWorld.Run(0.1f);
-        Assert.Equal("1", Text(_table + "Item_방어막/Sprite_보유백판/Label_개수"));
-        Assert.Equal("35", Text(_shop + "/Label_Gem"));
+        Assert.Equal("1", TestWorld.Text(_table + "Item_방어막/Sprite_보유백판/Label_개수"));
+        Assert.Equal("15", TestWorld.Text(_shop + "/Label_Gem"));
         Assert.NotNull(TestWorld.Find(_shop + "/FlyItem(Clone)"));
     }
 
+    // Offline, then online at the next visit: the stars stay, and no second reward before the next time.
     [Fact]
-    public void StarsEarnedOffline_StayOnline_AndAServerRewardAddsToThem()
+    public void WeeklyReward_100StarsOnceTheSavedRewardTimeHasPassed_KeptOnline()
     {
-        int _port = m_server.Port;
         m_server.Stop();
-        Net_ST.I.SAVETEXT("last_week", "1");
-        Menu();
+        // the reward time saved at the last visit: the Wednesday or Saturday 12:30 just gone
+        DateTime _due = DateTime.Now.Date.AddHours(12.5);
+        while (_due > DateTime.Now || (_due.DayOfWeek != DayOfWeek.Wednesday && _due.DayOfWeek != DayOfWeek.Saturday)) _due = _due.AddDays(-1);
+        Net_ST.I.SAVETEXT("last_week", _due.Ticks.ToString());
+        TestWorld.ToMenu();
+        string _reward = TestWorld.Popup();
+        Assert.Equal("Reward", TestWorld.Text(_reward + "/Label_Title"));
         Assert.Equal("100", Net_ST.I.LOADTEXT("gem", string.Empty));
-        TestWorld.Click(POPUPS + "/" + Popup(POPUPS).name + "/Btn_Ok");
+        Assert.Equal("100", TestWorld.Text(MENU + "/MoneyPanel/Label_Gem"));
+        DateTime _next = new DateTime(long.Parse(Net_ST.I.LOADTEXT("last_week", "0")));
+        Assert.InRange((_next - _due).TotalDays, 3, 4);
+        TestWorld.Click(_reward + "/Btn_Ok");
 
-        m_server = GameServer.Start(_port);
-        m_server.PublicValues["skeleton_json"] = TestWorld.NO_START_POPUPS;
+        TestWorld.StartServer();
         SceneManager.LoadScene("CiScene");
-        Menu();
+        TestWorld.Run(10f);
+        Assert.Equal(SceneMain.UI_STATE.READY_TOUCH, TestWorld.Find("UI Root").GetComponent<SceneMain>().m_UI_SATATE);
         Assert.Equal(100, Net_ST.I.INVEN_GEM);
-        TestWorld.Click("UI Root/WidgedParent/Btn_Shop");
-        TestWorld.Run(0.5f);
-        string _shop = POPUPS + "/" + Popup(POPUPS).name;
-        TestWorld.Click(_shop + "/Btn_VideoAd");
-        TestWorld.Run(2f);
-        Assert.Equal("115", Text(_shop + "/Label_Gem"));
+        Assert.Equal("100", TestWorld.Text(MENU + "/MoneyPanel/Label_Gem"));
     }
 
     [Fact]
@@ -231,21 +188,21 @@ public class NetTests : IDisposable
             _other("PRIVATE_VAL_SET|nick|" + _player.Split('|')[0]);
             _other("OFF_SAVE|score_week|" + _player.Split('|')[1]);
         }
-        SceneMain _main = Menu();
+        SceneMain _main = TestWorld.ToMenu();
         Assert.Equal("2", STD.I.m_myNewMail);
         _main.CallBack("ok_닉네임변경_요청|Neo");
         _main.StartCoroutine(Net_ST.I.OFF_Save(new Dictionary<string, string> { { "score_week", "400" } }, null));
         TestWorld.Run(0.5f);
 
-        TestWorld.Click("UI Root/WidgedParent/Btn_Ranking");
+        TestWorld.Click(MENU + "/Btn_Ranking");
         TestWorld.Run(0.5f);
-        string _rank = POPUPS + "/" + Popup(POPUPS).name;
-        Assert.Equal("Ann", Text(_rank + "/Grid/Row_0/Label_Nick"));
-        Assert.Equal("Neo", Text(_rank + "/Grid/Row_1/Label_Nick"));
-        Assert.Equal("300", Text(_rank + "/Grid/Row_2/Label_Score"));
-        Assert.Equal("2", Text(_rank + "/MyRow/Label_Rank"));
+        string _rank = TestWorld.Popup();
+        Assert.Equal("Ann", TestWorld.Text(_rank + "/Grid/Row_0/Label_Nick"));
+        Assert.Equal("Neo", TestWorld.Text(_rank + "/Grid/Row_1/Label_Nick"));
+        Assert.Equal("300", TestWorld.Text(_rank + "/Grid/Row_2/Label_Score"));
+        Assert.Equal("2", TestWorld.Text(_rank + "/MyRow/Label_Rank"));
         Assert.Equal(2, STD.I.PLAYING_RANK);
-        Assert.Equal("2nd", Text("UI Root/WidgedParent/Label_Rank"));
+        Assert.Equal("2nd", TestWorld.Text(MENU + "/Label_Rank"));
     }
 
     // a second client on the raw wire

@@ -11,7 +11,7 @@ public class SecretSaveTests
 {
     static Amazing_STM Local()
     {
-        TestWorld.Start(SystemLanguage.English, RuntimePlatform.Android);
+        TestWorld.Start();
         GameObject _go = new GameObject("Amazing_STM");
         _go.SetActive(false);
         return _go.AddComponent<Amazing_STM>();

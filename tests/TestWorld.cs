@@ -8,20 +8,32 @@ using UnityEngine;
 public static class TestWorld
 {
     // A reset engine, a fresh persistent data folder, the game's StreamingAssets, the given platform
-    // and language, and the views registered (no scene loaded yet).
-    public static void Start(SystemLanguage language, RuntimePlatform platform)
+    // and language, and the views registered (no scene loaded yet); the last test's server stopped.
+    public static void Start(SystemLanguage language = SystemLanguage.English, RuntimePlatform platform = RuntimePlatform.Android)
     {
-        Host.Reset();
-        Fresh_Singletons();
-        string _data = Path.Combine(Path.GetTempPath(), "testworld-" + Guid.NewGuid().ToString("N"));
-        Commands.Setup(language, platform, _data);
+        if (s_server != null)
+        {
+            s_server.Stop();
+            s_server = null;
+        }
+        Begin(language, platform, Path.Combine(Path.GetTempPath(), "testworld-" + Guid.NewGuid().ToString("N")));
+    }
+
+    // The app starts again on the same device: its data folder and server kept, the rest anew.
+    public static void Restart()
+    {
+        int _port = G.BuildSettings.ServerPort;
+        Begin(Application.systemLanguage, Application.platform, Application.persistentDataPath);
+        G.BuildSettings.ServerPort = _port;
     }
 
     // The app starts anew, as in a new process: the studio's singletons (client, data, utilities)
-    // are made again, the client's connection closed first.
-    static void Fresh_Singletons()
+    // are made again on the data folder, the client's connection closed first.
+    static void Begin(SystemLanguage language, RuntimePlatform platform, string data)
     {
         Net_ST.I.Exit();
+        Host.Reset();
+        Commands.Setup(language, platform, data);
         foreach (Type _type in new Type[] { typeof(Net_ST), typeof(STD), typeof(STM) })
         {
             FieldInfo _field = _type.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static);
@@ -45,6 +57,18 @@ public static class TestWorld
         return Commands.Find(path);
     }
 
+    public static string Text(string path)
+    {
+        return Find(path).GetComponent<UILabel>().text;
+    }
+
+    // The path of the newest popup under the parent (the menu's popup parent unless given).
+    public static string Popup(string parent = "UI Root/PopupParent")
+    {
+        Transform _parent = Find(parent).transform;
+        return parent + "/" + _parent.GetChild(_parent.childCount - 1).name;
+    }
+
     public static void Run(float seconds)
     {
         Host.Seconds(seconds);
@@ -64,16 +88,19 @@ public static class TestWorld
     // BuildSettings pointed at it, as the player does with GAME_SERVER_PORT.
     public static GameServer StartServer(string skeleton = NO_START_POPUPS)
     {
-        GameServer _server = GameServer.Start(0);
-        _server.PublicValues["skeleton_json"] = skeleton;
-        G.BuildSettings.ServerPort = _server.Port;
-        return _server;
+        s_server = GameServer.Start(0);
+        s_server.PublicValues["skeleton_json"] = skeleton;
+        G.BuildSettings.ServerPort = s_server.Port;
+        return s_server;
     }
 
-    // The app from its first scene to the menu, offline unless a server was started.
-    public static void ToMenu()
+    static GameServer s_server;
+
+    // The app from its first scene to the menu, offline unless a server was started: the menu's script.
+    public static SceneMain ToMenu()
     {
         Host.LoadFirstScene();
         Run(10f);
+        return Find("UI Root").GetComponent<SceneMain>();
     }
 }
