@@ -1,29 +1,16 @@
-using System;
 using UnityEngine;
 using Xunit;
 
 // The popup views against the scripts that fill them (issue 12 jobs 1 and 2), online in English.
-public class PopupViewTests : IDisposable
+public class PopupViewTests
 {
     const string POPUPS = "UI Root/PopupParent/";
-    GameServer m_server;
 
     public PopupViewTests()
     {
-        TestWorld.Start(SystemLanguage.English, RuntimePlatform.Android);
-        m_server = TestWorld.StartServer();
+        TestWorld.Start();
+        TestWorld.StartServer();
         TestWorld.ToMenu();
-    }
-
-    public void Dispose()
-    {
-        Net_ST.I.Exit();
-        m_server.Stop();
-    }
-
-    static string Text(string path)
-    {
-        return TestWorld.Find(path).GetComponent<UILabel>().text;
     }
 
     [Fact]
@@ -33,8 +20,8 @@ public class PopupViewTests : IDisposable
         string _table = POPUPS + "PopupShop(Clone)/Panel_Items/Table/";
         TestWorld.Until(() => TestWorld.Find(_table + "Item_자석") != null);
         TestWorld.Run(0.1f);
-        Assert.Equal("Shield", Text(_table + "Item_방어막/Sprite_정보백판/Label_아이템이름"));
-        Assert.Equal("Magnet", Text(_table + "Item_자석/Sprite_정보백판/Label_아이템이름"));
+        Assert.Equal("Shield", TestWorld.Text(_table + "Item_방어막/Sprite_정보백판/Label_아이템이름"));
+        Assert.Equal("Magnet", TestWorld.Text(_table + "Item_자석/Sprite_정보백판/Label_아이템이름"));
     }
 
     [Fact]
