@@ -74,10 +74,15 @@ public static class TestWorld
         Host.Seconds(seconds);
     }
 
-    // Frames until the condition holds (at most a minute of frames), then asserts it.
+    // Frames until the condition holds (at most a minute of frames), then asserts it; the server's
+    // answers come on other threads, so each frame leaves them a moment.
     public static void Until(Func<bool> done)
     {
-        for (int i = 0; i < 3000 && !done(); i++) Host.Frame();
+        for (int i = 0; i < 3000 && !done(); i++)
+        {
+            System.Threading.Thread.Sleep(1);
+            Host.Frame();
+        }
         Xunit.Assert.True(done());
     }
 
