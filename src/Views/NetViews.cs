@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// The server's ranking views (the weekly ranking and its rows): one method per view, each returning its root object.
+// The views the server fills (the weekly ranking and its rows, the mail box): one method per view, each returning its root object.
 public static partial class Views
 {
     // The weekly ranking (ScriptPopupMultiRanking): rows in a grid from a row template, the player's own row, close.
