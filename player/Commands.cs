@@ -40,7 +40,7 @@ public static class Commands
             switch (_words[0])
             {
                 case "frames":
-                    Frames(int.Parse(_rest, CultureInfo.InvariantCulture));
+                    Host.Frames(int.Parse(_rest, CultureInfo.InvariantCulture));
                     return "ok";
                 case "seconds":
                     Host.Seconds(float.Parse(_rest, CultureInfo.InvariantCulture));
@@ -83,12 +83,6 @@ public static class Commands
         {
             return "error: " + e.Message;
         }
-    }
-
-    // Frames of game time, as "frames N" runs them.
-    public static void Frames(int count)
-    {
-        Host.Frames(count);
     }
 
     // A tap on an active object: its OnClick answers (buttons, toggles, event triggers). Gives the

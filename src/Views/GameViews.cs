@@ -11,9 +11,7 @@ public static partial class Views
     {
         GameObject _prefabs = ViewParts.Holder("Prefabs");
 
-        GameObject _root = ViewParts.Node("UI_Root", null);
-        ViewParts.Root(_root);
-        _root.AddComponent<UIPanel>();
+        GameObject _root = ViewParts.Root("UI_Root").gameObject;
         SceneGame _game = _root.AddComponent<SceneGame>();
 
         // the rocket on the launch pad
@@ -57,8 +55,7 @@ public static partial class Views
         GameObject _bg = ViewParts.Node("Background", _root);
         BGScale _bgScale = _bg.AddComponent<BGScale>();
         _bgScale.Back1 = ViewParts.Sprite("Back1", _bg).gameObject;
-        _bgScale.Back2 = ViewParts.Node("Back2", _bg, 0, 1600);
-        _bgScale.Back2.AddComponent<UISprite>().spriteName = string.Empty;
+        _bgScale.Back2 = ViewParts.Sprite("Back2", _bg, 0, 1600).gameObject;
         _bgScale.Star = ViewParts.Sprite("Star", _bg).gameObject;
         _bgScale.MainCam = _cam;
         ViewParts.Sprite("CurSprite", _bg);
@@ -67,14 +64,11 @@ public static partial class Views
         GameObject _cloudScroll = ViewParts.Node("CloudScroll", _root);
         CloudScroll _scroll = _cloudScroll.AddComponent<CloudScroll>();
         _scroll.Cloud1 = ViewParts.Sprite("Cloud1", _cloudScroll).gameObject;
-        _scroll.Cloud2 = ViewParts.Node("Cloud2", _cloudScroll, 0, 1280);
-        _scroll.Cloud2.AddComponent<UISprite>().spriteName = string.Empty;
+        _scroll.Cloud2 = ViewParts.Sprite("Cloud2", _cloudScroll, 0, 1280).gameObject;
         _scroll.bgstar1 = ViewParts.Sprite("bgstar1", _cloudScroll).gameObject;
-        _scroll.bgstar2 = ViewParts.Node("bgstar2", _cloudScroll, 0, 1280);
-        _scroll.bgstar2.AddComponent<UISprite>().spriteName = string.Empty;
+        _scroll.bgstar2 = ViewParts.Sprite("bgstar2", _cloudScroll, 0, 1280).gameObject;
         _scroll.bgstar1_1 = ViewParts.Sprite("bgstar1_1", _cloudScroll).gameObject;
-        _scroll.bgstar2_1 = ViewParts.Node("bgstar2_1", _cloudScroll, 0, 1280);
-        _scroll.bgstar2_1.AddComponent<UISprite>().spriteName = string.Empty;
+        _scroll.bgstar2_1 = ViewParts.Sprite("bgstar2_1", _cloudScroll, 0, 1280).gameObject;
         _scroll.MainCam = _camera;
         _scroll.Player = _drill;
 
@@ -191,8 +185,7 @@ public static partial class Views
         // what the rocket places
         _brick.Bong = Effect("Bong", "Untagged", _prefabs);
         _brick.startLife = ViewParts.Sprite("Life", _prefabs).gameObject;
-        GameObject _lifeImage = ViewParts.Node("LifeImage", _prefabs);
-        _lifeImage.AddComponent<UISprite>().spriteName = string.Empty;
+        GameObject _lifeImage = ViewParts.Sprite("LifeImage", _prefabs).gameObject;
         Lifeflying _fly = _lifeImage.AddComponent<Lifeflying>();
         _fly.feedback = ViewParts.Ani(ViewParts.Node("LifeFeedback", _prefabs), 0).gameObject;
         _fly.LifeImage = _brick.startLife;
@@ -334,9 +327,8 @@ public static partial class Views
     // The performance test: the opening animation carries the ship on its slot, stones fall.
     public static void MainTestScene()
     {
-        GameObject _root = ViewParts.Node("UI Root", null);
-        UIRoot _uiRoot = ViewParts.Root(_root);
-        _root.AddComponent<UIPanel>();
+        UIRoot _uiRoot = ViewParts.Root("UI Root");
+        GameObject _root = _uiRoot.gameObject;
         PerpomensTest _test = _root.AddComponent<PerpomensTest>();
         _test.m_Root = _uiRoot;
 

@@ -4,16 +4,14 @@ using UnityEngine;
 public static partial class Views
 {
     #region MainScene
-    // "UI Root" holds SceneMain and every popup prefab its fields name. The menu sits in
+    // "UI Root" holds SceneMain; the popup prefabs its fields name wait under "Prefabs". The menu sits in
     // "WidgedParent", whose TweenAlpha fades it when the game starts and then lets SceneLoader
     // open GameScene.
     public static void MainScene()
     {
         GameObject _prefabs = ViewParts.Holder("Prefabs");
 
-        GameObject _root = ViewParts.Node("UI Root", null);
-        ViewParts.Root(_root);
-        _root.AddComponent<UIPanel>();
+        GameObject _root = ViewParts.Root("UI Root").gameObject;
         SceneMain _main = _root.AddComponent<SceneMain>();
 
         GameObject _popupParent = ViewParts.Node("PopupParent", _root);
@@ -99,11 +97,8 @@ public static partial class Views
         _main.m_RewardBox_Per = ViewParts.Ani(ViewParts.SoundButton("RewardBox_Per", _menu, _main, "Show_Gacha_Per"), 40009);
         _main.m_RewardBox_Time = ViewParts.Ani(ViewParts.SoundButton("RewardBox_Time", _menu, _main, "Show_Gacha_Time"), 40009);
 
-        GameObject _restart = ViewParts.Node("Btn_Restart", _menu);
-        RestartScrpt _restartScript = _restart.AddComponent<RestartScrpt>();
-        _restart.AddComponent<UISprite>().spriteName = string.Empty;
-        _restart.AddComponent<UIButton>();
-        ViewParts.OnClick(_restart, _restartScript, "restartGame");
+        GameObject _restart = ViewParts.Button("Btn_Restart", _menu, null);
+        ViewParts.OnClick(_restart, _restart.AddComponent<RestartScrpt>(), "restartGame");
 
         CharacterShopActive _charShop = CharShop(_root, _prefabs);
         ViewParts.SoundButton("Btn_CharShop", _menu, _charShop, "ActiveCharShop");
@@ -195,15 +190,12 @@ public static partial class Views
         _script.m_shop_0_item_table = _table;
 
         GameObject _item = ViewParts.Node("Item_Base", _popup);
-        GameObject _owned = ViewParts.Node("Sprite_보유백판", _item);
-        _owned.AddComponent<UISprite>().spriteName = string.Empty;
+        GameObject _owned = ViewParts.Sprite("Sprite_보유백판", _item).gameObject;
         ViewParts.Label("Label_개수", _owned, string.Empty);
         ViewParts.Sprite("Sprite_아이콘", _item);
-        GameObject _info = ViewParts.Node("Sprite_정보백판", _item);
-        _info.AddComponent<UISprite>().spriteName = string.Empty;
+        GameObject _info = ViewParts.Sprite("Sprite_정보백판", _item).gameObject;
         ViewParts.TransLabel("Label_아이템이름", _info, string.Empty);
-        GameObject _cost = ViewParts.Node("Sprite_금액백판", _item);
-        _cost.AddComponent<UISprite>().spriteName = string.Empty;
+        GameObject _cost = ViewParts.Sprite("Sprite_금액백판", _item).gameObject;
         ViewParts.Sprite("Sprite_아이콘", _cost);
         ViewParts.Label("Label_금액", _cost, string.Empty);
         ViewParts.OnClick(ViewParts.SoundButton("Btn_Buy", _item, _script), _script, "ShopDetail").parameters[0].obj = _item;
@@ -211,15 +203,12 @@ public static partial class Views
 
         GameObject _event = ViewParts.Node("Event_Base", _popup);
         _event.AddComponent<UITexture>();
-        GameObject _eventInfo = ViewParts.Node("Sprite_정보백판", _event);
-        _eventInfo.AddComponent<UISprite>().spriteName = string.Empty;
+        GameObject _eventInfo = ViewParts.Sprite("Sprite_정보백판", _event).gameObject;
         ViewParts.Label("Label_상품이름", _eventInfo, string.Empty);
         ViewParts.Label("Label_마감날짜", _eventInfo, string.Empty);
-        GameObject _sale = ViewParts.Node("Sprite_할인률", _event);
-        _sale.AddComponent<UISprite>().spriteName = string.Empty;
+        GameObject _sale = ViewParts.Sprite("Sprite_할인률", _event).gameObject;
         ViewParts.Label("Label_퍼센트", _sale, string.Empty);
-        GameObject _eventCost = ViewParts.Node("Sprite_금액백판", _event);
-        _eventCost.AddComponent<UISprite>().spriteName = string.Empty;
+        GameObject _eventCost = ViewParts.Sprite("Sprite_금액백판", _event).gameObject;
         ViewParts.Sprite("Sprite_아이콘", _eventCost);
         ViewParts.Label("Label_금액", _eventCost, string.Empty);
         ViewParts.OnClick(ViewParts.SoundButton("Btn_Buy", _event, _script), _script, "ShopDetail_Pakage").parameters[0].obj = _event;
@@ -248,8 +237,7 @@ public static partial class Views
 
         for (int i = 1; i <= 2; i++)
         {
-            GameObject _tab = ViewParts.Node("Tab " + i, _popup);
-            _tab.AddComponent<UISprite>().spriteName = string.Empty;
+            GameObject _tab = ViewParts.Sprite("Tab " + i, _popup).gameObject;
             UIToggle _toggle = _tab.AddComponent<UIToggle>();
             _toggle.value = i == 1;
             EventDelegate _change = new EventDelegate(_script, "ToggleChange");

@@ -29,9 +29,9 @@ static class ViewParts
         return _go;
     }
 
-    public static UISprite Sprite(string name, GameObject parent)
+    public static UISprite Sprite(string name, GameObject parent, float x = 0, float y = 0)
     {
-        UISprite _sprite = Node(name, parent).AddComponent<UISprite>();
+        UISprite _sprite = Node(name, parent, x, y).AddComponent<UISprite>();
         _sprite.spriteName = string.Empty;
         return _sprite;
     }
@@ -53,8 +53,7 @@ static class ViewParts
 
     public static GameObject Button(string name, GameObject parent, MonoBehaviour target, params string[] methods)
     {
-        GameObject _go = Node(name, parent);
-        _go.AddComponent<UISprite>().spriteName = string.Empty;
+        GameObject _go = Sprite(name, parent).gameObject;
         _go.AddComponent<UIButton>();
         foreach (string _method in methods)
         {
@@ -85,8 +84,7 @@ static class ViewParts
     {
         popup.AddComponent<UIPanel>().depth = depth;
 
-        GameObject _shadow = Node("Shadow", popup);
-        _shadow.AddComponent<UISprite>().spriteName = string.Empty;
+        GameObject _shadow = Sprite("Shadow", popup).gameObject;
         TweenAlpha _fade = _shadow.AddComponent<TweenAlpha>();
         _fade.from = 0f;
         _fade.to = 1f;
@@ -139,11 +137,13 @@ static class ViewParts
         return _ani;
     }
 
-    public static UIRoot Root(GameObject go)
+    // A scene's root: the UIRoot with its panel.
+    public static UIRoot Root(string name)
     {
-        UIRoot _root = go.AddComponent<UIRoot>();
+        UIRoot _root = Node(name, null).AddComponent<UIRoot>();
         _root.manualWidth = 720;
         _root.manualHeight = 1280;
+        _root.gameObject.AddComponent<UIPanel>();
         return _root;
     }
 }

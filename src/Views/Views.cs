@@ -31,15 +31,11 @@ public static partial class Views
     {
         GameObject _prefabs = ViewParts.Holder("Prefabs");
 
-        GameObject _root = ViewParts.Node("UI Root", null);
-        ViewParts.Root(_root);
-        _root.AddComponent<UIPanel>();
+        GameObject _root = ViewParts.Root("UI Root").gameObject;
 
         SceneCi _ci = ViewParts.Node("SceneCi", _root).AddComponent<SceneCi>();
 
-        GameObject _video = ViewParts.Node("VideoBackground", _root);
-        _video.AddComponent<UISprite>().spriteName = string.Empty;
-        _ci.VideoBackground = _video;
+        _ci.VideoBackground = ViewParts.Sprite("VideoBackground", _root).gameObject;
 
         AF_SPRITE_ANI _logo = ViewParts.Ani(ViewParts.Node("Logo", _root), 0);
         _logo.m_isLoop = false;
@@ -115,8 +111,7 @@ public static partial class Views
 
     static GameObject Toggle(string name, GameObject parent, string text)
     {
-        GameObject _toggle = ViewParts.Node(name, parent);
-        _toggle.AddComponent<UISprite>().spriteName = string.Empty;
+        GameObject _toggle = ViewParts.Sprite(name, parent).gameObject;
         _toggle.AddComponent<UIToggle>().value = false;
         ViewParts.TransLabel("Label", _toggle, text);
         return _toggle;
