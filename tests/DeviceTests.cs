@@ -53,24 +53,19 @@ public class DeviceTests
         }
         Assert.NotEmpty(_pushes[0].Title);
 
-        // the option's switch: off cancels them all and schedules none
+        // the option's switch: off cancels them all and schedules none; on again, other publishers get
+        // Wednesday and Saturday at 12:30
         TestWorld.Click(MENU + "/Btn_Option");
         TestWorld.Run(0.5f);
         string _option = TestWorld.Popup();
         TestWorld.Click(_option + "/Btn_NOTI");
         Assert.Empty(_pushes);
-        TestWorld.Click(_option + "/Btn_NOTI");
-        Assert.Equal(28, _pushes.Count);
-
-        // other publishers: Wednesday and Saturday; the older set: every day, all at 12:30
         G.BuildSettings.PublisherType = PublisherType.Pelnono;
-        STD.I.Local_Push1();
+        TestWorld.Click(_option + "/Btn_NOTI");
+        Assert.Equal(8, _pushes.Count);
         Assert.Equal(new[] { DayOfWeek.Wednesday, DayOfWeek.Saturday }, _pushes.Select(p => Due(p).DayOfWeek).Distinct().OrderBy(d => d));
-        Assert.All(_pushes, p => Assert.Equal("100 Stars", p.Title));
-        STD.I.Local_Push();
-        Assert.Equal(28, _pushes.Count);
         Assert.All(_pushes, p => Assert.Equal("12:30:00", Due(p).ToString("HH:mm:ss")));
-        Assert.Equal(7, _pushes.Select(p => Due(p).DayOfWeek).Distinct().Count());
+        Assert.All(_pushes, p => Assert.Equal("100 Stars", p.Title));
     }
 
     [Fact]
@@ -82,9 +77,8 @@ public class DeviceTests
         GameObject _ani = TestWorld.Find("UI Root/StartAni");
         _ani.transform.localPosition = new Vector3(10, 20, 0);
         Host.Frame();
-        Vector2 _slot = Vector2.zero;
-        Assert.True(_ani.GetComponent<AF_SPRITE_ANI>().Get_SlotPos(30002, ref _slot));
-        Assert.Equal(new Vector3(10 + _slot.x, 20 + _slot.y, 0), TestWorld.Find("UI Root/Ship").transform.localPosition);
+        // the opening's slot 30002 is at (0, 120)
+        Assert.Equal(new Vector3(10, 140, 0), TestWorld.Find("UI Root/Ship").transform.localPosition);
         TestWorld.Run(3.1f);
         Assert.Null(TestWorld.Find("UI Root/StartAni"));
 

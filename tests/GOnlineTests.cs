@@ -8,15 +8,13 @@ public class GOnlineTests : IDisposable
     const string SHOP = "UI Root/PopupParent/PopupShop(Clone)";
     const string OPTION = "UI Root/PopupParent/PopupOption(Clone)";
 
-    void Open(string popup = "shop")
+    // the menu's button opens the popup
+    void Open(string button = "Btn_Shop")
     {
         TestWorld.Start();
         TestWorld.StartServer();
-        // the shop opened as the menu's Make_Popup does
-        SceneMain _main = TestWorld.ToMenu();
-        GameObject _popup = UnityEngine.Object.Instantiate(popup == "shop" ? _main.m_PopupShop : _main.m_PopupOption);
-        _popup.SetActive(true);
-        _popup.transform.parent = _main.m_PopupParent.transform;
+        TestWorld.ToMenu();
+        TestWorld.Click("UI Root/WidgedParent/" + button);
         TestWorld.Run(2f);
     }
 
@@ -100,7 +98,7 @@ public class GOnlineTests : IDisposable
     [Fact]
     public void OptionsFacebookSignsInAndLinksTheIdThroughTheServer()
     {
-        Open("option");
+        Open("Btn_Option");
         TestWorld.Click(OPTION + "/Btn_Social");
         TestWorld.Run(2f);
         Assert.True(G.Platform.IsAuth(ServiceType.Facebook));

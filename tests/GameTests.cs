@@ -28,11 +28,7 @@ public class GameTests
         SceneManager.LoadScene("GameScene");
         Host.Frames(2);
         BrickMove _rocket = TestWorld.Find("UI_Root/Drill").GetComponent<BrickMove>();
-        for (int i = 0; i < 600 && _rocket.GetPlayerState() == BrickMove.PlayerState.eStart; i++)
-        {
-            Host.Frame();
-        }
-        Assert.Equal(BrickMove.PlayerState.eIdle, _rocket.GetPlayerState());
+        TestWorld.Until(() => _rocket.GetPlayerState() == BrickMove.PlayerState.eIdle);
         return _rocket;
     }
 

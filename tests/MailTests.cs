@@ -15,11 +15,17 @@ public class MailTests
     }
 
     [Fact]
-    public void Inven_ClosesWithItsButton_ThenTheMenuOpensTheShop()
+    public void InvenAndGacha_CloseWithTheirButton_ThenTheMenuOpensTheShop()
     {
         TestWorld.Click(MENU + "/Btn_Inven");
         TestWorld.Run(0.5f);
         TestWorld.Click(POPUPS + "/PopupInven(Clone)/Btn_Close");
+        TestWorld.Until(() => TestWorld.Find(POPUPS).transform.childCount == 0);
+
+        TestWorld.Click(MENU + "/RewardBox_Per");
+        TestWorld.Run(0.5f);
+        Assert.Equal("Video draw", TestWorld.Text(POPUPS + "/PopupGacha(Clone)/Label_Title"));
+        TestWorld.Click(POPUPS + "/PopupGacha(Clone)/Btn_Close");
         TestWorld.Until(() => TestWorld.Find(POPUPS).transform.childCount == 0);
 
         TestWorld.Click(MENU + "/Btn_Shop");

@@ -104,13 +104,10 @@ public class MenuPopupTests
     public void FiveStar_OnTheFifthVisit_RateOpensTheStore()
     {
         Start();
-        GameObject _save = new GameObject("save");
-        _save.SetActive(false);
-        _save.AddComponent<Amazing_STM>().SAVETEXT("FIVE_STAR_VIEW", "4");
-        UnityEngine.Object.DestroyImmediate(_save);
+        Net_ST.I.SAVETEXT("FIVE_STAR_VIEW", "4");
 
         Answer<ScriptPopupFiveStar>("Rate the game", "Btn_Rate");
-        Assert.Equal(G.BuildSettings.PatchUrl_GOOGLE, Host.OpenedUrls[Host.OpenedUrls.Count - 1]);
+        Assert.Equal("https://store.example/android/rocket", Host.OpenedUrls[Host.OpenedUrls.Count - 1]);
         Assert.Equal("5", Net_ST.I.LOADTEXT("FIVE_STAR_VIEW", "0"));
     }
 
@@ -166,6 +163,6 @@ public class MenuPopupTests
         NPBinding.Sharing.Shared.Clear();
         TestWorld.Click("UI Root/WidgedParent/Btn_Share");
         Assert.Contains("Left, right! Tap, tap!\r\nSteer the rocket and fly into space!", Assert.Single(NPBinding.Sharing.Shared));
-        Assert.EndsWith(G.BuildSettings.ShareLink, NPBinding.Sharing.Shared[0]);
+        Assert.EndsWith("http://share.example/download/rocket.html", NPBinding.Sharing.Shared[0]);
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using GooglePlayGames;
 using UnityEngine;
-using VoxelBusters.NativePlugins;
 using Xunit;
 
 // The main menu's windows (issue 8): the rocket shop, the older rocket grid, options and policy.
@@ -13,9 +12,9 @@ public class MenuTests
     const string STAR = SHOP + "/Label_Star";
 
     // From the start to the main menu, ready for taps, with no server.
-    static void OpenMenu(SystemLanguage language = SystemLanguage.English)
+    static void OpenMenu()
     {
-        TestWorld.Start(language);
+        TestWorld.Start();
         TestWorld.ToMenu();
     }
 
@@ -106,7 +105,7 @@ public class MenuTests
         // signed in to the game service through the menu's social button
         TestWorld.Click(MENU + "/Btn_Social");
         TestWorld.Run(1f);
-        TestWorld.Click(POPUPS + "/" + TestWorld.Find(POPUPS).transform.GetChild(0).name + "/Btn_Close");
+        TestWorld.Click(TestWorld.Popup() + "/Btn_Close");
         TestWorld.Run(1f);
 
         string _window = Open("Btn_Character");
@@ -140,9 +139,10 @@ public class MenuTests
         Host.Frame();
     }
 
-    // The older grid, paid with Amazing_STM's gold, opened by its own menu button.
+    // The older grid, paid with Amazing_STM's gold, opened by its own menu button; its choice is the
+    // rocket the game starts with.
     [Fact]
-    public void OldRocketGrid_BuyWithGoldAndSelect()
+    public void OldRocketGrid_BuyWithGoldAndSelect_TheGameFliesIt()
     {
         OpenMenu();
         TestWorld.Click(MENU + "/Btn_CharShop");
@@ -176,6 +176,9 @@ public class MenuTests
 
         TestWorld.Click(SHOP + "/Btn_Exit");
         Assert.Null(TestWorld.Find(SHOP));
+        TestWorld.Click(MENU + "/Btn_Start");
+        TestWorld.Run(7f);
+        Assert.Equal(40076, TestWorld.Find("UI_Root/Drill").GetComponent<AF_SPRITE_ANI>().GetAnimationID());
     }
 
     [Fact]
@@ -193,13 +196,10 @@ public class MenuTests
         TestWorld.Click(_window + "/Btn_BGM");
         Assert.True(_music.isPlaying);
 
-        NotificationService _pushes = NPBinding.NotificationService;
+        // (the pushes it cancels and schedules again: DeviceTests)
         TestWorld.Click(_window + "/Btn_NOTI");
         Assert.Equal("false", Net_ST.I.LOADTEXT("OPTION_NOTI", string.Empty));
         Assert.True(TestWorld.Find(_window + "/Btn_NOTI/Off").activeSelf);
-        Assert.Empty(_pushes.Scheduled);
-        TestWorld.Click(_window + "/Btn_NOTI");
-        Assert.Equal(8, _pushes.Scheduled.Count);
 
         TestWorld.Click(_window + "/Btn_Support");
         string _url = Host.OpenedUrls[Host.OpenedUrls.Count - 1];
@@ -278,20 +278,5 @@ public class MenuTests
         TestWorld.Run(5f);
         Assert.Equal("MainScene", Host.ActiveSceneName);
         Assert.Null(UnityEngine.Object.FindObjectOfType(typeof(ScriptPopupPolicy)));
-    }
-
-    // The older grid's choice is the rocket the game starts with.
-    [Fact]
-    public void OldRocketGrid_TheSelectedRocketFliesInTheGame()
-    {
-        OpenMenu(SystemLanguage.English);
-        TestWorld.Click(MENU + "/Btn_CharShop");
-        TestWorld.Click(SHOP + "/CharGrid/CharSlot(Clone)[1]/Btn_Buy");
-        TestWorld.Click(SHOP + "/CharGrid/CharSlot(Clone)[2]/Btn_Buy");
-        TestWorld.Click(SHOP + "/CharGrid/CharSlot(Clone)[2]/Btn_Select");
-        TestWorld.Click(SHOP + "/Btn_Exit");
-        TestWorld.Click(MENU + "/Btn_Start");
-        TestWorld.Run(7f);
-        Assert.Equal(40079, TestWorld.Find("UI_Root/Drill").GetComponent<AF_SPRITE_ANI>().GetAnimationID());
     }
 }

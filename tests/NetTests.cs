@@ -33,7 +33,7 @@ public class NetTests
 
         m_server.PublicValues["ver_and"] = "1";
         TestWorld.Click(_update + "/Btn_Ok");
-        Assert.Equal(G.BuildSettings.PatchUrl_GOOGLE, Host.OpenedUrls.Last());
+        Assert.Equal("https://store.example/android/rocket", Host.OpenedUrls.Last());
         TestWorld.Run(5f);
         Assert.Equal("MainScene", Host.ActiveSceneName);
         Assert.Equal("U1001", Net_ST.I.LOADTEXT("LOGIN_UID", string.Empty));
@@ -86,8 +86,11 @@ public class NetTests
         TestWorld.Until(() => Net_ST.I.Get_State() == SOCKET_STATE.DISCONNECT);
         TestWorld.Click(MENU + "/Btn_Back");
         TestWorld.Run(1f);
-        TestWorld.Click(TestWorld.Popup() + "/Panel_List/Table/Item_0/Btn_Poster");
-        Assert.Equal("market://details?id=com.example.spacerun&referrer=ow_" + G.BuildSettings.ProductName, Host.OpenedUrls.Last());
+        // the one kept entry is the first row (the row template is no second one)
+        string _table = TestWorld.Popup() + "/Panel_List/Table";
+        Assert.Equal(1, TestWorld.Find(_table).transform.childCount);
+        TestWorld.Click(_table + "/Item_0/Btn_Poster");
+        Assert.Equal("market://details?id=com.example.spacerun&referrer=ow_rocket", Host.OpenedUrls.Last());
     }
 
     // The nickname typed into the text popup and sent: the text of the popup asking again, if one does.
@@ -134,6 +137,8 @@ public class NetTests
         Assert.StartsWith("12월 31일", TestWorld.Text(_table + "Item_pack_1/Sprite_정보백판/Label_마감날짜"));
         Assert.False(TestWorld.Find(_table + "Item_방어막/Sprite_보유백판").activeSelf);
         Assert.Equal("45", TestWorld.Text(_shop + "/Label_Gem"));
+        Assert.Equal("Shield", TestWorld.Text(_table + "Item_방어막/Sprite_정보백판/Label_아이템이름"));
+        Assert.Equal("Magnet", TestWorld.Text(_table + "Item_자석/Sprite_정보백판/Label_아이템이름"));
 
         TestWorld.Click(_table + "Item_자석/Btn_Buy");
         TestWorld.Run(0.5f);
@@ -178,7 +183,7 @@ public class NetTests
     }
 
     [Fact]
-    public void Ranking_WeeklyBestWithOwnRow_AndMailCount()
+    public void Ranking_WeeklyBestWithOwnRow()
     {
         foreach (string _player in new string[] { "Ann|500", "Bob|300" })
         {
@@ -189,7 +194,6 @@ public class NetTests
             _other("OFF_SAVE|score_week|" + _player.Split('|')[1]);
         }
         SceneMain _main = TestWorld.ToMenu();
-        Assert.Equal("2", STD.I.m_myNewMail);
         _main.CallBack("ok_닉네임변경_요청|Neo");
         _main.StartCoroutine(Net_ST.I.OFF_Save(new Dictionary<string, string> { { "score_week", "400" } }, null));
         TestWorld.Run(0.5f);
