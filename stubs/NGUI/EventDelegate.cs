@@ -64,14 +64,7 @@ public class EventDelegate
     {
         if ((object)m_Target == null || m_MethodName == null) return null;
 
-        for (Type _type = m_Target.GetType(); _type != null; _type = _type.BaseType)
-        {
-            foreach (MethodInfo _method in _type.GetMethods(FLAGS))
-            {
-                if (_method.Name == m_MethodName) return _method;
-            }
-        }
-        return null;
+        return Loop.Method(m_Target.GetType(), m_MethodName);
     }
 
     public void Execute()

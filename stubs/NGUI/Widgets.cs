@@ -65,11 +65,7 @@ public class UIRoot : MonoBehaviour
     public int manualWidth = 720;
     public int manualHeight = 1280;
 
-    void Awake() { Scale(); }
-
-    void Start() { Scale(); }
-
-    void Scale()
+    void Awake()
     {
         float _scale = 2f / manualHeight;
         transform.localScale = new Vector3(_scale, _scale, _scale);

@@ -40,7 +40,7 @@ namespace Tapjoy
     public static class TJCurrency
     {
         public static int Balance;
-        public static int OfferWallEarns = 10;
+        public const int OfferWallEarns = 10;
 
         public static void GetCurrencyBalance(Action<int> answer) { Host.Later(() => answer(Balance)); }
 

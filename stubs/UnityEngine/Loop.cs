@@ -70,7 +70,7 @@ namespace UnityEngine
         }
 
         // the most derived method of that name declared below MonoBehaviour (private ones too)
-        static MethodInfo Method(Type t, string name)
+        internal static MethodInfo Method(Type t, string name)
         {
             for (; t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
                 foreach (MethodInfo m in t.GetMethods(DECLARED))
@@ -205,8 +205,7 @@ namespace UnityEngine
 
         internal static GameObject Find(string path)
         {
-            bool rooted = path.StartsWith("/");
-            string[] parts = (rooted ? path.Substring(1) : path).Split('/');
+            string[] parts = path.Split('/');
             string last = parts[parts.Length - 1];
             foreach (GameObject go in s_objects)
             {
@@ -218,7 +217,7 @@ namespace UnityEngine
                     ok = t != null && t.m_gameObject.m_name == parts[i];
                     if (ok) t = t.m_parent;
                 }
-                if (ok && (!rooted || t == null)) return go;
+                if (ok) return go;
             }
             return null;
         }
@@ -398,7 +397,6 @@ namespace UnityEngine
             if (t.IsValueType || v is string || depth > 8 || v is Delegate) return v;
             if (v is Array a)
             {
-                if (a.Rank != 1) return a.Clone();
                 Array na = Array.CreateInstance(t.GetElementType(), a.Length);
                 for (int i = 0; i < a.Length; i++) na.SetValue(CloneValue(a.GetValue(i), map, depth + 1), i);
                 return na;

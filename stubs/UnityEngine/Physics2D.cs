@@ -62,9 +62,6 @@ namespace UnityEngine
         static readonly List<Rigidbody2D> s_bodies = new List<Rigidbody2D>();
         static readonly List<Collider2D> s_colliders = new List<Collider2D>();
         static readonly HashSet<(Collider2D, Collider2D)> s_contacts = new HashSet<(Collider2D, Collider2D)>();
-        static readonly HashSet<(Collider2D, Collider2D)> s_now = new HashSet<(Collider2D, Collider2D)>();
-        static readonly List<(Collider2D, Collider2D)> s_entered = new List<(Collider2D, Collider2D)>(), s_left = new List<(Collider2D, Collider2D)>();
-        static readonly List<(Collider2D col, float x0, float y0, float x1, float y1, Rigidbody2D body)> s_live = new List<(Collider2D, float, float, float, float, Rigidbody2D)>();
 
         internal static void Register(Component c)
         {
@@ -100,8 +97,7 @@ namespace UnityEngine
             }
 
             // live colliders with their boxes and bodies
-            List<(Collider2D col, float x0, float y0, float x1, float y1, Rigidbody2D body)> live = s_live;
-            live.Clear();
+            var live = new List<(Collider2D col, float x0, float y0, float x1, float y1, Rigidbody2D body)>();
             foreach (Collider2D c in s_colliders)
             {
                 if (!Live(c)) continue;
@@ -112,11 +108,8 @@ namespace UnityEngine
                 float hx = System.Math.Abs(size.x * s.x) / 2, hy = System.Math.Abs(size.y * s.y) / 2;
                 live.Add((c, cx - hx, cy - hy, cx + hx, cy + hy, BodyOf(t)));
             }
-            HashSet<(Collider2D, Collider2D)> now = s_now;
-            List<(Collider2D, Collider2D)> entered = s_entered, left = s_left;
-            now.Clear();
-            entered.Clear();
-            left.Clear();
+            HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
+            List<(Collider2D, Collider2D)> entered = new List<(Collider2D, Collider2D)>(), left = new List<(Collider2D, Collider2D)>();
             for (int i = 0; i < live.Count; i++)
             {
                 var a = live[i];
@@ -134,8 +127,8 @@ namespace UnityEngine
                 if (!now.Contains(pair)) left.Add(pair);
             s_contacts.Clear();
             s_contacts.UnionWith(now);
-            foreach ((Collider2D a, Collider2D b) in left.ToArray()) Send(a, b, false);
-            foreach ((Collider2D a, Collider2D b) in entered.ToArray()) Send(a, b, true);
+            foreach ((Collider2D a, Collider2D b) in left) Send(a, b, false);
+            foreach ((Collider2D a, Collider2D b) in entered) Send(a, b, true);
         }
 
         static bool Live(Collider2D c) => !c.m_destroyed && c.m_enabled && c.m_gameObject.activeInHierarchy;

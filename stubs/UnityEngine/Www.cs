@@ -1,8 +1,7 @@
 // Stand-in for the Unity engine's WWW download (file:// or a plain path read at once, http(s) through HttpClient on a background
-// task) and for Texture/Texture2D (size and bytes only: a PNG is kept as it is, nothing is decoded).
+// task) and for Texture/Texture2D (bytes only: a PNG is kept as it is, nothing is decoded).
 using System;
 using System.IO;
-using System.IO.Compression;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
@@ -72,10 +71,17 @@ namespace UnityEngine
     public enum TextureFormat { ARGB32 }
     public class Texture2D : Texture
     {
-        int m_width, m_height;
+        // a blank 1 x 1 PNG: what a texture that holds no PNG encodes to (art is missing)
+        internal static readonly byte[] BLANK_PNG =
+        {
+            0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A, 0x00, 0x00, 0x00, 0x0D, 0x49, 0x48, 0x44, 0x52, 0x00, 0x00, 0x00, 0x01,
+            0x00, 0x00, 0x00, 0x01, 0x08, 0x00, 0x00, 0x00, 0x00, 0x3A, 0x7E, 0x9B, 0x55, 0x00, 0x00, 0x00, 0x0A, 0x49, 0x44, 0x41,
+            0x54, 0x78, 0x9C, 0x63, 0xF8, 0x0F, 0x00, 0x01, 0x01, 0x01, 0x00, 0xB1, 0x38, 0xF6, 0x14, 0x00, 0x00, 0x00, 0x00, 0x49,
+            0x45, 0x4E, 0x44, 0xAE, 0x42, 0x60, 0x82,
+        };
         byte[] m_png;
 
-        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) { m_width = width; m_height = height; }
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) { }
         // true for PNG bytes, which are kept as they are
         public bool LoadImage(byte[] data)
         {
@@ -83,39 +89,6 @@ namespace UnityEngine
             m_png = data;
             return true;
         }
-        public byte[] EncodeToPNG() => m_png ?? BlankPng(m_width, m_height);
-
-        // a transparent RGBA image of that size
-        static byte[] BlankPng(int width, int height)
-        {
-            MemoryStream png = new MemoryStream();
-            png.Write(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10 });
-            byte[] ihdr = new byte[13];
-            for (int i = 0; i < 4; i++) { ihdr[i] = (byte)(width >> 24 - 8 * i); ihdr[4 + i] = (byte)(height >> 24 - 8 * i); }
-            ihdr[8] = 8;
-            ihdr[9] = 6;
-            Chunk(png, "IHDR", ihdr);
-            MemoryStream raw = new MemoryStream();
-            using (ZLibStream z = new ZLibStream(raw, CompressionLevel.Optimal, true))
-                z.Write(new byte[(width * 4 + 1) * height]);
-            Chunk(png, "IDAT", raw.ToArray());
-            Chunk(png, "IEND", new byte[0]);
-            return png.ToArray();
-        }
-
-        static void Chunk(Stream s, string type, byte[] data)
-        {
-            byte[] head = new byte[8];
-            for (int i = 0; i < 4; i++) { head[i] = (byte)(data.Length >> 24 - 8 * i); head[4 + i] = (byte)type[i]; }
-            s.Write(head);
-            s.Write(data);
-            uint crc = 0xFFFFFFFF;
-            for (int i = 4; i < 8 + data.Length; i++)
-            {
-                crc ^= i < 8 ? head[i] : data[i - 8];
-                for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xEDB88320 ^ crc >> 1 : crc >> 1;
-            }
-            s.Write(new[] { (byte)(~crc >> 24), (byte)(~crc >> 16), (byte)(~crc >> 8), (byte)~crc });
-        }
+        public byte[] EncodeToPNG() => m_png ?? BLANK_PNG;
     }
 }
