@@ -94,13 +94,16 @@ public class GAdsTests
         Assert.Equal(shown, string.Join(",", _shown));
     }
 
-    // the menu's free box through AdColony: nothing without an ad, 50 stars on the server when watched
-    // (the shop's +15 goes through Admob in GOnlineTests)
-    [Fact]
-    public void FreeBoxVideoGives50StarsOnlyWhenWatched()
+    // the menu's free box through AdColony, or Vungle for its publisher: nothing without an ad, 50 stars
+    // on the server when watched (the shop's +15 goes through Admob in GOnlineTests)
+    [Theory]
+    [InlineData(true, PublisherType.Pelnono)]
+    [InlineData(false, PublisherType.Linevungle)]
+    public void FreeBoxVideoGives50StarsOnlyWhenWatched(bool adColonyOnly, PublisherType publisher)
     {
         TestWorld.Start();
-        G.BuildSettings.IsAdColonyOnly = true;
+        G.BuildSettings.IsAdColonyOnly = adColonyOnly;
+        G.BuildSettings.PublisherType = publisher;
         TestWorld.StartServer();
         FailLoads(true);
         try
