@@ -29,8 +29,8 @@ public class AdmobInterstitialAd : BaseInterstitialAd
             return;
         }
         IsInitialized = true;
-        Load();
         State = AdState.Initialized;
+        Load();
     }
 
     public override bool IsAvailable()
@@ -115,6 +115,10 @@ public class AdmobInterstitialAd : BaseInterstitialAd
         {
             State = AdState.FailedToLoad;
             return;
+        }
+        if (_interstitialAdObject != null)
+        {
+            _interstitialAdObject.Destroy();
         }
         _interstitialAdObject = new InterstitialAd(adUnitId);
         _interstitialAdObject.OnAdOpening += OnAdOpening;

@@ -53,11 +53,11 @@ public class AdmobRewardAd : BaseRewardAd
         _rewardVideoAdObject.OnAdRewarded += OnAdRewarded;
         _rewardVideoAdObject.OnAdStarted += OnAdStarted;
 
+        State = AdState.Initialized;
         if (string.IsNullOrEmpty(_globalAdUnitId))
         {
             Load();
         }
-        State = AdState.Initialized;
     }
 
     public override bool IsAvailable()
@@ -172,7 +172,7 @@ public class AdmobRewardAd : BaseRewardAd
             return;
         }
         State = AdState.Loading;
-        string adUnitId = _androidAdUnitId;
+        string adUnitId = Application.platform == RuntimePlatform.IPhonePlayer ? _iosAdUnitId : _androidAdUnitId;
         if (string.IsNullOrEmpty(adUnitId))
         {
             State = AdState.FailedToLoad;
@@ -207,6 +207,7 @@ public class AdmobRewardAd : BaseRewardAd
         }
         if (_isShowing)
         {
+            rewardedAction(new RewardAdResult(false, false));
             G.EventSystem.Trigger(new OnShowAd
             {
                 Type = AdsType.AdmobRewardVideo,

@@ -16,6 +16,7 @@ public class BGMPlayer : MonoBehaviour
     {
         if (STD.I.OPTION_BGM == m_beforState) return;
         m_beforState = STD.I.OPTION_BGM;
+        m_target.enabled = m_beforState;
 
         if (m_target.enabled)
         {
@@ -24,7 +25,5 @@ public class BGMPlayer : MonoBehaviour
         }
         else
             m_target.Stop();
-
-        m_target.enabled = m_beforState;
     }
 }

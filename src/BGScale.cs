@@ -33,7 +33,7 @@ public class BGScale : MonoBehaviour
         {
             if (MainCam.transform.localPosition.y + 200 > Back1.transform.localPosition.y)
             {
-                Back2.transform.localPosition = new Vector3(Back2.transform.localPosition.x, Back2.transform.localPosition.y + 1600);
+                Back2.transform.localPosition = new Vector3(Back2.transform.localPosition.x, Back1.transform.localPosition.y + 1600);
                 bFliped = false;
             }
         }

@@ -34,7 +34,7 @@ public class BackCloud : MonoBehaviour {
 	void Update () 
 	{
 		Cloud1.transform.localPosition = new Vector3 (Cloud1.transform.localPosition.x - 0.5f, Cloud1.transform.localPosition.y);
-		Cloud2.transform.localPosition = new Vector3 (Cloud2.transform.localPosition.x - 0.5f, Cloud1.transform.localPosition.y);
+		Cloud2.transform.localPosition = new Vector3 (Cloud2.transform.localPosition.x - 0.5f, Cloud2.transform.localPosition.y);
 		
 		if (Cloud1.transform.localPosition.x <= -880) {
 			Cloud1.transform.localPosition = new Vector3 (880, Cloud1.transform.localPosition.y);
@@ -60,13 +60,13 @@ public class BackCloud : MonoBehaviour {
 			sprite1.color = new Color (sprite1.color.r, sprite1.color.g, sprite1.color.b, sprite1.color.a - 0.0105882353f);
 		}
 		if (sprite2.color.a >= 0) {
-			sprite2.color = new Color (sprite1.color.r, sprite1.color.g, sprite1.color.b, sprite1.color.a - 0.0105882353f);
+			sprite2.color = new Color (sprite2.color.r, sprite2.color.g, sprite2.color.b, sprite2.color.a - 0.0105882353f);
 		}
 
 		if (bgstar.color.a < 1) {
 			bgstar.color = new Color (bgstar.color.r, bgstar.color.g, bgstar.color.b, bgstar.color.a + 0.005882353f);
 		}
-		if (bgstar.color.a < 1 && brickmove.GetCurScore () > 4500) 
+		if (bgstar1.color.a < 1 && brickmove.GetCurScore () > 4500) 
 		{
 			bgstar1.color = new Color (bgstar1.color.r, bgstar1.color.g, bgstar1.color.b, bgstar1.color.a + 0.005882353f);
 		}

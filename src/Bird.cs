@@ -41,7 +41,7 @@ public class Bird : EnemyBrickMgr
             this.fSpeed = 0;
             this.fUpDownSpeed = 0;
             this.fYSpeed = 0;
-        } else
+        } else if (this.fSpeed == 0)
         {
             this.fSpeed = 8;
             this.fUpDownSpeed = 5;
@@ -127,7 +127,7 @@ public class Bird : EnemyBrickMgr
                 }
             }
             {
-                if (nType == 2 || nType == 3)
+                if ((nType == 2 || nType == 3) && !Amazing_STM.Instance.isPause)
                 {
                     if (fUpDownT <= 0.3f)
                     {

@@ -735,13 +735,13 @@ public class BrickMove : MonoBehaviour {
 		}
 
 		if (playtime >= 5) {
-			G.Platform.Game.SetAchievementComplete ("Play 5");
+			G.Platform.Game.SetAchievementComplete ("play_5");
 		}
 		if (playtime >= 50) {
-			G.Platform.Game.SetAchievementComplete ("Play 50");
+			G.Platform.Game.SetAchievementComplete ("play_50");
 		}
 		if (playtime >= 100) {
-			G.Platform.Game.SetAchievementComplete ("Play 100");
+			G.Platform.Game.SetAchievementComplete ("play_100");
 		}
 					
 		stopbtn.SetActive (false);
@@ -818,7 +818,7 @@ public class BrickMove : MonoBehaviour {
 			ContinueReset();
 		} else {
 			if (!Net_ST.I.IsConnect ()) {
-				STM.I.PopupOk (this, GameObject.Find ("popupparent").transform, "별이 부족합니다.", "서버 연결 실패", null, null);
+				STM.I.PopupOk (this, GameObject.Find ("popupparent").transform, "별이 부족합니다.", "서버 연결 실패", "CallBack", "ok_상점취소");
 			}
 			else {
 				STM.I.PopupYesNo (this, GameObject.Find ("popupparent").transform, STM.I.Trans ("별 부족"), "상점으로 이동하시겠습니까?", "CallBack", "ok_상점열기", "CallBack", "ok_상점취소");

@@ -490,17 +490,17 @@ public class CharacterSelectUI : MonoBehaviour
                 Debug.Log(m_nMyCharacter);
                 if (m_nMyCharacter >= 5)
                 {
-                    G.Platform.Game.SetAchievementComplete("5 Starship");
+                    G.Platform.Game.SetAchievementComplete("5_starship");
 
                 }
                 if(m_nMyCharacter >= 10)
                 {
-                    G.Platform.Game.SetAchievementComplete("10 Starship");
+                    G.Platform.Game.SetAchievementComplete("10_starship");
                 }
 
                 if(m_nMyCharacter >= 15)
                 {
-                    G.Platform.Game.SetAchievementComplete("15 Starship");
+                    G.Platform.Game.SetAchievementComplete("15_starship");
                 }
 
                 // Saves the current gem count with the unlock flags so the deduction made in Buy

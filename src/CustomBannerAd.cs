@@ -207,7 +207,7 @@ public class CustomBannerAd
 			Debug.Log($"ASNDLK2nklsad: width: {Screen.width}");
 			Debug.Log($"ASNDLK2nklsad: dpi: {Screen.dpi}");
 		}
-		return Screen.width / Mathf.RoundToInt(Screen.dpi / 160f);
+		return Screen.width / Math.Max(1, Mathf.RoundToInt(Screen.dpi / 160f));
 	}
 
 	private int CalculateBannerHeight()
@@ -216,7 +216,7 @@ public class CustomBannerAd
 		{
 			Debug.Log($"ASNDLK2nklsad: dpi: {Screen.dpi}");
 		}
-		int num = Screen.height / Mathf.RoundToInt(Screen.dpi / 160f);
+		int num = Screen.height / Math.Max(1, Mathf.RoundToInt(Screen.dpi / 160f));
 		if (num <= 400)
 		{
 			return 32;
@@ -332,8 +332,8 @@ public class CustomBannerAd
 		}
 		if (_bannerAdObject != null)
 		{
-			_bannerAdObject.Destroy();
 			_bannerAdObject.Hide();
+			_bannerAdObject.Destroy();
 		}
 		Load(positionType, height);
 		while (State == AdState.Loading)
@@ -357,6 +357,10 @@ public class CustomBannerAd
 				_bannerShowingPosition = targetAdPosition;
 				State = AdState.Showing;
 			}
+		}
+		else
+		{
+			_isShowing = false;
 		}
 	}
 

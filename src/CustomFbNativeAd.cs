@@ -144,10 +144,10 @@ public class CustomFbNativeAd
 		{
 			Debug.Log( "Native ad start load");
 		}
-		float timeout = Time.time + 10f;
+		float timeout = Time.realtimeSinceStartup + 10f;
 		while (!isLoaded.HasValue)
 		{
-			if (timeout <= Time.time)
+			if (timeout <= Time.realtimeSinceStartup)
 			{
 				loadedAction?.Invoke(arg1: false, null);
 				fbNativeAd.Dispose();

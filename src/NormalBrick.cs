@@ -81,6 +81,7 @@ public class NormalBrick : EnemyBrickMgr
         Ani.SetAnimation(40013);
         Destroy(gameObject.GetComponent<Rigidbody2D>());
         Destroy(gameObject.GetComponent<CircleCollider2D>());
+        Destroy(gameObject.GetComponent<CapsuleCollider2D>());
         SoundManager.instance.PlayAudio("LazerBoom");
     }
 
@@ -121,16 +122,17 @@ public class NormalBrick : EnemyBrickMgr
         }
         
         Ani = gameObject.GetComponent<AF_SPRITE_ANI>();
+        int nRand = Random.Range(0, 3);
 
         if (PlayerScript.GetCurScore() < 6000)
         {
-            if (Random.Range(0, 3) == 0)
+            if (nRand == 0)
             {
                 Ani.SetAnimation(40045);
                 CapsuleCollider2D CaCom = gameObject.GetComponent<CapsuleCollider2D>();
                 CaCom.size = new Vector2(210f, 100f);
             }
-            else if (Random.Range(0, 3) == 1)
+            else if (nRand == 1)
             {
                 Ani.SetAnimation(40046);
                 CapsuleCollider2D CaCom = gameObject.GetComponent<CapsuleCollider2D>();
@@ -145,13 +147,13 @@ public class NormalBrick : EnemyBrickMgr
         }
         else
         {
-            if (Random.Range(0, 3) == 0)
+            if (nRand == 0)
             {
                 Ani.SetAnimation(40162);
                 CapsuleCollider2D CaCom = gameObject.GetComponent<CapsuleCollider2D>();
                 CaCom.size = new Vector2(210f, 100f);
             }
-            else if (Random.Range(0, 3) == 1)
+            else if (nRand == 1)
             {
                 Ani.SetAnimation(40018);
                 CapsuleCollider2D CaCom = gameObject.GetComponent<CapsuleCollider2D>();

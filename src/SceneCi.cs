@@ -216,6 +216,7 @@ public class SceneCi : MonoBehaviour, MonoBehaviour_Event
         if (_token != "skeleton_json")
         {
             Debug.LogError("네트워크 에러 Check_SK_json : 원하지않는값 전달");
+            yield break;
         }
 
         STD.I.m_skeleton_json = _msg.NextToken();
@@ -258,10 +259,12 @@ public class SceneCi : MonoBehaviour, MonoBehaviour_Event
         if (!_token.Contains("ver_"))
         {
             Debug.LogError("네트워크 에러 not ver_ios or ver_and : 원하지않는값 전달");
+            m_UI_SATATE = UI_STATE.CHECK_POLICY;
+            yield break;
         }
         m_isEventSkip = true;
         Debug.Log("[ver_and]:" + _msg.GetText());
-        int _server_ver = STD.I.m_server_app_ver = int.Parse(_msg.NextToken());
+        int _server_ver = STD.I.m_server_app_ver = int.TryParse(_msg.NextToken(), out int _ver) ? _ver : 0;
         if (_now_Ver < _server_ver)
         {
             //설치파일 다운로드

@@ -69,7 +69,7 @@ public class SceneGame : MonoBehaviour, MonoBehaviour_Event
     {
 
         Dictionary<string, string> _data = new Dictionary<string, string>();
-        _data.Add("gem", (INVEN_GEM + 10).ToString());
+        _data.Add("gem", (Net_ST.I.INVEN_GEM + 10).ToString());
 
 
         StartCoroutine(Net_ST.I.OFF_Save(_data, () =>

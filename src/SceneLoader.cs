@@ -31,7 +31,7 @@ public class SceneLoader : MonoBehaviour
 
     private IEnumerator LoadScene()
     {
-        AsyncOperation async = SceneManager.LoadSceneAsync(sceneName, LoadSceneMode.Additive); // 하나의 씬에 추가해줌 
+        AsyncOperation async = SceneManager.LoadSceneAsync(sceneName, LoadSceneMode.Single); // 미리 읽어두고, 페이드가 끝나면 이 씬으로 바꿈
         async.allowSceneActivation = false;
 
         while (async.progress < 0.9f)
@@ -53,7 +53,7 @@ public class SceneLoader : MonoBehaviour
             }
             if (widgetSuperParent.alpha < 0.1f)
             {
-                SceneManager.LoadScene(sceneName);
+                async.allowSceneActivation = true;
             }
         }
         async.allowSceneActivation = true;

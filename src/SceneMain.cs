@@ -1005,6 +1005,7 @@ public class SceneMain : MonoBehaviour, MonoBehaviour_Event
         if (Application.platform == RuntimePlatform.WindowsEditor)
         { 
             // 강제코드 
+            Destroy(_loading);
             StartCoroutine(Dec_Heart2_AD());
             return;
         }

@@ -269,7 +269,7 @@ public class ScriptPopupOption : MonoBehaviour, MonoBehaviour_Event
 		_NewObj.SetActive(true);
 		_NewObj.transform.parent = this.transform;
 		_NewObj.transform.localScale = this.transform.localScale;
-		_NewObj.transform.localPosition = this.transform.localPosition + new Vector3(0.0f, 0.0f, -1.0f);
+		_NewObj.transform.localPosition = new Vector3(0.0f, 0.0f, -1.0f);
 		_NewObj.GetComponent<UIPanel>().depth = this.GetComponent<UIPanel>().depth + 10;
 		return _NewObj;
 	}

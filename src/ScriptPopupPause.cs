@@ -188,7 +188,7 @@ public class ScriptPopupPause : MonoBehaviour, MonoBehaviour_Event
             string _ver_new = _result.m_msg_receive.NextToken();
             string _ver_old = Net_ST.I.LOADTEXT("OFFERWALL_VER", string.Empty);
 
-            _is_new = _ver_old != _ver_new;
+            _is_new = _result.IsError == Net_ST.QueueObj.ERROR_STATE.OK && _ver_old != _ver_new;
             //ver가 다르면 새롭게 불러오기
             if (_is_new)
             {

@@ -277,7 +277,7 @@ public class SpawnBrick : MonoBehaviour
                     a.transform.localPosition = transform.localPosition;
                  
           
-                    Bird.transform.localPosition = transform.localPosition;
+                    a.transform.localPosition = transform.localPosition;
                     birdList.Add(a);
                     nBirdCount++;
                 }
@@ -730,6 +730,11 @@ public class SpawnBrick : MonoBehaviour
         transform.localPosition = new Vector3(0, 1200);
 
         fObDistance = 600;
+        fChangeScore = 1000;
+        nBirdMin = 8;
+        nBirdMax = 12;
+        nAirMin = 14;
+        nAirMax = 18;
         nHealTime = Random.Range(20, 22);
         nStarTime = Random.Range(10, 12);
 

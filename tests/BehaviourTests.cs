@@ -105,6 +105,9 @@ public class BehaviourTests
         Find("Background/Back2").transform.localPosition = Vector3.zero;
         Host.Frame();
         Assert.Equal(1600f, Find("Background/Back1").transform.localPosition.y);
+        Find("Camera").transform.localPosition = new Vector3(0, 1600f, 0);
+        Host.Frame();
+        Assert.Equal(3200f, Find("Background/Back2").transform.localPosition.y);
 
         _planets.transform.GetChild(0).gameObject.SetActive(false);
         _planets.transform.GetChild(1).gameObject.SetActive(false);

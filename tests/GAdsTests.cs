@@ -30,9 +30,16 @@ public class GAdsTests
     public void BannerShownAtStartHiddenInPlayShownOnDeathCountedAroundPolicy()
     {
         Host.Reset();
+        G.AdsSettings.BannerAdPositionType = BannerAdPositionType.Top;
+        FailLoads(true);
         G.Init();
         CustomBannerAd _banner = G.Ads.BannerAd;
         _banner.Start();
+        Host.Frames(5);
+        Assert.Equal(CustomBannerAd.AdState.FailedToLoad, _banner.State);
+        // a failed load is tried again on the next show
+        FailLoads(false);
+        _banner.SetEnable(true);
         Host.Frames(5);
         Assert.Equal(CustomBannerAd.AdState.Showing, _banner.State);
         _banner.SetEnable(false);

@@ -8,10 +8,15 @@ public class GOnlineTests : IDisposable
     const string SHOP = "UI Root/PopupParent/PopupShop(Clone)";
     const string OPTION = "UI Root/PopupParent/PopupOption(Clone)";
 
-    // the menu's button opens the popup
-    void Open(string button = "Btn_Shop")
+    // the menu's button opens the popup (on iOS, terms agreed earlier and the build's own reward ad unit only)
+    void Open(string button = "Btn_Shop", RuntimePlatform platform = RuntimePlatform.Android)
     {
-        TestWorld.Start();
+        TestWorld.Start(platform: platform);
+        if (platform == RuntimePlatform.IPhonePlayer)
+        {
+            STD.I.MAINMENU_POLICY = true;
+            G.AdsSettings.AndroidAdmobRewardAdId = string.Empty;
+        }
         TestWorld.StartServer();
         TestWorld.ToMenu();
         TestWorld.Click("UI Root/WidgedParent/" + button);
@@ -69,11 +74,13 @@ public class GOnlineTests : IDisposable
     }
 
     // (the menu's free box goes through AdColony in GAdsTests)
-    [Fact]
-    public void ShopRewardVideoGives15StarsOnlyWhenWatched_ShownAndSaved()
+    [Theory]
+    [InlineData(RuntimePlatform.Android)]
+    [InlineData(RuntimePlatform.IPhonePlayer)]
+    public void ShopRewardVideoGives15StarsOnlyWhenWatched_ShownAndSaved(RuntimePlatform platform)
     {
         GoogleMobileAds.Api.AdRequest.FailLoads = true;
-        Open();
+        Open("Btn_Shop", platform);
         Buy("Btn_VideoAd", 0, "Ad reward: There is no ad to watch right now.");
         GoogleMobileAds.Api.AdRequest.FailLoads = false;
         Buy("Btn_VideoAd", 15, "Ad reward: 15Stars");

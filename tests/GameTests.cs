@@ -275,6 +275,15 @@ public class GameTests
         TestWorld.Click("UI_Root/popupparent/PopupOk1(Clone)/Btn_Ok");
         TestWorld.Run(0.5f);
         Assert.Single(Children("UI_Root/popupparent", "PopupShop(Clone)"));
+
+        // the connection lost since: the notice's Ok lets the game run on
+        TestWorld.Click("UI_Root/popupparent/PopupShop(Clone)/Btn_Close");
+        TestWorld.Run(1f);
+        Net_ST.I.Exit();
+        TestWorld.Click(CONTINUE + "Btn_Star");
+        TestWorld.Run(0.5f);
+        TestWorld.Click("UI_Root/popupparent/PopupOk1(Clone)/Btn_Ok");
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]
@@ -305,7 +314,7 @@ public class GameTests
         Assert.Equal(_score.ToString(), TestWorld.Text(CANVAS + "GameOver/Label_Score"));
         Assert.Equal(1, PlayerPrefs.GetInt("PlayGameCount"));
         Assert.Equal(5, PlayerPrefs.GetInt("play_time"));
-        Assert.Contains("Play 5", PlayGamesPlatform.Instance.Achievements);
+        Assert.Contains("play_5", PlayGamesPlatform.Instance.Achievements);
         Assert.Equal("AdmobInterstitial:True", Assert.Single(_shown));
 
         TestWorld.Click(CANVAS + "GameOver/Btn_Home");
@@ -347,7 +356,7 @@ public class GameTests
         Assert.True(Amazing_STM.Instance.isPause);
     }
 
-    // The debug button saves ten more stars than the game shows, and the game then shows what it saved.
+    // The debug button saves ten more stars than the game holds, and the game then shows what it saved.
     [Fact]
     public void AddGem_SavesTenMore_AndShowsThem()
     {
@@ -356,5 +365,10 @@ public class GameTests
         Host.Frame();
         Assert.Equal("15", Net_ST.I.LOADTEXT("gem", string.Empty));
         Assert.Equal("15", TestWorld.Text(CANVAS + "Label_Gem"));
+
+        // two taps before the label's next frame count twice
+        Commands.Click(CANVAS + "DebugPanel/Btn_AddGem");
+        TestWorld.Click(CANVAS + "DebugPanel/Btn_AddGem");
+        Assert.Equal("35", Net_ST.I.LOADTEXT("gem", string.Empty));
     }
 }

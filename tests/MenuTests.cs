@@ -114,7 +114,7 @@ public class MenuTests
         Net_ST.I.INVEN_GEM = 1500;
         Tap(Slot(_window, 14).btnBuy);
         Assert.Equal(0, Net_ST.I.INVEN_GEM);
-        Assert.Equal(new[] { "5_starship", "10_starship", "5 Starship", "10 Starship", "15 Starship" }, PlayGamesPlatform.Instance.Achievements);
+        Assert.Equal(new[] { "5_starship", "10_starship", "5_starship", "10_starship", "15_starship" }, PlayGamesPlatform.Instance.Achievements);
     }
 
     [Fact]

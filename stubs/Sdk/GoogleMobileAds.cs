@@ -75,6 +75,7 @@ namespace GoogleMobileAds.Api
                 Host.Later(() => { Console.WriteLine("[Admob] interstitial closed"); OnAdClosed?.Invoke(this, EventArgs.Empty); });
             });
         }
+        public void Destroy() { Console.WriteLine("[Admob] interstitial removed"); }
     }
 
     public class RewardBasedVideoAd

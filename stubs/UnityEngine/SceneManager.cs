@@ -4,7 +4,7 @@ using System;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Additive }
+    public enum LoadSceneMode { Single, Additive }
     public struct Scene
     {
         internal Scene(int index) { buildIndex = index; }
