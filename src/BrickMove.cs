@@ -187,7 +187,7 @@ public class BrickMove : MonoBehaviour {
 		if (nBongCount < 20) {
 			nBongCount = 0;
 			while (nBongCount < 20) {
-				GameObject go = (GameObject)Instantiate (Bong);
+				GameObject go = Instantiate (Bong);
 				go.transform.SetParent (GameObject.Find ("UI_Root").transform);
 				go.transform.localScale = Vector3.one * 0.8f;
 				go.transform.localPosition = new Vector3 (this.transform.localPosition.x, this.transform.localPosition.y);
@@ -234,7 +234,7 @@ public class BrickMove : MonoBehaviour {
 		for (int i = 0; i < nMaxHp; i++)//목숨 갯수 상정
         {
 			GameObject go;
-			go = (GameObject)Instantiate(startLife);
+			go = Instantiate(startLife);
 			go.transform.SetParent(GameObject.Find("Canvas").transform);
 			go.transform.localScale = Vector3.one;
 			go.transform.localPosition = new Vector3(fHpPos + 80, -570.0f);
@@ -305,7 +305,7 @@ public class BrickMove : MonoBehaviour {
 			}
 
 			GameObject smogs;
-			smogs = (GameObject)Instantiate(smog);
+			smogs = Instantiate(smog);
 			smogs.transform.SetParent(GameObject.Find("MonsterPool").transform);
 			smogs.transform.localScale = Vector3.one;
 			smogs.transform.localPosition = new Vector2(Random.Range(-50, 50), transform.localPosition.y - 60 + Random.Range(-10, 10));
@@ -319,7 +319,7 @@ public class BrickMove : MonoBehaviour {
 				transform.localPosition = new Vector3 (transform.localPosition.x, transform.localPosition.y + 20.0f);
 				//최초실행일때 Idle로 돌아가기 전 연기 효과
 				GameObject smogs;
-				smogs = (GameObject)Instantiate (smog);
+				smogs = Instantiate (smog);
 				smogs.transform.SetParent (GameObject.Find ("MonsterPool").transform);
 				smogs.transform.localScale = Vector3.one;
 				smogs.transform.localPosition = new Vector2 (transform.localPosition.x, transform.localPosition.y - 50);
@@ -332,7 +332,7 @@ public class BrickMove : MonoBehaviour {
 				fdefault = -fdefault;
 				MainCam.transform.localPosition = new Vector3 (MainCam.transform.localPosition.x + fdefault, MainCam.transform.localPosition.y + fdefault);
 				GameObject smogs;
-				smogs = (GameObject)Instantiate (smog);
+				smogs = Instantiate (smog);
 				smogs.transform.SetParent (GameObject.Find ("MonsterPool").transform);
 				smogs.transform.localScale = Vector3.one;
 				smogs.transform.localPosition = new Vector2 (Random.Range (-30, 30), transform.localPosition.y - 60 + Random.Range (-10, 10));
@@ -377,7 +377,7 @@ public class BrickMove : MonoBehaviour {
 			stoplabel.text = (fStopT + 1.0f).ToString("N0");
 
 			GameObject smogs;
-			smogs = (GameObject)Instantiate(smog);
+			smogs = Instantiate(smog);
 			smogs.transform.SetParent(GameObject.Find("MonsterPool").transform);
 			smogs.transform.localScale = Vector3.one;
 			smogs.transform.localPosition = new Vector2(Random.Range(-30, 30), transform.localPosition.y - 60 + Random.Range(-10, 10));
@@ -449,7 +449,7 @@ public class BrickMove : MonoBehaviour {
 		if(nPastHp < nHp && GetPlayerState() != PlayerState.eDead && nHp <= nMaxHp)
         {
 			GameObject go;
-			go = (GameObject)Instantiate(LifeImage);
+			go = Instantiate(LifeImage);
 			go.transform.SetParent(GameObject.Find("Canvas").transform);
 			go.transform.localScale = Vector3.one;
 			go.transform.localPosition
@@ -808,8 +808,8 @@ public class BrickMove : MonoBehaviour {
 
 	public void ContinueGame()
 	{
-		if ((int)Net_ST.I.INVEN_GEM >= Amazing_STM.Instance.m_pStarCost) {
-			Net_ST.I.INVEN_GEM -= (int)Amazing_STM.Instance.m_pStarCost;
+		if (Net_ST.I.INVEN_GEM >= Amazing_STM.Instance.m_pStarCost) {
+			Net_ST.I.INVEN_GEM -= Amazing_STM.Instance.m_pStarCost;
 
 			var _sand = new Dictionary<string, string> ();
 			_sand.Add ("gem", "0");
@@ -867,7 +867,7 @@ public class BrickMove : MonoBehaviour {
 				if (!bBestBreak)
 				{
 					GameObject go;
-					go = (GameObject)Instantiate (feed_line);
+					go = Instantiate (feed_line);
 					go.transform.SetParent (GameObject.Find ("MonsterPool").transform);
 					go.transform.localPosition = new Vector3(0,nBest * 10 + 1000);
 					go.transform.localScale = new Vector3 (0.97f, 1.0f);
@@ -1137,7 +1137,7 @@ public class BrickMove : MonoBehaviour {
 			} else {
 				nBest = System.Convert.ToInt32(Score_Week);
 				GameObject go;
-				go = (GameObject)Instantiate (feed_line);
+				go = Instantiate (feed_line);
 				go.transform.SetParent (GameObject.Find ("MonsterPool").transform);
 				go.transform.localPosition = new Vector3(0,nBest * 10 + 1000);
 				go.transform.localScale = new Vector3 (0.97f, 1.0f);
@@ -1150,7 +1150,7 @@ public class BrickMove : MonoBehaviour {
 	{
 		GameObject go;
 
-		go = (GameObject)Instantiate(popup_stop);
+		go = Instantiate(popup_stop);
 		go.transform.SetParent(GameObject.Find("popupparent").transform);
 		go.transform.localPosition = new Vector3(0, 0);
 		go.transform.localScale = Vector3.one;
@@ -1178,7 +1178,7 @@ public class BrickMove : MonoBehaviour {
     {
 		GameObject go;
 
-		go = (GameObject)Instantiate(popup_ucc);
+		go = Instantiate(popup_ucc);
 		go.transform.SetParent(GameObject.Find("popupparent").transform);
 		go.transform.localPosition = new Vector3(0, 0);
 		go.transform.localScale = Vector3.one;
