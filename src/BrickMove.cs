@@ -1038,7 +1038,7 @@ public class BrickMove : MonoBehaviour {
 
 	public void RestartGame()
 	{
-		Amazing_STM.Instance.m_nContinueCount = 2;
+		Amazing_STM.Instance.m_nContinueCount = GOROCKET_Defines.nMaxContinueCount;
 		Amazing_STM.Instance.m_pStarCost = 0;
 		SceneManager.LoadScene("GameScene");
 		Amazing_STM.Instance.isPause = false;
@@ -1047,7 +1047,7 @@ public class BrickMove : MonoBehaviour {
 
 	public void GoHome()
 	{
-		Amazing_STM.Instance.m_nContinueCount = 2;
+		Amazing_STM.Instance.m_nContinueCount = GOROCKET_Defines.nMaxContinueCount;
 		Amazing_STM.Instance.GoHome();
 		Amazing_STM.Instance.isPause = false;
 	}
