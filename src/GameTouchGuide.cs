@@ -60,11 +60,8 @@ public class GameTouchGuide : MonoBehaviour
 
 	private void FixedUpdate()
 	{
-		UnityEngine.UI.Image[] fingers1;
 		int fingerIndex1;
-		UnityEngine.UI.Image[] fingers2;
 		int fingerIndex2;
-		UnityEngine.UI.Image[] screens;
 		int screenIndex;
 		Color color;
 
@@ -109,35 +106,30 @@ public class GameTouchGuide : MonoBehaviour
 		}
 		if (_fingerUpdateTime < Time.fixedTime)
 		{
-			fingers1 = Fingers1;
-			for (fingerIndex1 = 0; fingerIndex1 < fingers1.Length; fingerIndex1++)
+			for (fingerIndex1 = 0; fingerIndex1 < Fingers1.Length; fingerIndex1++)
 			{
-                fingers1[fingerIndex1].gameObject.SetActive(_fingerActiveState == 0);
+                Fingers1[fingerIndex1].gameObject.SetActive(_fingerActiveState == 0);
 			}
-			fingers2 = Fingers2;
-			for (fingerIndex2 = 0; fingerIndex2 < fingers2.Length; fingerIndex2++)
+			for (fingerIndex2 = 0; fingerIndex2 < Fingers2.Length; fingerIndex2++)
 			{
-                fingers2[fingerIndex2].gameObject.SetActive(_fingerActiveState == 1);
+                Fingers2[fingerIndex2].gameObject.SetActive(_fingerActiveState == 1);
 			}
-			int fingerActiveState;
 			if (_fingerActiveState == 0)
 			{
-				fingerActiveState = 1;
+				_fingerActiveState = 1;
 			}
 			else
 			{
-				fingerActiveState = 0;
+				_fingerActiveState = 0;
 			}
-			_fingerActiveState = fingerActiveState;
 			_fingerUpdateTime = Time.fixedTime + FingerUpdateDelay;
 		}
 		float screenAlpha = Mathf.PingPong(_screenUpdateTime, ScreenMaxAlpha);
-		screens = Screens;
-		for (screenIndex = 0; screenIndex < screens.Length; screenIndex++)
+		for (screenIndex = 0; screenIndex < Screens.Length; screenIndex++)
 		{
-			color = screens[screenIndex].color;
+			color = Screens[screenIndex].color;
 			color.a = screenAlpha;
-			screens[screenIndex].color = color;
+			Screens[screenIndex].color = color;
 		}
 		_screenUpdateTime += Time.fixedDeltaTime * (ScreenMaxAlpha / ScreenAlphaDuration);
         if(_isNextEnd)
