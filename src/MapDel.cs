@@ -41,7 +41,7 @@ public class MapDel : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if ((bool)gameObject)
+        if (gameObject)
         {
             for (int i = 0; i < 4; ++i)
             {

@@ -49,7 +49,7 @@ public class PerpomensTest : MonoBehaviour {
 		for( int i = 0 ; i < 10 ; ++i )
 		{
 			// Clones go under the template's parent and take that parent's scale.
-			GameObject obj = (GameObject)Instantiate (m_Block.gameObject); 
+			GameObject obj = Instantiate (m_Block.gameObject); 
 		  	obj.SetActive(true);
 		  	obj.transform.parent = m_Block.gameObject.transform.parent;
 		  	obj.transform.localScale = m_Block.gameObject.transform.parent.localScale;

@@ -305,7 +305,7 @@ public class SpawnBrick : MonoBehaviour
 
                 if (nObCount < 20)
                 {
-                    GameObject Br = Instantiate(Obstacle) as GameObject;
+                    GameObject Br = Instantiate(Obstacle);
                     Br.transform.parent = MonsterPool.transform;
 
                     Br.transform.localScale = Vector3.one;
@@ -356,7 +356,7 @@ public class SpawnBrick : MonoBehaviour
 
                 if (nObCount < 20)
                 {
-                    GameObject Br = Instantiate(Obstacle) as GameObject;
+                    GameObject Br = Instantiate(Obstacle);
                     Br.transform.parent = MonsterPool.transform;
                     Br.transform.localScale = Vector3.one;
                     if (nSpawnZone == 0)
@@ -613,7 +613,7 @@ public class SpawnBrick : MonoBehaviour
 
                 if (nObCount < 20)
                 {
-                    GameObject Br = Instantiate(Obstacle) as GameObject;
+                    GameObject Br = Instantiate(Obstacle);
                     Br.transform.parent = MonsterPool.transform;
                     Br.transform.localScale = Vector3.one;
                     if (nSpawnZone == 0)
