@@ -47,8 +47,7 @@ public class Lifeflying : MonoBehaviour
                 feedbackObject.transform.localPosition = target;
 
                 transform.localPosition = target;
-                Quaternion quaternion = Quaternion.identity;
-                transform.localRotation = quaternion;
+                transform.localRotation = Quaternion.identity;
                 bisArrive = true;
             }
             

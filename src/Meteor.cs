@@ -34,7 +34,7 @@ public class Meteor : EnemyBrickMgr
     // Update is called once per frame
     void Update()
     {
-        transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y - fSpeed / 1);
+        transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y - fSpeed);
 
         if (Amazing_STM.Instance.isPause)
             fSpeed = 0;

@@ -441,8 +441,7 @@ public class SpawnBrick : MonoBehaviour
                                 fPos = Random.Range(-290, 290);
 
                             } while (Mathf.Abs(fObPos - fPos) < 150);
-                            Vector3 v = new Vector3(fPos, transform.localPosition.y);
-                            br.ResetPos(v);
+                            br.ResetPos(new Vector3(fPos, transform.localPosition.y));
                             break;
                         }
                     }
