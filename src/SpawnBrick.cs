@@ -271,14 +271,14 @@ public class SpawnBrick : MonoBehaviour
             case 1:
                 if(nBirdCount < 5)
                 {
-                    GameObject a = Instantiate(Bird);
-                    a.transform.SetParent(MonsterPool.transform);
-                    a.transform.localScale = Vector3.one;
-                    a.transform.localPosition = transform.localPosition;
+                    GameObject BirdObj = Instantiate(Bird);
+                    BirdObj.transform.SetParent(MonsterPool.transform);
+                    BirdObj.transform.localScale = Vector3.one;
+                    BirdObj.transform.localPosition = transform.localPosition;
                  
           
-                    a.transform.localPosition = transform.localPosition;
-                    birdList.Add(a);
+                    BirdObj.transform.localPosition = transform.localPosition;
+                    birdList.Add(BirdObj);
                     nBirdCount++;
                 }
                 else
@@ -415,17 +415,17 @@ public class SpawnBrick : MonoBehaviour
                 if (nPackCount <= 5)
                 {
                     float fPos;
-                    GameObject a = Instantiate(HealPack);
-                    a.transform.SetParent(MonsterPool.transform);
-                    a.transform.localScale = Vector3.one;
+                    GameObject PackObj = Instantiate(HealPack);
+                    PackObj.transform.SetParent(MonsterPool.transform);
+                    PackObj.transform.localScale = Vector3.one;
                     do
                     {
                         fPos = Random.Range(-290,290);
 
                     } while (Mathf.Abs(fObPos - fPos) < 150);
-                    a.transform.localPosition = new Vector3(fPos, transform.localPosition.y);
+                    PackObj.transform.localPosition = new Vector3(fPos, transform.localPosition.y);
                     nPackCount++;
-                    PackList.Add(a);
+                    PackList.Add(PackObj);
                 }
                 else
                 {
@@ -433,7 +433,7 @@ public class SpawnBrick : MonoBehaviour
                     {
                         if (PackList[i].activeSelf == false)
                         {
-                            HpPack br = PackList[i].GetComponent<HpPack>();
+                            HpPack pack = PackList[i].GetComponent<HpPack>();
                             PackList[i].SetActive(true);
                             float fPos;
                             do
@@ -441,7 +441,7 @@ public class SpawnBrick : MonoBehaviour
                                 fPos = Random.Range(-290, 290);
 
                             } while (Mathf.Abs(fObPos - fPos) < 150);
-                            br.ResetPos(new Vector3(fPos, transform.localPosition.y));
+                            pack.ResetPos(new Vector3(fPos, transform.localPosition.y));
                             break;
                         }
                     }
