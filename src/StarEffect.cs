@@ -79,11 +79,11 @@ public class StarEffect : MonoBehaviour
 
     public void CreateStar()
     {
-        GameObject a = Instantiate(StarCanv);
-        a.transform.SetParent(GameObject.Find("Canvas").transform);
-        a.transform.localScale = Vector3.one;
+        GameObject StarCanvObj = Instantiate(StarCanv);
+        StarCanvObj.transform.SetParent(GameObject.Find("Canvas").transform);
+        StarCanvObj.transform.localScale = Vector3.one;
       
-        a.transform.localPosition = new Vector3(Drill.transform.localPosition.x, Drill.transform.localPosition.y - MainCam.transform.localPosition.y);
+        StarCanvObj.transform.localPosition = new Vector3(Drill.transform.localPosition.x, Drill.transform.localPosition.y - MainCam.transform.localPosition.y);
 
     }
 }
