@@ -292,14 +292,14 @@ public class Bird : EnemyBrickMgr
 
     void OnTriggerEnter2D(Collider2D collision) 
     { 
-        BrickMove obj = GameObject.Find("Drill").GetComponent<BrickMove>();
+        BrickMove playerscript = GameObject.Find("Drill").GetComponent<BrickMove>();
 
         if (collision.gameObject.tag == "DownWall" ) 
         {
             this.gameObject.SetActive(false);
         }
 
-        if (collision.gameObject.tag == "Player" && obj.GetPlayerState() != BrickMove.PlayerState.eAttacked) 
+        if (collision.gameObject.tag == "Player" && playerscript.GetPlayerState() != BrickMove.PlayerState.eAttacked) 
         {
             bisDead = true;
         }
@@ -307,8 +307,8 @@ public class Bird : EnemyBrickMgr
 
     void OnCollisionEnter2D(Collision2D collision) 
     {
-        BrickMove obj = GameObject.Find("Drill").GetComponent<BrickMove>();
-        if (collision.gameObject.tag == "Player" && obj.GetPlayerState() != BrickMove.PlayerState.eAttacked) 
+        BrickMove playerscript = GameObject.Find("Drill").GetComponent<BrickMove>();
+        if (collision.gameObject.tag == "Player" && playerscript.GetPlayerState() != BrickMove.PlayerState.eAttacked) 
         {
             bisDead = true;
         }
