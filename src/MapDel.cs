@@ -57,10 +57,10 @@ public class MapDel : MonoBehaviour
     {
         if (tile.tag == "ShrtTile")
         {
-            float rnY = UnityEngine.Random.Range(-200f, 200f);
+            float rnX = UnityEngine.Random.Range(-200f, 200f);
 
             float rnHeight = UnityEngine.Random.Range(-6f, 6f);
-            tile.transform.localPosition = new Vector3(tile.transform.localPosition.x + rnY, tile.transform.localPosition.y + rnHeight);
+            tile.transform.localPosition = new Vector3(tile.transform.localPosition.x + rnX, tile.transform.localPosition.y + rnHeight);
         }
         else if (tile.tag == "LongTile")
         {
