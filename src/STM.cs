@@ -310,9 +310,9 @@ public class STM
             WWW _www = new WWW(filePath);
             while (true) { if (_www.isDone) break; }
 
-            CsvParser _compress = new CsvParser();
+            CsvParser _parser = new CsvParser();
             System.IO.StringReader _reader = new System.IO.StringReader(_www.text);
-            string[][] _grid = _compress.Parse(_reader);
+            string[][] _grid = _parser.Parse(_reader);
 
             Dic_DataTable.Add(_u8csv_fileName, _grid);
 
