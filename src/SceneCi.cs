@@ -353,7 +353,7 @@ public class SceneCi : MonoBehaviour, MonoBehaviour_Event
             return null;
         }
 
-        GameObject _go = GameObject.Instantiate(_Prefab) as GameObject;
+        GameObject _go = GameObject.Instantiate(_Prefab);
         _go.SetActive(true);
         _go.transform.parent = m_PopupParent.transform;
         _go.transform.localScale = m_PopupParent.transform.localScale;
