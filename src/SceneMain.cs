@@ -701,8 +701,7 @@ public class SceneMain : MonoBehaviour, MonoBehaviour_Event
             yield break;
         }
 
-        string _nick = _result.m_msg_receive.NextToken();
-        STD.I.m_myNick = _nick;
+        STD.I.m_myNick = _result.m_msg_receive.NextToken();
     }
 
     IEnumerator Call_NickChange(string _nick)
@@ -818,18 +817,18 @@ public class SceneMain : MonoBehaviour, MonoBehaviour_Event
         }
         else
         {
-            int _int = 0;
-            if (int.TryParse(_value, out _int))
+            int _viewCount = 0;
+            if (int.TryParse(_value, out _viewCount))
             {
-                Net_ST.I.SAVETEXT("FIVE_STAR_VIEW", "" + (++_int));
+                Net_ST.I.SAVETEXT("FIVE_STAR_VIEW", "" + (++_viewCount));
 
-                if (_int == 5)
+                if (_viewCount == 5)
                 {
                     GameObject _popup = Make_Popup(m_PopupFiveStar);
                     _popup.GetComponent<ScriptPopupFiveStar>().Init_Callback(this, "CallBack", "ok_별점평가종료");
                     return;
                 }
-                else if (_int > 5)
+                else if (_viewCount > 5)
                 {
                     Net_ST.I.SAVETEXT("FIVE_STAR_VIEW", "0");
                 }
@@ -902,7 +901,7 @@ public class SceneMain : MonoBehaviour, MonoBehaviour_Event
         {
             return;
         }
-        GameObject _popup = Make_Popup(m_PopupInven);
+        Make_Popup(m_PopupInven);
     }
 
     public void Show_Coupon()
@@ -912,7 +911,7 @@ public class SceneMain : MonoBehaviour, MonoBehaviour_Event
             return;
         }
 
-        GameObject _popup = Make_Popup(m_PopupCoupon);
+        Make_Popup(m_PopupCoupon);
     }
 
     public void Show_CharacterWin()
@@ -922,7 +921,7 @@ public class SceneMain : MonoBehaviour, MonoBehaviour_Event
             return;
         }
 
-        GameObject _popup = Make_Popup(m_PopupCharater);
+        Make_Popup(m_PopupCharater);
     }
 
     public void Show_Shop()
@@ -1131,7 +1130,7 @@ public class SceneMain : MonoBehaviour, MonoBehaviour_Event
             string _text = "[GET]";
             foreach (string _key in _data.Keys)
             {
-                _text += "  [" + _key + ":" + _data["" + _key] + "]";
+                _text += "  [" + _key + ":" + _data[_key] + "]";
             }
             Debug.LogWarning(_text);
             PushReward();
@@ -1194,7 +1193,7 @@ public class SceneMain : MonoBehaviour, MonoBehaviour_Event
             {
                 Net_ST.I.SAVETEXT("last_week", newtime.Ticks.ToString());
                 Dictionary<string, string> _diac = new Dictionary<string, string>();
-                _diac.Add("gem", ((int)Net_ST.I.INVEN_GEM + 100).ToString());
+                _diac.Add("gem", (Net_ST.I.INVEN_GEM + 100).ToString());
 
                 StartCoroutine(Net_ST.I.OFF_Save(_diac, () =>
                 {
@@ -1214,7 +1213,7 @@ public class SceneMain : MonoBehaviour, MonoBehaviour_Event
             string _text = "[SET]";
             foreach (string _key in _data.Keys)
             {
-                _text += "  [" + _key + ":" + _data["" + _key] + "]";
+                _text += "  [" + _key + ":" + _data[_key] + "]";
             }
             Debug.LogWarning(_text);
         }));
