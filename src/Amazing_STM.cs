@@ -49,7 +49,7 @@ public class Amazing_STM : MonoBehaviour {
         }
     #endif
 
-        m_nContinueCount = 2;
+        m_nContinueCount = GOROCKET_Defines.nMaxContinueCount;
 
         CharacterSelectCheck Check = new CharacterSelectCheck();
 
@@ -78,7 +78,7 @@ public class Amazing_STM : MonoBehaviour {
             {
                 if (Check.m_nSelectCheck[i] == 1)
                 {
-                    SetRocketAni((int)(40073 + i * 3), (int)(40074 + i * 3), (int)(40075 + i * 3), (int)(40136 + i));
+                    SetRocketAni(40073 + i * 3, 40074 + i * 3, 40075 + i * 3, 40136 + i);
                     break;
                 }
             }
@@ -90,8 +90,7 @@ public class Amazing_STM : MonoBehaviour {
         if (GameObject.Find("Drill"))
         {
             brickmove = GameObject.Find("Drill").GetComponent<BrickMove>();
-            D_Int32 get = brickmove.GetScore();
-            return get;
+            return brickmove.GetScore();
         }
         else
         {
@@ -104,8 +103,7 @@ public class Amazing_STM : MonoBehaviour {
         if (GameObject.Find("Drill"))
         {
             brickmove = GameObject.Find("Drill").GetComponent<BrickMove>();
-            bool bBestBreak = brickmove.bBestBreak;
-            return bBestBreak;
+            return brickmove.bBestBreak;
         }
         else
         {
@@ -145,32 +143,32 @@ public class Amazing_STM : MonoBehaviour {
             obj.enabled = true;
         }
 
-        Dictionary<string, string> _check = new Dictionary<string, string>();
-        _check.Add("char_select", "");
+        Dictionary<string, string> _char_data = new Dictionary<string, string>();
+        _char_data.Add("char_select", "");
 
-        StartCoroutine(Net_ST.I.OFF_Load(_check, () =>
+        StartCoroutine(Net_ST.I.OFF_Load(_char_data, () =>
         {
-            if (_check["char_select"] == "")
+            if (_char_data["char_select"] == "")
             {
                 Check.m_nSelectCheck = new int[GOROCKET_Defines.nCharacterCount];
                 Check.m_nSelectCheck[0] = 1;
 
-                _check["char_select"] = JsonUtility.ToJson(Check);
-                StartCoroutine(Net_ST.I.OFF_Save(_check, () =>
+                _char_data["char_select"] = JsonUtility.ToJson(Check);
+                StartCoroutine(Net_ST.I.OFF_Save(_char_data, () =>
                 {
                     return;
                 }));
             }
             else
             {
-                Check = JsonUtility.FromJson<CharacterSelectCheck>(_check["char_select"]);
+                Check = JsonUtility.FromJson<CharacterSelectCheck>(_char_data["char_select"]);
             }
 
             for (int i = 0; i < GOROCKET_Defines.nCharacterCount; i++)
             {
                 if (Check.m_nSelectCheck[i] == 1)
                 {
-                    SetRocketAni((int)(40073 + i * 3), (int)(40074 + i * 3), (int)(40075 + i * 3), (int)(40136 + i));
+                    SetRocketAni(40073 + i * 3, 40074 + i * 3, 40075 + i * 3, 40136 + i);
                     break;
                 }
                 else if (i == GOROCKET_Defines.nCharacterCount - 1 && Check.m_nSelectCheck[i] == 0)
@@ -183,7 +181,7 @@ public class Amazing_STM : MonoBehaviour {
 
     public void GoHome()
     {
-        m_nContinueCount = 2;
+        m_nContinueCount = GOROCKET_Defines.nMaxContinueCount;
         m_pStarCost = 0;
         SceneManager.LoadScene("MainScene");
     }
