@@ -156,23 +156,23 @@ public class STD
 
 		DateTime dr_time = new DateTime(dtAlarmTime.Year, dtAlarmTime.Month, dtAlarmTime.Day, 12, 30, 0);
 
-        LocalizeAppName tst = G.BuildSettings.LocalizedAppNames.FirstOrDefault(p => p.AndroidKey == "ko");
-        string m_LangData = tst != null ? STM.I.Trans(tst.AppName) : G.BuildSettings.DefaultLocalizedAppName.AppName;
+        LocalizeAppName koAppName = G.BuildSettings.LocalizedAppNames.FirstOrDefault(p => p.AndroidKey == "ko");
+        string appName = koAppName != null ? STM.I.Trans(koAppName.AppName) : G.BuildSettings.DefaultLocalizedAppName.AppName;
 
 
         STM.I.Local_PUSH("LocalPush0" + _dayofWeek, "100 " + STM.I.Trans("별"), "100 " + STM.I.Trans("별") + "\r\n" + STM.I.Trans("(Push) '환경설정'에서 ON/OFF 가능"),
             (int)(dr_time - DateTime.Now).TotalSeconds);
 
-		int temp_sec = 60 * 60 * 24 * 7;
+		int week_sec = 60 * 60 * 24 * 7;
 
         STM.I.Local_PUSH("LocalPush1" + _dayofWeek, "100 " + STM.I.Trans("별"), "100 " + STM.I.Trans("별") + "\r\n" + STM.I.Trans("(Push) '환경설정'에서 ON/OFF 가능"),
-			(int)(dr_time - DateTime.Now).TotalSeconds + temp_sec * 1);
+			(int)(dr_time - DateTime.Now).TotalSeconds + week_sec * 1);
 
         STM.I.Local_PUSH("LocalPush2" + _dayofWeek, "100 " + STM.I.Trans("별"), "100 " + STM.I.Trans("별") + "\r\n" + STM.I.Trans("(Push) '환경설정'에서 ON/OFF 가능"),
-			(int)(dr_time - DateTime.Now).TotalSeconds + temp_sec * 2);
+			(int)(dr_time - DateTime.Now).TotalSeconds + week_sec * 2);
 
         STM.I.Local_PUSH("LocalPush3" + _dayofWeek, "100 " + STM.I.Trans("별"), "100 " + STM.I.Trans("별") + "\r\n" + STM.I.Trans("(Push) '환경설정'에서 ON/OFF 가능"),
-			(int)(dr_time - DateTime.Now).TotalSeconds + temp_sec * 3);
+			(int)(dr_time - DateTime.Now).TotalSeconds + week_sec * 3);
     }
 
     public void Local_Push1()
@@ -251,12 +251,12 @@ public class STD
 
         STM.I.Local_PUSH("weekPush0" + dayofWeek, pushSubject, pushMessage, (int)(dr_time - DateTime.Now).TotalSeconds);
 
-        int temp_sec = 60 * 60 * 24 * 7;
+        int week_sec = 60 * 60 * 24 * 7;
 
-        STM.I.Local_PUSH("weekPush1" + dayofWeek, pushSubject, pushMessage, (int)(dr_time - DateTime.Now).TotalSeconds + temp_sec * 1);
+        STM.I.Local_PUSH("weekPush1" + dayofWeek, pushSubject, pushMessage, (int)(dr_time - DateTime.Now).TotalSeconds + week_sec * 1);
 
-        STM.I.Local_PUSH("weekPush2" + dayofWeek, pushSubject, pushMessage, (int)(dr_time - DateTime.Now).TotalSeconds + temp_sec * 2);
+        STM.I.Local_PUSH("weekPush2" + dayofWeek, pushSubject, pushMessage, (int)(dr_time - DateTime.Now).TotalSeconds + week_sec * 2);
 
-        STM.I.Local_PUSH("weekPush3" + dayofWeek, pushSubject, pushMessage, (int)(dr_time - DateTime.Now).TotalSeconds + temp_sec * 3);
+        STM.I.Local_PUSH("weekPush3" + dayofWeek, pushSubject, pushMessage, (int)(dr_time - DateTime.Now).TotalSeconds + week_sec * 3);
     }
 }
