@@ -253,7 +253,7 @@ public class CharacterSelectUI : MonoBehaviour
 
             // Builds 21 slots in index order, so slot i is also child i of the grid; slot 0 gets
             // sprite drill_1 and slot 20 gets drill_21.
-            for (var i = 0; i < 21; i++)
+            for (var i = 0; i < GOROCKET_Defines.nCharacterCount; i++)
             {
                 AddSlot(isBuyed[i], isSelected[i], price.m_price[i], "drill_" + (i + 1).ToString(), i);
             }
