@@ -558,7 +558,7 @@ public class CharacterSelectUI : MonoBehaviour
     /// </summary>
     GameObject Make_Popup(GameObject _Prefab)
     {
-        GameObject ptmTempPopup = GameObject.Instantiate(_Prefab) as GameObject;
+        GameObject ptmTempPopup = GameObject.Instantiate(_Prefab);
         ptmTempPopup.SetActive(true);
         ptmTempPopup.transform.parent = transform;
         ptmTempPopup.transform.localScale = transform.localScale;

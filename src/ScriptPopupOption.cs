@@ -265,7 +265,7 @@ public class ScriptPopupOption : MonoBehaviour, MonoBehaviour_Event
 
 	GameObject Make_Popup(GameObject _Prefab)
 	{
-		GameObject _NewObj = Instantiate(_Prefab) as GameObject;
+		GameObject _NewObj = Instantiate(_Prefab);
 		_NewObj.SetActive(true);
 		_NewObj.transform.parent = this.transform;
 		_NewObj.transform.localScale = this.transform.localScale;

@@ -252,7 +252,7 @@ public class ScriptPopupPause : MonoBehaviour, MonoBehaviour_Event
 
             if (m_dicRow.ContainsKey(_key) == false)
             {
-                GameObject _go = GameObject.Instantiate(m_item_rowObj) as GameObject;
+                GameObject _go = GameObject.Instantiate(m_item_rowObj);
                 _go.name = _key;
                 _go.transform.parent = m_item_table.transform;
                 _go.transform.localScale = m_item_table.transform.localScale;

@@ -513,7 +513,7 @@ public class ScriptPopupShopLite : MonoBehaviour, MonoBehaviour_Event
 		_event.SetActive (true);
 		_event.transform.parent = transform;
 		_event.transform.localScale = transform.localScale;
-		_event.GetComponent<ScriptPopupShopDetail> ().InvenDetail_Init (gameObject, (JsonData)m_dic_Package [_obj], Net_ST.I.DIC_JSON_PRICE_DB );
+		_event.GetComponent<ScriptPopupShopDetail> ().InvenDetail_Init (gameObject, m_dic_Package [_obj], Net_ST.I.DIC_JSON_PRICE_DB );
 	}
 	//텍스쳐 로딩
 	public IEnumerator TextureLoad (UITexture target,string url) {
