@@ -75,11 +75,11 @@ public class ScriptPopupOk : MonoBehaviour {
 
 			if (_No_method != null)
 			{
-                EventDelegate cBtn2 = new EventDelegate(_sender, _No_method);
-				cBtn2.parameters[0].obj = this.gameObject.GetComponent<ScriptPopupOk>();
-				cBtn2.parameters[0].field = "m_Cancel_return";
-				EventDelegate.Add(m_BtnCancel.GetComponent<UIButton>().onClick, cBtn2);
-				EventDelegate.Add(m_sprite_shadow.GetComponent<UIEventTrigger> ().onClick, cBtn2);
+                EventDelegate cBtnNo = new EventDelegate(_sender, _No_method);
+				cBtnNo.parameters[0].obj = this.gameObject.GetComponent<ScriptPopupOk>();
+				cBtnNo.parameters[0].field = "m_Cancel_return";
+				EventDelegate.Add(m_BtnCancel.GetComponent<UIButton>().onClick, cBtnNo);
+				EventDelegate.Add(m_sprite_shadow.GetComponent<UIEventTrigger> ().onClick, cBtnNo);
 			}
 		}
 		m_titleLabel.GetComponent<UILabel> ().text = _title;

@@ -66,22 +66,22 @@ public class ScriptPopupPause : MonoBehaviour, MonoBehaviour_Event
             m_Ok_return = _Yes_return;
             m_Cancel_return = _No_return;
 
-            EventDelegate ed1 = new EventDelegate(_sender, _Yes_method);
-            ed1.parameters[0].obj = gameObject.GetComponent<ScriptPopupPause>();
-            ed1.parameters[0].field = "m_Ok_return";
+            EventDelegate edYes = new EventDelegate(_sender, _Yes_method);
+            edYes.parameters[0].obj = gameObject.GetComponent<ScriptPopupPause>();
+            edYes.parameters[0].field = "m_Ok_return";
 
-            EventDelegate.Add(m_BtnOk.GetComponent<UIButton>().onClick, ed1);
+            EventDelegate.Add(m_BtnOk.GetComponent<UIButton>().onClick, edYes);
 
 
             if (_No_method != null)
             {
-                EventDelegate ed = new EventDelegate(_sender, _No_method);
-                ed.parameters[0].obj = gameObject.GetComponent<ScriptPopupPause>();
-                ed.parameters[0].field = "m_Cancel_return";
+                EventDelegate edNo = new EventDelegate(_sender, _No_method);
+                edNo.parameters[0].obj = gameObject.GetComponent<ScriptPopupPause>();
+                edNo.parameters[0].field = "m_Cancel_return";
 
-                EventDelegate.Add(m_BtnCancel.GetComponent<UIButton>().onClick, ed);
-                EventDelegate.Add(m_BtnClose.GetComponent<UIButton>().onClick, ed);
-                EventDelegate.Add(m_sprite_shadow.GetComponent<UIEventTrigger>().onClick, ed);
+                EventDelegate.Add(m_BtnCancel.GetComponent<UIButton>().onClick, edNo);
+                EventDelegate.Add(m_BtnClose.GetComponent<UIButton>().onClick, edNo);
+                EventDelegate.Add(m_sprite_shadow.GetComponent<UIEventTrigger>().onClick, edNo);
             }
         }
 
