@@ -8,12 +8,12 @@ public class CharacterSelect : MonoBehaviour {
     {
         for (int i = 0; i < GOROCKET_Defines.nCharacterCount; i++)
         {
-            GameObject prefab = Instantiate(CharSlot);
-            prefab.transform.SetParent(this.transform);
-            prefab.transform.localScale = prefab.transform.localScale;
-            prefab.transform.localPosition = this.transform.localPosition;
+            GameObject slotObject = Instantiate(CharSlot);
+            slotObject.transform.SetParent(this.transform);
+            slotObject.transform.localScale = slotObject.transform.localScale;
+            slotObject.transform.localPosition = this.transform.localPosition;
 
-            SlotScript slot = prefab.GetComponent<SlotScript>();
+            SlotScript slot = slotObject.GetComponent<SlotScript>();
             slot.IndexSetting(i);
         }
     }
@@ -31,9 +31,9 @@ public class CharacterSelect : MonoBehaviour {
         {
             if(i != nIndex)
             {
-                GameObject CharSlot = this.transform.GetChild(i).gameObject;
+                GameObject slotObject = this.transform.GetChild(i).gameObject;
 
-                GameObject Rocket1 = CharSlot.transform.Find("Rocket1").gameObject;
+                GameObject Rocket1 = slotObject.transform.Find("Rocket1").gameObject;
 
                 GameObject Selected = Rocket1.transform.Find("Selected").gameObject;
                 Selected.SetActive(false);
