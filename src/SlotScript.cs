@@ -32,10 +32,10 @@ public class SlotScript : MonoBehaviour
 
     void CheckisSelected()
     {
-        string ss =string.Empty;
-        ss = Net_ST.I.LOADTEXT("char_select", ss);
+        string saved =string.Empty;
+        saved = Net_ST.I.LOADTEXT("char_select", saved);
         CharacterSelectCheck selectcheck;
-        if (ss == string.Empty)
+        if (saved == string.Empty)
         {
             selectcheck.m_nSelectCheck = new int[GOROCKET_Defines.nCharacterCount];
             if(m_nIndex == 0)
@@ -53,8 +53,8 @@ public class SlotScript : MonoBehaviour
         }
         else
         {
-            CharacterSelectCheck Tempscript = JsonUtility.FromJson<CharacterSelectCheck>(ss);
-            if (Tempscript.m_nSelectCheck[m_nIndex] == 1)
+            CharacterSelectCheck savedCheck = JsonUtility.FromJson<CharacterSelectCheck>(saved);
+            if (savedCheck.m_nSelectCheck[m_nIndex] == 1)
                 Selected.SetActive(true);
             else
                 Selected.SetActive(false);
@@ -123,18 +123,18 @@ public class SlotScript : MonoBehaviour
     {
         Selected.SetActive(true);
 
-        string Temp = string.Empty;
-        Temp = Net_ST.I.LOADTEXT("char_select", Temp);
+        string saved = string.Empty;
+        saved = Net_ST.I.LOADTEXT("char_select", saved);
         CharacterSelectCheck selectcheck;
         selectcheck = new CharacterSelectCheck();
-        if (Temp == string.Empty)
+        if (saved == string.Empty)
         {
             selectcheck.m_nSelectCheck = new int[GOROCKET_Defines.nCharacterCount];
             
         }
         else
         {
-            selectcheck = JsonUtility.FromJson<CharacterSelectCheck>(Temp);
+            selectcheck = JsonUtility.FromJson<CharacterSelectCheck>(saved);
             
         }
 
@@ -154,8 +154,8 @@ public class SlotScript : MonoBehaviour
         StartCoroutine(Net_ST.I.OFF_Save(new System.Collections.Generic.Dictionary<string, string> { { "char_select", result } }, null));
         Amazing_STM.Instance.SetRocketAni(40073 + m_nIndex * 3, 40074+ m_nIndex * 3, 40075 + m_nIndex * 3, 40136+ m_nIndex);
 
-        CharacterSelect Var = GameObject.Find("CharGrid").GetComponent<CharacterSelect>();
-        Var.SelectedRocket(m_nIndex);
+        CharacterSelect charSelect = GameObject.Find("CharGrid").GetComponent<CharacterSelect>();
+        charSelect.SelectedRocket(m_nIndex);
         
     }
 
