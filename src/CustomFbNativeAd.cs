@@ -57,7 +57,7 @@ public class CustomFbNativeAd
 	{
 		if (!IsInitialized || !G.Ads.BannerAdEnabled)
 		{
-			loadedAction?.Invoke(arg1: false, null);
+			loadedAction?.Invoke(false, null);
 			IsLoading = false;
 			yield break;
 		}
@@ -68,7 +68,7 @@ public class CustomFbNativeAd
 		if (Application.isEditor)
 		{
 			yield return new WaitForUnscaledSeconds(0.5f);
-			loadedAction?.Invoke(arg1: false, null);
+			loadedAction?.Invoke(false, null);
 			IsLoading = false;
 			yield break;
 		}
@@ -94,7 +94,7 @@ public class CustomFbNativeAd
 		else
 		{
 			adInfo.NativeAd.RegisterGameObjectForImpression(adTarget, UICamera.mainCamera);
-			loadedAction(arg1: true, adInfo);
+			loadedAction(true, adInfo);
 			_loadedAdList.Add(adInfo);
 			IsLoading = false;
 		}
@@ -149,7 +149,7 @@ public class CustomFbNativeAd
 		{
 			if (timeout <= Time.realtimeSinceStartup)
 			{
-				loadedAction?.Invoke(arg1: false, null);
+				loadedAction?.Invoke(false, null);
 				fbNativeAd.Dispose();
 				yield break;
 			}
@@ -192,7 +192,7 @@ public class CustomFbNativeAd
 		bool isAdChoicesImageMissing = adChoicesTextureRequest.Texture2D == null;
 		if (isImageMissing || isAdChoicesImageMissing)
 		{
-			loadedAction?.Invoke(arg1: false, null);
+			loadedAction?.Invoke(false, null);
 			Dispose(info);
 		}
 		else

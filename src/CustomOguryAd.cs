@@ -36,7 +36,7 @@ public class CustomOguryAd : WPresage.IADHandler
 		Debug.Log( "2n13kj1n2l3: no ad available");
 		if (_completeAction != null)
 		{
-			_completeAction(obj: false);
+			_completeAction(false);
 			_completeAction = null;
 		}
 	}
@@ -56,7 +56,7 @@ public class CustomOguryAd : WPresage.IADHandler
 		Debug.Log( "2n13kj1n2l3: ad closed");
 		if (_completeAction != null)
 		{
-			_completeAction(obj: true);
+			_completeAction(true);
 			_completeAction = null;
 		}
 		WPresage.Load(this);
@@ -67,7 +67,7 @@ public class CustomOguryAd : WPresage.IADHandler
 		Debug.Log( "2n13kj1n2l3: error with code: " + code);
 		if (_completeAction != null)
 		{
-			_completeAction(obj: false);
+			_completeAction(false);
 			_completeAction = null;
 		}
 	}
@@ -80,7 +80,7 @@ public class CustomOguryAd : WPresage.IADHandler
 			Debug.Log( "2n13kj1n2l3: WPresage.CanShow() == false");
 			if (_completeAction != null)
 			{
-				_completeAction(obj: false);
+				_completeAction(false);
 				_completeAction = null;
 			}
 			WPresage.Load(this);

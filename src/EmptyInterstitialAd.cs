@@ -39,7 +39,7 @@ public class EmptyInterstitialAd : BaseInterstitialAd
 
 	public override IEnumerator ProcessShow(string place = "", Action<bool> completeAction = null)
 	{
-		completeAction?.Invoke(obj: false);
+		completeAction?.Invoke(false);
 		yield break;
 	}
 }
