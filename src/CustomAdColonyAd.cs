@@ -97,7 +97,7 @@ public class CustomAdColonyAd
 
     private void AdsOnOnRequestInterstitial(AdColony.InterstitialAd interstitialAd)
     {
-        this._ad = @interstitialAd;
+        this._ad = interstitialAd;
         this._isAdLoaded = true;
         G.EventSystem.Trigger(new OnShowAd
         {
@@ -108,11 +108,11 @@ public class CustomAdColonyAd
         Debug.Log("AdColonyAd: AdsOnOnRequestInterstitial, " + interstitialAd.ZoneId);
     }
 
-    private void AdsOnOnRequestInterstitialFailedWithZone(string s)
+    private void AdsOnOnRequestInterstitialFailedWithZone(string zoneId)
     {
         this._ad = null;
         this._isAdLoaded = true;
-        Debug.Log("AdColonyAd: AdsOnOnRequestInterstitialFailedWithZone, " + s);
+        Debug.Log("AdColonyAd: AdsOnOnRequestInterstitialFailedWithZone, " + zoneId);
     }
 
     private void AdsOnOnRewardGranted(string zoneId, bool isRewared, string rewardName, int rewardAmount)
