@@ -46,9 +46,9 @@ public class CustomVungleAd
 		return Vungle.isAdvertAvailable();
 	}
 
-	private void OnLogEvent(string obj)
+	private void OnLogEvent(string message)
 	{
-		Debug.Log( "123bjl: OnLogEvent: " + obj);
+		Debug.Log( "123bjl: OnLogEvent: " + message);
 	}
 
 	private void OnAdPlayableEvent(bool isPlayable)
