@@ -216,12 +216,12 @@ public class CustomBannerAd
 		{
 			Debug.Log($"ASNDLK2nklsad: dpi: {Screen.dpi}");
 		}
-		int num = Screen.height / Math.Max(1, Mathf.RoundToInt(Screen.dpi / 160f));
-		if (num <= 400)
+		int screenHeightDp = Screen.height / Math.Max(1, Mathf.RoundToInt(Screen.dpi / 160f));
+		if (screenHeightDp <= 400)
 		{
 			return 32;
 		}
-		if (num <= 800)
+		if (screenHeightDp <= 800)
 		{
 			return 50;
 		}
