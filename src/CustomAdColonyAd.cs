@@ -8,7 +8,7 @@ public class CustomAdColonyAd
     private Action<bool> _finishedAction;
     private Action _completeAction;
     private AdColony.InterstitialAd _ad;
-    private bool _isAdLoaded;
+    private bool _isRequestAnswered;
 
     public bool IsInitialized { get; private set; }
     public bool IsLoaded { get; private set; }
@@ -98,7 +98,7 @@ public class CustomAdColonyAd
     private void AdsOnOnRequestInterstitial(AdColony.InterstitialAd interstitialAd)
     {
         this._ad = interstitialAd;
-        this._isAdLoaded = true;
+        this._isRequestAnswered = true;
         G.EventSystem.Trigger(new OnShowAd
         {
             Type = interstitialAd.ZoneId == InterstitialZoneId ? AdsType.AdColonyInterstitial : AdsType.AdColonyRewardVideo,
@@ -111,7 +111,7 @@ public class CustomAdColonyAd
     private void AdsOnOnRequestInterstitialFailedWithZone(string zoneId)
     {
         this._ad = null;
-        this._isAdLoaded = true;
+        this._isRequestAnswered = true;
         Debug.Log("AdColonyAd: AdsOnOnRequestInterstitialFailedWithZone, " + zoneId);
     }
 
@@ -151,13 +151,13 @@ public class CustomAdColonyAd
             yield break;
         }
         Debug.Log("AdColony: PlayRewardAd: " + RewardZoneId);
-        _isAdLoaded = false;
+        _isRequestAnswered = false;
         _ad = null;
         AdOptions adOptions = new AdOptions();
         adOptions.ShowPrePopup = false;
         adOptions.ShowPostPopup = false;
         AdColony.Ads.RequestInterstitialAd(this.RewardZoneId, adOptions);
-        while (!_isAdLoaded)
+        while (!_isRequestAnswered)
         {
             yield return null;
         }
@@ -213,10 +213,10 @@ public class CustomAdColonyAd
             yield break;
         }
         Debug.Log("AdColony: PlayInterstitialAd: " + InterstitialZoneId);
-        _isAdLoaded = false;
+        _isRequestAnswered = false;
         _ad = null;
         AdColony.Ads.RequestInterstitialAd(this.InterstitialZoneId, null);
-        while (!_isAdLoaded)
+        while (!_isRequestAnswered)
         {
             yield return null;
         }
