@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 9, the small behaviours in their views.
+// The small behaviours in their views.
 public class BehaviourTests
 {
     const string MENU = "UI Root/WidgedParent";

@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
-// The CUDLR web console helpers (src/CUDLR/CUDLR.cs) answering real requests on the loopback (issue 3)
+// The CUDLR web console helpers (src/CUDLR/CUDLR.cs) answering real requests on the loopback
 public class CudlrTests
 {
     // Serves one GET of the path with the answer, and gives the client's response.

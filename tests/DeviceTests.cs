@@ -5,7 +5,7 @@ using UnityEngine;
 using VoxelBusters.NativePlugins;
 using Xunit;
 
-// Issue 9, the device side: translated labels, local pushes, the performance test scene, scene loading.
+// The device side: translated labels, local pushes, the performance test scene, scene loading.
 public class DeviceTests
 {
     const string MENU = "UI Root/WidgedParent";

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// The game (issue 5): GameScene entered as the menu leaves it (Amazing_STM, G and the client set up),
+// The game: GameScene entered as the menu leaves it (Amazing_STM, G and the client set up),
 // the rocket steered by keys and touches.
 public class GameTests
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// STM.I.Trans on the shipped lang table (issue 3)
+// STM.I.Trans on the shipped lang table
 public class LocalizationTests
 {
     [Fact]

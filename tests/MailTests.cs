@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The menu's placeholder popups and its mail box (issue 12, items 3 and 4), against the server stand-in.
+// The menu's placeholder popups and its mail box, against the server stand-in.
 public class MailTests
 {
     const string MENU = "UI Root/WidgedParent";

@@ -3,7 +3,7 @@ using UnityEngine;
 using VoxelBusters.NativePlugins;
 using Xunit;
 
-// The main menu's popups (issue 8 job 5), against the server stand-in on a free loopback port.
+// The main menu's popups, against the server stand-in on a free loopback port.
 public class MenuPopupTests
 {
     const string POPUPS = "UI Root/PopupParent";

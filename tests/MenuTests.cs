@@ -3,7 +3,7 @@ using GooglePlayGames;
 using UnityEngine;
 using Xunit;
 
-// The main menu's windows (issue 8): the rocket shop, the older rocket grid, options and policy.
+// The main menu's windows: the rocket shop, the older rocket grid, options and policy.
 public class MenuTests
 {
     const string MENU = "UI Root/WidgedParent";

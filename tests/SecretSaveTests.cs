@@ -5,7 +5,7 @@ using Newtonsoft.Json;
 using UnityEngine;
 using Xunit;
 
-// Amazing_STM's secret local save (issue 3): the stored entry is found by comparing PlayerPrefs before
+// Amazing_STM's secret local save: the stored entry is found by comparing PlayerPrefs before
 // and after, never by decoding its key.
 public class SecretSaveTests
 {

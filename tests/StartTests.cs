@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The start (issue 4): from the menu into a game (from the logo to the menu: every test's prelude, and
+// The start: from the menu into a game (from the logo to the menu: every test's prelude, and
 // MenuTests' Korean policy).
 public class StartTests
 {
