@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// the app framework's jobs in the menu's shop and options popups, against the server stand-in
+// what the app framework does in the menu's shop and options popups, against the server stand-in
 public class GOnlineTests : IDisposable
 {
     const string SHOP = "UI Root/PopupParent/PopupShop(Clone)";

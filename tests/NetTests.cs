@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// the online jobs, each against the server stand-in started in-process on a free loopback port
+// the game's online parts, each against the server stand-in started in-process on a free loopback port
 public class NetTests
 {
     GameServer m_server;
