@@ -162,10 +162,10 @@ public class GameServer
     static readonly string[] Open = { "PUBLIC_VALUE", "QUICK_JOIN", "QUICK_LOGIN", "SOCIAL_LOGIN", "LOGOUT", "PAKAGE_DB", "INVEN_DB", "MAIL_ADMIN", "OFFERWALL_VER", "OFFERWALL_LIST" };
     static readonly string[] Member = { "SOCIAL_LINK", "PRIVATE_VAL_GET", "PRIVATE_VAL_SET", "PRIVATE_VAL_ADD", "OFF_LOAD", "OFF_SAVE", "INVEN_MONEY", "INVEN_NOW", "INVEN_BUY", "RANKING", "MAIL_LIST" };
 
-    string[] Handle(Client c, List<string> t)
+    string[] Handle(Client c, List<string> tokens)
     {
-        string type = t[0];
-        string Arg(int i) => i < t.Count ? t[i] : "";
+        string type = tokens[0];
+        string Arg(int i) => i < tokens.Count ? tokens[i] : "";
         if (type == "") return new[] { "SERVER_MSG_EMPTY_PACKET" };
         if (!Open.Contains(type) && !Member.Contains(type)) return new[] { "SERVER_MSG_TYPE_NOT_FOUND", type };
         if (c.Acc == null && Member.Contains(type)) return new[] { "SERVER_MSG_LOGIN_FIRST" };
@@ -233,13 +233,13 @@ public class GameServer
                 }
             case "OFF_LOAD":
                 {
-                    var keys = t.Count > 1 ? t.Skip(1) : acc.Vals.Keys;
+                    var keys = tokens.Count > 1 ? tokens.Skip(1) : acc.Vals.Keys;
                     var reply = new List<string> { type };
                     foreach (var k in keys.Where(acc.Vals.ContainsKey)) { reply.Add(k); reply.Add(acc.Vals[k]); }
                     return reply.ToArray();
                 }
             case "OFF_SAVE":
-                for (int i = 1; i + 1 < t.Count; i += 2) acc.Vals[t[i]] = t[i + 1];
+                for (int i = 1; i + 1 < tokens.Count; i += 2) acc.Vals[tokens[i]] = tokens[i + 1];
                 return new[] { type, "ok" };
             case "INVEN_MONEY":
                 return new[] { type, "gem", acc.Num("gem").ToString(), "gold", acc.Num("gold").ToString(), "heart2", acc.Num("heart2").ToString() };
@@ -264,7 +264,7 @@ public class GameServer
             case "PAKAGE_DB":
                 return new[] { type, "db", m_data["packages"].ToJsonString() };
             case "MAIL_ADMIN":
-                Console.WriteLine("[mail " + Arg(t.Count - 1) + "] " + Arg(1) + ": " + string.Join("|", t.Skip(2).Take(t.Count - 3)));
+                Console.WriteLine("[mail " + Arg(tokens.Count - 1) + "] " + Arg(1) + ": " + string.Join("|", tokens.Skip(2).Take(tokens.Count - 3)));
                 return new[] { type, "ok" };
             case "OFFERWALL_VER":
                 return new[] { type, "ver", (string)m_data["offerwall"]["ver"] };
